@@ -1,0 +1,337 @@
+namespace Alnevio.Platform.Analyser
+{
+    using Alnevio.Platform.Cloud;
+    using Alnevio.Platform.Core;
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// Part model for the web analyser; holds the serialised part list and links each part to its
+    /// manufacturer-part analysis objects after loading.
+    /// </summary>
+    public class WebAnalyserPartModelObject : CommonPartModelObject, ICommonPartModel
+    {
+        /// <summary>
+        /// Only this list is written to XML; the unique list is rebuilt from it on load by
+        /// CreateGroupedComponentObjectsUpdateAnalysisObjects.
+        /// </summary>
+        [XmlArray("ComponentObjects"), XmlArrayItem("ComponentObject")]
+        public List<PartItemObject> partItemObjects = new List<PartItemObject>();
+        /// <summary>
+        /// After CreateGroupedComponentObjectsUpdateAnalysisObjects runs, this is the same list
+        /// instance as partItemObjects, not a copy.
+        /// </summary>
+        private List<PartItemObject> uniquePartItemObjects = new List<PartItemObject>();
+        private string associatedFileName = string.Empty;
+
+        public WebAnalyserPartModelObject()
+        {
+            this.dataSourceRenditionValidatorPairCMCAO = CloudManufacturerComponentAnalysisObject.CreateBaseDataSourceRenditionValidationPair();
+            this.dataSourceRenditionValidatorPairSCOO = SupplyChainOptionsObject.CreateBaseDataSourceRenditionValidationPair();
+            this.dataSourceRenditionValidatorPairCO = PartItemObject.CreateBaseDataSourceRenditionValidationPair();
+        }
+
+        /// <summary>
+        /// The file name is only stored here; Serialise and LoadFromXML take their own file name.
+        /// </summary>
+        public WebAnalyserPartModelObject(string initAssociatedFileName) : this()
+        {
+            this.associatedFileName = initAssociatedFileName;
+        }
+
+        [XmlIgnore]
+        public override List<ICommonPartData> PartObjects
+        {
+            get
+            {
+                // Returns a new list on each call, so adding to or removing from it leaves
+                // partItemObjects unchanged.
+                List<ICommonPartData> list = new List<ICommonPartData>();
+                this.partItemObjects.ForEach(delegate (PartItemObject x) {
+                    list.Add(x);
+                });
+                return list;
+            }
+        }
+
+        [XmlIgnore]
+        public override List<ICommonPartData> UniquePartObjects
+        {
+            get
+            {
+                List<ICommonPartData> list = new List<ICommonPartData>();
+                this.uniquePartItemObjects.ForEach(delegate (PartItemObject x) {
+                    list.Add(x);
+                });
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// Defaults to Append, which adds a second XML document after any existing content; pass
+        /// another mode to overwrite the file.
+        /// </summary>
+        public void Serialise(string fileName, FileMode fileMode = FileMode.Append)
+        {
+            try
+            {
+                // The extra types let the serializer write derived component and analysis objects
+                // held in the model.
+                XmlSerializer serializer = new XmlSerializer(base.GetType(), new Type[] { typeof(ComponentObject), typeof(CloudManufacturerComponentAnalysisObject) });
+                using (StreamWriter w = new StreamWriter(fileName, fileMode == FileMode.Append, Encoding.UTF8))
+                {
+                    serializer.Serialize(w, this);
+                    w.Close();
+                }
+                // Cleared only after a successful write; on failure the model stays modified.
+                this.IsModified = false;
+            }
+            catch (Exception ex)
+            {
+                ExceptionData data = new ExceptionData {
+                    exceptionCode = ExceptionCode.ERROR_SERIALISE_FAILURE,
+                    associatedException = ex
+                };
+                // Failures are reported rather than thrown, so callers cannot tell from the call
+                // whether the file was written.
+                ExceptionHandler.ReportSoftException(data);
+            }
+        }
+
+        /// <summary>
+        /// Returns null when the file is missing or reading fails; errors are reported as soft
+        /// exceptions.
+        /// </summary>
+        public static WebAnalyserPartModelObject LoadFromXML(string fileName)
+        {
+            WebAnalyserPartModelObject obj2 = null;
+            try
+            {
+                if (File.Exists(fileName))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(WebAnalyserPartModelObject));
+                    using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        obj2 = (WebAnalyserPartModelObject) serializer.Deserialize(stream);
+                        stream.Close();
+                    }
+                    if (obj2 != null)
+                    {
+                        // Data source pairs are not serialised, so they are rebuilt from the
+                        // loaded parameter and supplier names before any object is linked to them.
+                        CloudManufacturerComponentAnalysisObject.ConfigureDesignDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.AllDesignParameterNamesAndKeys("cmcao_DesignParam"), null);
+                        CloudManufacturerComponentAnalysisObject.ConfigureParamtericDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.NormalisedParametricParameterNamesAndKeys("cmcao_ParamtericParam"), null);
+                        CloudManufacturerComponentAnalysisObject.ConfigureSupplierDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
+                        SupplyChainOptionsObject.ConfigureSupplierDataSources(obj2.dataSourceRenditionValidatorPairSCOO, obj2.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
+                        PartItemObject.ConfigureDataSources(obj2.dataSourceRenditionValidatorPairCO, obj2.AllDesignParameterNamesAndKeys("cmcao_DesignParam"));
+                        // Must run before the loop below, which looks up parts in the unique list
+                        // that this call fills.
+                        obj2.CreateGroupedComponentObjectsUpdateAnalysisObjects(false);
+                        foreach (CloudManufacturerComponentAnalysisObject obj3 in obj2.CloudManufacturerComponentAnalysisObjects)
+                        {
+                            PartItemObject existingPartItemObject = obj2.uniquePartItemObjects.Find(delegate (PartItemObject y) {
+                                // If no part matches, the analysis object is linked to null and is
+                                // then removed by the following step.
+                                return y.UniqueReference == obj3.SchUniqueID;
+                            });
+                            obj3.associatedICommonPartModel = obj2;
+                            obj3.AssociatedICommonPartData = existingPartItemObject;
+                            obj3.ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionCMCAO, obj2.DynamicDataSourceValidatorCMCAO);
+                            obj3.ConfigureAdditionalComparisonAttributes();
+                        }
+                        // Drops analysis objects left without a grouped part after relinking.
+                        CoreExtensions.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(obj2.CloudManufacturerComponentAnalysisObjects, (from x in obj2.CloudManufacturerComponentAnalysisObjects
+                            where x.associatedGroupedDesComponentObject == null
+                            select x).ToList<CloudManufacturerComponentAnalysisObject>());
+                        obj2.partItemObjects.ForEach(delegate (PartItemObject x) {
+                            x.ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionCO, obj2.DynamicDataSourceValidatorCO);
+                        });
+                        obj2.CloudManufacturerComponentAnalysisObjects.ForEach(delegate (CloudManufacturerComponentAnalysisObject x) {
+                            (from y in x.cloudManufacturerComponentObjects
+                                where y.supplyChainOptionsObject != null
+                                select y).ToList<CloudManufacturerComponentObject>().ForEach(delegate (CloudManufacturerComponentObject z) {
+                                ((AtomicObject) z.supplyChainOptionsObject).ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionSCOO, obj2.DynamicDataSourceValidatorSCOO);
+                                // Supply chain info objects are restored before the events and
+                                // back references below are attached to them.
+                                z.supplyChainOptionsObject.RestoreSupplyChainInfoObjects();
+                                ((AtomicObject) z.supplyChainOptionsObject).LinkExternalUpdateEvent((AtomicObject) x);
+                                ((AtomicObject) z.supplyChainOptionsObject).LinkSuspendUpdateEvents((AtomicObject) x);
+                                z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
+                                    a.associatedPurchaseOptionsObject = z.supplyChainOptionsObject;
+                                });
+                                z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
+                                    ((AtomicObject) a).LinkExternalUpdateEvent(obj2.AssociatedAnalysisSummaryObject);
+                                });
+                                z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
+                                    obj2.AssociatedAnalysisSummaryObject.LinkSuspendUpdateEvents((AtomicObject) a);
+                                });
+                            });
+                        });
+                        (from x in obj2.CloudManufacturerComponentAnalysisObjects
+                            where x.selectedCloudManufacturerComponentObject != null
+                            select x).ToList<CloudManufacturerComponentAnalysisObject>().ForEach(delegate (CloudManufacturerComponentAnalysisObject y) {
+                            // The selected object is replaced with the matching instance from the
+                            // object's own list, matched by ComponentID.
+                            y.UpdateAssociatedCloudManufacturerComponentObject(y.cloudManufacturerComponentObjects.Find(delegate (CloudManufacturerComponentObject z) {
+                                long? componentID = z.ComponentID;
+                                long? nullable2 = y.selectedCloudManufacturerComponentObject.ComponentID;
+                                // Two null IDs count as equal; a null and a non-null ID do not.
+                                return (componentID.GetValueOrDefault() == nullable2.GetValueOrDefault()) && ((componentID != null) == (nullable2 != null));
+                            }));
+                        });
+                        obj2.ConfigureSupplyChainInfoObjectsEnabledStatus();
+                        // Currency falls back to USD when no active rate was saved; suppliers are
+                        // left as loaded.
+                        obj2.Initialise(1, (obj2.ActiveExchangeRate != null) ? obj2.ActiveExchangeRate.Acronym : "USD", "", false);
+                        // Re-adds the saved active rate if the freshly fetched rates lack it or
+                        // are null.
+                        obj2.InitialiseExchangeRateData(obj2.ActiveExchangeRate);
+                        obj2.GetAllActiveSupplyChainOptionsObjects().ForEach(delegate (SupplyChainOptionsObject x) {
+                            // Optimum options are chosen last, once exchange rates and enabled
+                            // supplier status are set.
+                            x.ConfigureOptimumSupplyChainOption();
+                        });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionData data = new ExceptionData {
+                    exceptionCode = ExceptionCode.ERROR_DESERIALISE_FAILURE,
+                    associatedException = ex
+                };
+                ExceptionHandler.ReportSoftException(data);
+            }
+            return obj2;
+        }
+
+        /// <summary>
+        /// Fetches supported currencies from the cloud API on every call; ActiveExchangeRate
+        /// becomes null if the preferred currency is not among them.
+        /// </summary>
+        public void Initialise(int defaultBatchSize, string preferredCurrency, string supplierConfiguration, bool initSuppliers = false)
+        {
+            base.BatchSize = defaultBatchSize;
+            CloudAPILibrary library = new CloudAPILibrary(true);
+            base.ExchangeRates = AlnevioExchangeRate.CreateFromExchangeRateItem(library.GetSupportedCurrencies());
+            if (base.ExchangeRates != null)
+            {
+                base.ActiveExchangeRate = base.ExchangeRates.Find(x => x.Acronym == preferredCurrency);
+            }
+            if (initSuppliers)
+            {
+                base.EnabledSuppliers.Clear();
+                // An empty or null configuration enables every supported supplier.
+                if (supplierConfiguration.ToStringEx() == string.Empty)
+                {
+                    base.EnabledSuppliers.AddRange(base.SupportedSuppliersNames);
+                }
+                else
+                {
+                    base.EnabledSuppliers.AddRange(CoreConfigurationManager.ReadListConfigParams(supplierConfiguration));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the rate only when no rate with the same currency name is present, so repeated
+        /// calls do not duplicate it.
+        /// </summary>
+        private void InitialiseExchangeRateData(AlnevioExchangeRate alnevioExchangeRate)
+        {
+            if (base.ExchangeRates == null)
+            {
+                base.ExchangeRates = new List<AlnevioExchangeRate>();
+                base.ExchangeRates.Add(alnevioExchangeRate);
+            }
+            else if (!base.ExchangeRates.Any<AlnevioExchangeRate>(x => x.CurrencyName == alnevioExchangeRate.CurrencyName))
+            {
+                base.ExchangeRates.Add(alnevioExchangeRate);
+            }
+        }
+
+        /// <summary>
+        /// Relinks analysis objects to the current part items by UniqueReference; with removal on,
+        /// objects whose part changed hash or quantity, or lost their part, are dropped.
+        /// </summary>
+        public void CreateGroupedComponentObjectsUpdateAnalysisObjects(bool removeNonMatchingAnalysisObjects = false)
+        {
+            List<CloudManufacturerComponentAnalysisObject> list = new List<CloudManufacturerComponentAnalysisObject>();
+            if (this.uniquePartItemObjects != null)
+            {
+                foreach (PartItemObject obj2 in this.partItemObjects)
+                {
+                    PartItemObject existingPartItemObject = this.uniquePartItemObjects.Find(delegate (PartItemObject x) {
+                        return x.UniqueReference == obj2.UniqueReference;
+                    });
+                    if (existingPartItemObject != null)
+                    {
+                        CloudManufacturerComponentAnalysisObject item = this.CloudManufacturerComponentAnalysisObjects.Find(x => x.AssociatedICommonPartData == existingPartItemObject);
+                        if (item != null)
+                        {
+                            // Quantity.Value throws if either quantity is null.
+                            if ((removeNonMatchingAnalysisObjects && (item.AssociatedICommonPartData != null)) && ((item.AssociatedICommonPartData.ComponentHash != obj2.ComponentHash) || (item.AssociatedICommonPartData.Quantity.Value != obj2.Quantity.Value)))
+                            {
+                                list.Add(item);
+                            }
+                            // Relinked even when queued for removal; removal happens after the
+                            // loop.
+                            item.AssociatedICommonPartData = obj2;
+                        }
+                    }
+                }
+            }
+            if (removeNonMatchingAnalysisObjects)
+            {
+                if (list.Count > 0)
+                {
+                    this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(list);
+                }
+                List<CloudManufacturerComponentAnalysisObject> items = (from x in this.CloudManufacturerComponentAnalysisObjects
+                    where (x.associatedGroupedDesComponentObject != null) && !this.partItemObjects.Contains<ICommonPartData>(x.associatedGroupedDesComponentObject)
+                    select x).ToList<CloudManufacturerComponentAnalysisObject>();
+                this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(items);
+                this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>((from x in this.CloudManufacturerComponentAnalysisObjects
+                    where x.associatedGroupedDesComponentObject == null
+                    select x).ToList<CloudManufacturerComponentAnalysisObject>());
+            }
+            this.uniquePartItemObjects = this.partItemObjects;
+        }
+
+        /// <summary>
+        /// Attribute names are taken from the first analysis object, else the first part item; an
+        /// empty dictionary is returned when neither has a matching name.
+        /// </summary>
+        protected override Dictionary<string, string> ExtractAttributeDetailsFromAttributeData(string attributeNamePrefix)
+        {
+            if ((this.CloudManufacturerComponentAnalysisObjects.Count > 0) && this.CloudManufacturerComponentAnalysisObjects.First<CloudManufacturerComponentAnalysisObject>().attributeData.Any<QuarkObject>(x => x.attributeName.Contains(attributeNamePrefix)))
+            {
+                return (from x in this.CloudManufacturerComponentAnalysisObjects.First<CloudManufacturerComponentAnalysisObject>().attributeData
+                    where x.attributeName.Contains(attributeNamePrefix)
+                    select x).ToDictionary<QuarkObject, string, string>(x => x.attributeName, y => y.attributeFriendlyName);
+            }
+            if ((this.partItemObjects.Count > 0) && this.partItemObjects.First<PartItemObject>().attributeData.Any<QuarkObject>(x => x.attributeName.Contains(attributeNamePrefix)))
+            {
+                return (from x in this.partItemObjects.First<PartItemObject>().attributeData
+                    where x.attributeName.Contains(attributeNamePrefix)
+                    select x).ToDictionary<QuarkObject, string, string>(x => x.attributeName, y => y.attributeFriendlyName);
+            }
+            return new Dictionary<string, string>();
+        }
+
+        /// <summary>
+        /// Unique parts not yet referenced by any analysis object.
+        /// </summary>
+        public List<PartItemObject> GetUniqueComponentObjectsPendingAnalysis()
+        {
+            List<PartItemObject> list = new List<PartItemObject>();
+            list.AddRange(this.uniquePartItemObjects);
+            list.RemoveIfExists<PartItemObject>(this.CloudManufacturerComponentAnalysisObjects.Select<CloudManufacturerComponentAnalysisObject, ICommonPartData>(x => x.associatedGroupedDesComponentObject).ToList<ICommonPartData>());
+            return list;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using System.Text;
+
+namespace Alnevio.Platform.Core
+{
+	public class FilterConfigurations
+	{
+        public static string FilterConfigurationSettingsFileName
+        {
+            get { return Path.Combine(CoreGlobalLibrary.LocalUserDataFolder, "FilterConfigurationSettings.xml"); }
+        }
+
+        /// <summary>
+        /// The default FileMode.Append opens the writer in append mode, so a second call adds
+        /// another XML document after the first; pass CreateNew for a fresh file.
+        /// </summary>
+        public void Serialise(FileMode fileMode = FileMode.Append)
+        {
+            try
+            {
+                XmlSerializer xmlSerializer = new XmlSerializer(GetType(), new[] { typeof(QuarkObject) });
+                using (StreamWriter streamWriter = new StreamWriter(FilterConfigurationSettingsFileName, fileMode == FileMode.Append, Encoding.UTF8))
+                {
+                    xmlSerializer.Serialize(streamWriter, this);
+                    streamWriter.Close();
+                }
+            }
+            catch (Exception exception)
+            {
+                // Failures are reported as soft exceptions and swallowed, so callers get no signal
+                // that the file was not written.
+                ExceptionHandler.ReportSoftException(new ExceptionData()
+                {
+                    exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_ATOMIC_OBJECT,
+                    associatedException = exception
+                });
+            }
+        }
+
+		/// <summary>
+		/// The element names here and below are the XML contract for the settings file, and
+		/// renaming them orphans filters saved under the old names.
+		/// </summary>
+		[XmlArray("FilterConfigurationObjects")]
+        [XmlArrayItem("FilterConfigurationObject")]
+        public List<FilterConfigurationObject> filterConfigurationObjects = new List<FilterConfigurationObject>();
+	}
+}
