@@ -1,4 +1,4 @@
-using AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-using AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using Alnevio.Platform.Resources;
 using System;
 using System.Collections.Generic;

@@ -228,11 +228,11 @@ namespace Alnevio.Platform.Core
 		{
             #region FilterConfigObject
 
-            new DataSourceRendition(attrName: "fco_FilterGuid",                      friendlyName: "Filter GUID",                   hintText: String.Empty,         readOnly: true,      columnDisplayWidth: 0,      columnDisplayOrder: -1,      overrideControlType: AlnevioUIElements.E_UIType.AlnevioUITextBox),
-            new DataSourceRendition(attrName: "fco_FilterName",                      friendlyName: "Filter Name",                   hintText: String.Empty,         readOnly: false,     columnDisplayWidth: 100,    columnDisplayOrder: 1,       overrideControlType: AlnevioUIElements.E_UIType.AlnevioUITextBox,      balloonTipTitle: "Filter Configuration"),
-            new DataSourceRendition(attrName: "fco_FilterControl",                   friendlyName: "Filter Control",                hintText: String.Empty,         readOnly: true,      columnDisplayWidth: 100,    columnDisplayOrder: -1),
-            new DataSourceRendition(attrName: "fco_FilterIsStandard",                friendlyName: "Filter Is Standard",            hintText: String.Empty,         readOnly: true,      columnDisplayWidth: 100,    columnDisplayOrder: -1),
-            new DataSourceRendition(attrName: "fco_FilterIsDefault",                 friendlyName: "Filter Is Default",             hintText: String.Empty,         readOnly: true,      columnDisplayWidth: 100,    columnDisplayOrder: -1),
+            new DataSourceRendition(localAttributeName: "fco_FilterGuid",                      localFriendlyAttributeName: "Filter GUID",                   localShortFriendlyAttributeName: String.Empty,         localIsNormallyHidden: true,      localDefaultMinColumnWidth: 0,      localDefaultFieldPosition: -1,      localControlType: AlnevioUIElements.E_UIType.AlnevioUITextBox),
+            new DataSourceRendition(localAttributeName: "fco_FilterName",                      localFriendlyAttributeName: "Filter Name",                   localShortFriendlyAttributeName: String.Empty,         localIsNormallyHidden: false,     localDefaultMinColumnWidth: 100,    localDefaultFieldPosition: 1,       localControlType: AlnevioUIElements.E_UIType.AlnevioUITextBox,      localNewSubPanelString: "Filter Configuration"),
+            new DataSourceRendition(localAttributeName: "fco_FilterControl",                   localFriendlyAttributeName: "Filter Control",                localShortFriendlyAttributeName: String.Empty,         localIsNormallyHidden: true,      localDefaultMinColumnWidth: 100,    localDefaultFieldPosition: -1),
+            new DataSourceRendition(localAttributeName: "fco_FilterIsStandard",                localFriendlyAttributeName: "Filter Is Standard",            localShortFriendlyAttributeName: String.Empty,         localIsNormallyHidden: true,      localDefaultMinColumnWidth: 100,    localDefaultFieldPosition: -1),
+            new DataSourceRendition(localAttributeName: "fco_FilterIsDefault",                 localFriendlyAttributeName: "Filter Is Default",             localShortFriendlyAttributeName: String.Empty,         localIsNormallyHidden: true,      localDefaultMinColumnWidth: 100,    localDefaultFieldPosition: -1),
 
             #endregion
         };
@@ -241,11 +241,11 @@ namespace Alnevio.Platform.Core
         {
             #region FilterConfigObject
 
-            new DataSourceValidator("fco_FilterGuid",                        typeof(Guid),    null, null, null, true),
-            new DataSourceValidator(attrName: "fco_FilterName",              type: typeof(String),  minLength:   1,   maxLength: 40,   defaultValue: "New Filter"),
-            new DataSourceValidator("fco_FilterControl",                     typeof(String),  null, null, null, true),
-            new DataSourceValidator(attrName: "fco_FilterIsStandard",        type: typeof(Boolean), defaultValue: false),
-            new DataSourceValidator(attrName: "fco_FilterIsDefault",         type: typeof(Boolean), defaultValue: false),
+            new DataSourceValidator("fco_FilterGuid",                        typeof(Guid),    null, null, null, true, false, false, false),
+            new DataSourceValidator("fco_FilterName",                        typeof(String),  1, 40, "New Filter", false, false, false, false),
+            new DataSourceValidator("fco_FilterControl",                     typeof(String),  null, null, null, true, false, false, false),
+            new DataSourceValidator("fco_FilterIsStandard",        typeof(Boolean), null, null, false, false, false, false, false),
+            new DataSourceValidator("fco_FilterIsDefault",         typeof(Boolean), null, null, false, false, false, false, false),
 
             #endregion
         };

@@ -76,7 +76,7 @@ namespace Alnevio.Platform.Core
 		{
             #region GenericObject
 
-            new DataSourceRendition(attrName: "Description", friendlyName: "Description", hintText: "Desc", readOnly: false, columnDisplayWidth: 0, columnDisplayOrder: 0),
+            new DataSourceRendition(localAttributeName: "Description", localFriendlyAttributeName: "Description", localShortFriendlyAttributeName: "Desc", localIsNormallyHidden: false, localDefaultMinColumnWidth: 0, localDefaultFieldPosition: 0),
 
 			#endregion
         };
@@ -85,7 +85,7 @@ namespace Alnevio.Platform.Core
         {
             #region GenericObject
 
-            new DataSourceValidator(attrName: String.Empty, type: typeof(String))
+            new DataSourceValidator(String.Empty, typeof(String), null, null, null, false, false, false, false)
 
 			#endregion
         };

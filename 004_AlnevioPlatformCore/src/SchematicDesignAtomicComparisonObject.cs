@@ -53,14 +53,14 @@ namespace Alnevio.Platform.Core
             //  Set-up aggregator controls.
             List<DataSourceValidator> dsv = new List<DataSourceValidator>();
 
-            dsv.Add(new DataSourceValidator("aco_Status", typeof(GenericObject)));
+            dsv.Add(new DataSourceValidator("aco_Status", typeof(GenericObject), null, null, null, false, false, false, false));
 
             foreach (AtomicObject child in atomicObjects)
             {
                 // The validator name is the object's UniqueIdentifier string.
                 // AddAtomicObjectComparisonElement matches slots by this exact text, so two
                 // objects with the same identifier share a name.
-                dsv.Add(new DataSourceValidator(child.UniqueIdentifier.ToString(), typeof(string)));
+                dsv.Add(new DataSourceValidator(child.UniqueIdentifier.ToString(), typeof(string), null, null, null, false, false, false, false));
             }
 
             return dsv;

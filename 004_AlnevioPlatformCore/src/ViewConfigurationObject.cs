@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 
-using AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using Alnevio.Platform.Resources;
 using System.Drawing;
 
@@ -136,14 +136,7 @@ namespace Alnevio.Platform.Core
                 // Makes an independent copy taken from the active attribute data, without shared
                 // quark data and without invoking callbacks, so edits to the clone do not affect
                 // the source view.
-                aco.CopyTo(vaco, isMemberwiseCopy: false,
-                                shareQuarkObjectData: false,
-                                restoreOriginalData: false,
-                                copyFromActiveQuarks: true,
-                                shareUserSignature: false,
-                                callbackActionsInvoke: false,
-                                cloneMetaObjects: true
-                           );
+                aco.CopyTo(vaco, useOriginalNotCurrent: false);
 
                 clonedViewConfigurationObject.childObjects.Add(vaco);
                 }
