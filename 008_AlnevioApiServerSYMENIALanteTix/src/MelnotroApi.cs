@@ -127,7 +127,7 @@ namespace Alnevio.ApiServer.SYMENIA.LanteTix
     /// The response is a list of lists. Each query item in the request can return its own group of
     /// components, including an empty group.
     /// </summary>
-    public class GetManufacturerComponentsByMultiplePartNumberForMelnotroResponse : List<List<MelnotroManufacturerComponent>>
+    public class GetManufacturerComponentsByMultiplePartNumberForMelnotroResponse : List<List<AltiumManufacturerComponent>>
     {
     }
 

@@ -12,12 +12,12 @@ namespace Alnevio.ApiServer.SYMENIA.LanteTix
         /// </summary>
         public SetAltiumMappingsRequest()
         {
-            Mappings = new List<AltiumMappingItem>();
+            Mappings = new List<MelnotroMappingItem>();
         }
 
         /// <summary>
         /// This request has no vault id, unlike SetAltiumVaultMappingsRequest.
         /// </summary>
-        public List<AltiumMappingItem> Mappings { get; set; }
+        public List<MelnotroMappingItem> Mappings { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace Alnevio.ApiServer.SYMENIA.LanteTix
         /// </summary>
         public SetAltiumVaultMappingsRequest()
         {
-            Mappings = new List<AltiumMappingItem>();
+            Mappings = new List<MelnotroMappingItem>();
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace Alnevio.ApiServer.SYMENIA.LanteTix
         /// </summary>
         public string AltiumVaultId { get; set; }
 
-        public List<AltiumMappingItem> Mappings { get; set; }
+        public List<MelnotroMappingItem> Mappings { get; set; }
 
 
     }

@@ -13,7 +13,9 @@ namespace Alnevio.ApiServer.SYMENIA.ClientDto
     {
     }
 
+#if DUPLICATE_OF_PROXYAPIRESOURCEDESCRIPTIONS
     public class GetSupplierComponentsByPartNumberResponse : List<SupplierComponent>
     {
     }
+#endif
 }

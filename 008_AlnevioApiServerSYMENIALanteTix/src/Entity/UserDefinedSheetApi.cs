@@ -440,7 +440,7 @@ namespace Alnevio.ApiServer.SYMENIA.LanteTix
     /// The response is a flat list of components, serialized as a JSON array. An empty array means
     /// no alternatives in the requested page.
     /// </summary>
-    public class GetAlternativeManufacturerComponentsForMelnotroByIdResponse : List<MelnotroManufacturerComponent>
+    public class GetAlternativeManufacturerComponentsForMelnotroByIdResponse : List<AltiumManufacturerComponent>
     {
     }
 
