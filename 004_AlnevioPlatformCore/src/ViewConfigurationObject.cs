@@ -68,6 +68,7 @@ namespace Alnevio.Platform.Core
         #region overrides and stubs
         //-----------------------------------------------------------------------------
         //-----------------------------------------------------------------------------
+        [XmlIgnore]
         public override Image AssociatedImage16
             {
             get
