@@ -27,8 +27,8 @@ namespace Alnevio.Platform.Core
         /// <param name="localAutoIncrement">For system view, can system software increment the value? (This is simply a UI prompt.)</param>
         /// <param name="localIsUnique">This value must be unique in the system across all data source instances (excluding deleted instances.)</param>
         /// <param name="localIsCustomAttribute">Is this attribute a custom attribute to the data source of which it is a component?</param>
-        public DataSourceValidator(string localAttributeName, Type localDataType, object localMinValue, object localMaxValue, object localDefaultValue,
-            bool localIsReadOnly, bool localIsMandatory, bool localAutoIncrement, bool localIsUnique, bool localIsCustomAttribute = false)
+        public DataSourceValidator(string localAttributeName, Type localDataType, object localMinValue = null, object localMaxValue = null, object localDefaultValue = null,
+            bool localIsReadOnly = false, bool localIsMandatory = false, bool localAutoIncrement = false, bool localIsUnique = false, bool localIsCustomAttribute = false)
         {
             // Values are stored as given; min, max and default are not checked against dataType
             // here.
