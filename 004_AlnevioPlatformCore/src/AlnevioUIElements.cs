@@ -40,6 +40,7 @@ namespace Alnevio.Platform.Core
           , AlnevioUIBarChart = 20
           , AlnevioUIColourButton = 21
           , AlnevioUIAtomicObjectCompare = 22
+          , PropertiesTreeViewNew = 23
         }
 
         #endregion Public Enumerations
