@@ -115,7 +115,7 @@ namespace Alnevio.Platform.Cloud
                     alnevioQuery.Start = start;
                     alnevioQuery.Limit = limit;
                     alnevioQuery.AltiumVaultGuid = ContentVaultGUID;
-                    alnevioQuery.AltiumFilterMode = AltiumFilterMode.FreeAndContent;
+                    alnevioQuery.AltiumFilterMode = AltiumFilterMode.All;
                     alnevioQuery.Include.Add("datasheets");
                     alnevioQuery.AltiumPrivateVaultGuid = PrivateVaultGUID;
 
@@ -127,7 +127,7 @@ namespace Alnevio.Platform.Cloud
                 catch (Exception e)
                 {
                     ExceptionHandler.ReportSoftException(new ExceptionData { 
-                        exceptionCode = ExceptionCode.CLOUD_FAILED_TO_ADD_DESCRIPTIVE_SEARCH_RESULTS_TO_SCH_LIBRARY, 
+                        exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_DESCRIPTIVE_SEARCH, 
                         associatedException = e 
                     });
                 }
@@ -136,7 +136,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_SUBMITED_QUERY_LIMIT_EXCEEDS_MAXIMUM,
+                    exceptionCode = ExceptionCode.EXCEPTION_MALFORMED_QUERY,
                     associatedException = new Exception(string.Format("Query limit of {0} for 'GetManufacturerComponentsByDescriptiveSearchForAltiumByVault' exceeds maximum", limit))
                 });
             }
@@ -169,7 +169,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_SUPPLIER_COMPONENTS_BY_MANUFACTURER_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_SUPPLIER_COMP_BY_MAN_COMP_ID,
                     associatedException = e
                 });
             }
@@ -193,7 +193,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_HISTORICAL_PRICE_FOR_SUPPLIER_COMPONENT_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_HISTORICAL_PRICE,
                     associatedException = e
                 });
             }
@@ -215,7 +215,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_LIFE_CYCLE_FOR_MANUFACTURER_COMPONENT_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_LIFECYCLE,
                     associatedException = e
                 });
             }
@@ -241,7 +241,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_ALL_SUPPLIERS,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_ALL_SUPPLIERS,
                     associatedException = e
                 });
             }
@@ -272,7 +272,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_PART_NUMBER_SUGGESTIONS,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_PART_NUMBER_SUGGESTIONS,
                     associatedException = e
                 });
             }
@@ -304,7 +304,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_MANUFACTURER_COMPONENTS_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_MAN_COMP_BY_ID,
                     associatedException = e
                 });
             }
@@ -316,7 +316,7 @@ namespace Alnevio.Platform.Cloud
         {
             try
             {
-                var alnevioQuery = new GetAlternativeManufacturerComponentsForAltiumByIdRequest();
+                var alnevioQuery = new GetAlternativeManufacturerComponentsForMelnotroByIdRequest();
                 alnevioQuery.ManufacturerComponentId = manufacturerComponentID;
                 // Asks the server for at most 50 alternatives.
                 alnevioQuery.Limit = 50;
@@ -328,7 +328,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_ALTERNATIVE_MANUFACTURER_COMPONENTS_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_ALTERNATIVE_MAN_CMP_BY_ID,
                     associatedException = e
                 });
             }
@@ -359,7 +359,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_RELATED_MANUFACTURER_COMPONENTS_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_RELATED_MAN_COMP_BY_ID,
                     associatedException = e
                 });
             }
@@ -390,7 +390,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_RELATED_MANUFACTURER_COMPONENTS_BY_PREFIX_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_RELATED_MAN_COMP_BY_PREFIX_ID,
                     associatedException = e
                 });
             }
@@ -418,7 +418,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_PRICING_FOR_MULTIPLE_SUPPLIER_COMPONENTS_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_PRICING_MULTI_MAN_COMPS_BY_ID,
                     associatedException = e
                 });
             }
@@ -446,7 +446,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_STOCK_FOR_MULTIPLE_SUPPLIER_COMPONENTS_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_STOCK_MULTI_MAN_COMPS_BY_ID,
                     associatedException = e
                 });
             }
@@ -468,7 +468,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_SUPPORTED_CURRENCIES,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_SUPPORTED_CURRENCIES,
                     associatedException = e
                 });
             }
@@ -492,7 +492,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_SCHEMATIC_SYMBOL_FOR_MANUFACTURER_COMPONENT_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_SCHEMATIC_SYMBOLS_BY_ID,
                     associatedException = e
                 });
             }
@@ -515,7 +515,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_PCB_FOOTPRINT_FOR_MANUFACTURER_COMPONENT_BY_ID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_PCB_FOOTPRINTS_BY_ID,
                     associatedException = e
                 });
             }
@@ -527,18 +527,18 @@ namespace Alnevio.Platform.Cloud
         {
             try
             {
-                var alnevioQuery = new GetAltiumVaultAltiumIDFromAlnevioIDRequest();
+                var alnevioQuery = new GetMelnotroVaultMelnotroIDFromAlnevioIDRequest();
                 // Uses the content vault GUID. The private-vault variant below sends
                 // PrivateVaultGUID instead.
-                alnevioQuery.AltiumVaultGuid = ContentVaultGUID;
+                alnevioQuery.MelnotroVaultGuid = ContentVaultGUID;
                 alnevioQuery.AlnevioId = alnevioID;
-                return CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).AltiumId;
+                return CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).MelnotroId;
             }
             catch (Exception e)
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_RESOLVE_ALNEVIO_ID_FROM_CONTENT_VAULT,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_ALTIUM_ID_FROM_ALNEVIO_ID,
                     associatedException = e
                 });
             }
@@ -550,16 +550,16 @@ namespace Alnevio.Platform.Cloud
         {
             try
             {
-                var alnevioQuery = new GetAltiumPrivateVaultAltiumIDFromAlnevioIDRequest();
-                alnevioQuery.AltiumVaultGuid = PrivateVaultGUID;
+                var alnevioQuery = new GetMelnotroPrivateVaultMelnotroIDFromAlnevioIDRequest();
+                alnevioQuery.MelnotroVaultGuid = PrivateVaultGUID;
                 alnevioQuery.AlnevioId = alnevioID;
-                return CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).AltiumIds;
+                return CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).MelnotroIds;
             }
             catch (Exception e)
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_RESOLVE_ALNEVIO_ID_FROM_CONTENT_VAULT,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_ALTIUM_ID_FROM_ALNEVIO_ID,
                     associatedException = e
                 });
             }
@@ -567,28 +567,28 @@ namespace Alnevio.Platform.Cloud
             return new List<string>();
         }
 
-        public List<AltiumAlnevioMappingItem> GetAltiumVaultAltiumIDToAlnevioIDMappings(string vaultGUID, int start, int limit)
+        public List<MelnotroAlnevioMappingItem> GetAltiumVaultAltiumIDToAlnevioIDMappings(string vaultGUID, int start, int limit)
         {
             try
             {
-                var alnevioQuery = new GetAltiumVaultAltiumIDToAlnevioIDMappingsRequest();
+                var alnevioQuery = new GetMelnotroVaultMelnotroIDToAlnevioIDMappingsRequest();
                 // The request uses the configured private vault GUID. Start and limit page through
                 // the mappings.
-                alnevioQuery.AltiumVaultGuid = PrivateVaultGUID;
+                alnevioQuery.MelnotroVaultGuid = PrivateVaultGUID;
                 alnevioQuery.Start = start;
                 alnevioQuery.Limit = limit;
-                return AltiumAlnevioMappingItem.CreateNewAltiumAlnevioMappingItems(CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).AltiumMappingItems);
+                return MelnotroAlnevioMappingItem.CreateNewMelnotroAlnevioMappingItems(CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery).MelnotroMappingItems);
             }
             catch (Exception e)
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_RESOLVE_ALNEVIO_ID_FROM_CONTENT_VAULT,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_ALTIUM_ID_FROM_ALNEVIO_ID,
                     associatedException = e
                 });
             }
 
-            return new List<AltiumAlnevioMappingItem>();
+            return new List<MelnotroAlnevioMappingItem>();
         }
 
         public void SetAltiumPrivateVaultAltiumIdToAlnevioId(string altiumItemGUID, long alnevioID)
@@ -599,9 +599,9 @@ namespace Alnevio.Platform.Cloud
                 // void, the caller gets no signal that the mapping was skipped.
                 if (PrivateVaultGUID != null)
                 {
-                    var alnevioQuery = new SetAltiumPrivateVaultAltiumIdToAlnevioIdRequest();
-                    alnevioQuery.AltiumVaultId = PrivateVaultGUID;
-                    alnevioQuery.AltiumId = altiumItemGUID;
+                    var alnevioQuery = new SetMelnotroPrivateVaultMelnotroIdToAlnevioIdRequest();
+                    alnevioQuery.MelnotroVaultId = PrivateVaultGUID;
+                    alnevioQuery.MelnotroId = altiumItemGUID;
                     alnevioQuery.AlnevioId = alnevioID;
                     CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery);
                 }
@@ -610,7 +610,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_MAP_ALNEVIO_ID_FROM_PRIVATE_CONTENT_VAULT,
+                    exceptionCode = ExceptionCode.EXCEPTION_SETTING_PRIVATE_VAULT_MAPPING,
                     associatedException = e
                 });
             }
@@ -624,9 +624,9 @@ namespace Alnevio.Platform.Cloud
                 // request is sent silently.
                 if (PrivateVaultGUID != null)
                 {
-                    var alnevioQuery = new ClearAltiumPrivateVaultAltiumIdToAlnevioIdRequest();
-                    alnevioQuery.AltiumVaultId = PrivateVaultGUID;
-                    alnevioQuery.AltiumId = altiumItemGUID;
+                    var alnevioQuery = new ClearMelnotroPrivateVaultMelnotroIdToAlnevioIdRequest();
+                    alnevioQuery.MelnotroVaultId = PrivateVaultGUID;
+                    alnevioQuery.MelnotroId = altiumItemGUID;
                     alnevioQuery.AlnevioId = manufacturerComponentID;
                     CloudConnector.ExecuteOnJsonServiceClient(alnevioQuery);
                 }
@@ -635,7 +635,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_CLEAR_ALNEVIO_ID_FROM_PRIVATE_CONTENT_VAULT,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLEARING_PRIVATE_VAULT_MAPPING,
                     associatedException = e
                 });
             }
@@ -661,7 +661,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_CREATE_UDS_PARAMETER,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_CREATE_UDS_ENTRY,
                     associatedException = e
                 });
             }
@@ -686,7 +686,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_DELETE_UDS_PARAMETER,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_DELETE_UDS_ENTRIES_BY_COND,
                     associatedException = e
                 });
             }
@@ -709,7 +709,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_DELETE_UDS_PARAMETER_BY_GUID,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_DELETE_UDS_ENTRIES_BY_GUID,
                     associatedException = e
                 });
             }
@@ -735,7 +735,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_UDS_PARAMETER,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_GET_UDS_ENTRIES_BY_GUID,
                     associatedException = e
                 });
             }
@@ -756,7 +756,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_CONNECTION_INFORMATION,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_GET_SUBSCRIPTION_DETAILS_BY_ACCOUNT,
                     associatedException = e
                 });
             }
@@ -776,7 +776,7 @@ namespace Alnevio.Platform.Cloud
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.CLOUD_FAILED_TO_GET_CONNECTION_INFORMATION,
+                    exceptionCode = ExceptionCode.EXCEPTION_CLOUD_API_GET_SUBSCRIPTION_DETAILS_BY_ACCOUNT,
                     associatedException = e
                 });
             }

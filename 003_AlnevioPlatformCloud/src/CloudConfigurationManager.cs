@@ -89,7 +89,7 @@ namespace Alnevio.Platform.Cloud
 
         public static void ServiceConnectionStatusChanged(ServiceConnectionObject serviceConnectionObject)
         {
-            if ((serviceConnectionObject.ServiceType == ServiceConnectionObject.E_ServiceType.alnevio) && CloudGlobal.CloudConnector.IsCloudConnected())
+            if ((serviceConnectionObject.ServiceType == ServiceConnectionObject.E_ServiceType.alnevio_service) && CloudGlobal.CloudConnector.IsCloudConnected())
             {
                 // Runs on every status change to connected, but the enumeration fetch itself
                 // happens only once, until it succeeds.

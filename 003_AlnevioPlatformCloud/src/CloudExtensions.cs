@@ -8,7 +8,7 @@ namespace Alnevio.Platform.Cloud
         /// <summary>
         /// Returns one line per field, each ending with a newline.
         /// </summary>
-        public static string GetSubscriptionSummary(this Services.ApiServer.Subscription.Instance.AlnevioVaultSubscriptionDetail vaultSubscriptionDetail)
+        public static string GetSubscriptionSummary(this AlnevioVaultSubscriptionDetail vaultSubscriptionDetail)
         {
             StringBuilder s = new StringBuilder();
             s.AppendLine("Subscription Type: " + vaultSubscriptionDetail.Type);
@@ -27,7 +27,7 @@ namespace Alnevio.Platform.Cloud
             return s.ToString();
         }
 
-        public static string GetHostedVaultSummary(this Services.ApiServer.Subscription.Instance.AlnevioVaultSubscriptionDetail vaultSubscriptionDetail)
+        public static string GetHostedVaultSummary(this AlnevioVaultSubscriptionDetail vaultSubscriptionDetail)
         {
             StringBuilder s = new StringBuilder();
 

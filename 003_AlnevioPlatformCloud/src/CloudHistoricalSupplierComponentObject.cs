@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.Resources;
 using System.Reflection;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using Alnevio.ApiServer.SYMENIA.LanteTix;
 
 namespace Alnevio.Platform.Cloud
@@ -24,8 +24,8 @@ namespace Alnevio.Platform.Cloud
       /// </summary>
       public enum index { supplier_name, supplier_part_number, historical_price }
       public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition>{
-         new DataSourceRendition("SupplierName","Supplier", String.Empty, true, 200, (int)(index.supplier_name), E_UIType.TextBox),
-         new DataSourceRendition("SupplierPartNumber","Supplier Part Number", String.Empty, true, 200, (int)(index.supplier_part_number), E_UIType.TextBox),
+         new DataSourceRendition("SupplierName","Supplier", String.Empty, true, 200, (int)(index.supplier_name), E_UIType.AlnevioUITextBox),
+         new DataSourceRendition("SupplierPartNumber","Supplier Part Number", String.Empty, true, 200, (int)(index.supplier_part_number), E_UIType.AlnevioUITextBox),
          new DataSourceRendition("HistoricalPrice","Historical Pricing", String.Empty, false, 200, (int)(index.historical_price), E_UIType.PropertiesTreeViewNew, null, "Historical Pricing", null, null, false),
       };
 
@@ -150,7 +150,7 @@ namespace Alnevio.Platform.Cloud
          }
          catch (Exception e)
          {
-            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.HistoricalPriceForSupplierComponentTransferFailed, associatedException = e });
+            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_HISTORICAL_SUPPLIER_COMPONENT_OBJECTS, associatedException = e });
          }
 
          returnHistoricalSupplierComponentObject.HistoricalPrice = purcahseQuantityPriceBreaksOverTime;

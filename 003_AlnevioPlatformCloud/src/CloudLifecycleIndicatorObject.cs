@@ -42,7 +42,7 @@ namespace Alnevio.Platform.Cloud
                                 if (!catchAllFails)
                                 {
                                     ExceptionData exceptionData = new ExceptionData();
-                                    exceptionData.exceptionCode = ExceptionCode.DUPLICATE_DATA;
+                                    exceptionData.exceptionCode = ExceptionCode.EXCEPTION_LIFECYCLE_HISTORY_POINT;
                                     exceptionData.associatedException = ex;
 
                                     string data =
@@ -82,7 +82,7 @@ namespace Alnevio.Platform.Cloud
 		{
             new DataSourceRendition("ManufacturerName", "Manufacturer", string.Empty, true, 200, 0),
             new DataSourceRendition("ManufacturerPartNumber", "Manufacturer Part Number", string.Empty, true, 200, 1),
-            new DataSourceRendition("LifecycleStatusIndicator", "Lifecycle Status Indicator", string.Empty, false, 200, 2, Alnevio.Platform.Core.AlnevioUIElements.E_UIType.combo, EnumerationLibrary.shortLifecycleEnumVals, "Lifecycle Status History")
+            new DataSourceRendition("LifecycleStatusIndicator", "Lifecycle Status Indicator", string.Empty, false, 200, 2, Alnevio.Platform.Core.AlnevioUIElements.E_UIType.AlnevioUIComboBox, EnumerationLibrary.shortLifecycleEnumVals, "Lifecycle Status History")
 		};
         
 		public static readonly List<DataSourceValidator> dataSourceValidator = new List<DataSourceValidator> 

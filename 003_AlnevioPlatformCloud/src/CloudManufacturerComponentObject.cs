@@ -180,23 +180,23 @@ namespace Alnevio.Platform.Cloud
 
         public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition>()
         {
-            new DataSourceRendition("cmco_ComponentID","Component ID", string.Empty, true, 150),
-            new DataSourceRendition("cmco_ManufactureID","Manufacturer ID", string.Empty, true, 150),
+            new DataSourceRendition("cmco_ComponentID","Component ID", string.Empty, true, 150, -1),
+            new DataSourceRendition("cmco_ManufactureID","Manufacturer ID", string.Empty, true, 150, -1),
             new DataSourceRendition("cmco_ManufacturerName","Manufacturer", string.Empty, false,200,2),
-            new DataSourceRendition("cmco_ManufacturerPartNumber","Manufacturer Part Number", string.Empty, false, 200,1, groupName:"Attributes"),
+            new DataSourceRendition("cmco_ManufacturerPartNumber","Manufacturer Part Number", string.Empty, false, 200,1, localNewSubPanelString:"Attributes"),
             new DataSourceRendition("cmco_PartDescription","Description", string.Empty, false, 200,3),
             new DataSourceRendition("cmco_Alias","Manufacturer Aliases", string.Empty, false, 200,-1),
-            new DataSourceRendition("cmco_LifecycleStatus","Lifecycle Status Indicator", string.Empty,false,150, 4, enumKey:EnumerationLibrary.lifecycleEnumVals),
-            new DataSourceRendition("cmco_DatasheetURL","Datasheet URL", string.Empty,false, 200, 5, rendAs: AlnevioUIElements.E_UIType.LINK_BUTTON),
-            new DataSourceRendition("cmco_ComponentPageURL","Detail URL", string.Empty,false, 200,6, rendAs: AlnevioUIElements.E_UIType.LINK_BUTTON),
-            new DataSourceRendition("cmco_ImageURL","Image URL", string.Empty,true, 200, rendAs:AlnevioUIElements.E_UIType.LINK_BUTTON),
-            new DataSourceRendition("cmco_RoHSCompliant","RoHS Compliant", string.Empty,false, 200,7, rendAs:AlnevioUIElements.E_UIType.TICK_CROSS_CHECKBOX),
-            new DataSourceRendition("cmco_Image","Image", string.Empty, false, 200,0, rendAs:AlnevioUIElements.E_UIType.RENDER_IMAGE,notifyEventSub:AtomicObject.SubscribeImageUpdates,groupName:"Images", transferFunc:new QuarkObject.CompositeTransferFunction(CloudManufacturerComponentObject.CalculateComponentImage)),
-            new DataSourceRendition("cmco_Parametrics","Parametric Data", string.Empty, false, 200, 10, rendAs:AlnevioUIElements.E_UIType.UI_GRIDCONTAINER,datagridDescriptor:parametricDataDescriptor, groupName:"Parametric Data"),
-            new DataSourceRendition("cmco_IsEvalKit","Evaluation Kit", string.Empty, true, 200, rendAs: AlnevioUIElements.E_UIType.TICK_CROSS_CHECKBOX),
-            new DataSourceRendition("cmco_ConfidenceRating","Confidence", string.Empty, true, 120, 8, rendAs:AlnevioUIElements.E_UIType.PROGRESS_BAR, rendererParam:15),
-            new DataSourceRendition("cmco_MatchedTypes","Match Type", string.Empty, true, 100,9, transferFunc: new QuarkObject.CompositeTransferFunction(CloudManufacturerComponentObject.CalculateMatchedTypes)),
-            new DataSourceRendition("cmco_Categories","Categories", string.Empty, true, 200)
+            new DataSourceRendition("cmco_LifecycleStatus","Lifecycle Status Indicator", string.Empty,false,150, 4, localExtendedControlData:EnumerationLibrary.lifecycleEnumVals),
+            new DataSourceRendition("cmco_DatasheetURL","Datasheet URL", string.Empty,false, 200, 5, localControlType: AlnevioUIElements.E_UIType.AlnevioUILinkLabel),
+            new DataSourceRendition("cmco_ComponentPageURL","Detail URL", string.Empty,false, 200,6, localControlType: AlnevioUIElements.E_UIType.AlnevioUILinkLabel),
+            new DataSourceRendition("cmco_ImageURL","Image URL", string.Empty,true, 200, -1, localControlType:AlnevioUIElements.E_UIType.AlnevioUILinkLabel),
+            new DataSourceRendition("cmco_RoHSCompliant","RoHS Compliant", string.Empty,false, 200,7, localControlType:AlnevioUIElements.E_UIType.AlnevioUICheckBox),
+            new DataSourceRendition("cmco_Image","Image", string.Empty, false, 200,0, localControlType:AlnevioUIElements.E_UIType.AlnevioUIPictureBox,localExtendedControlData:AtomicObject.SubscribeImageUpdates,localNewSubPanelString:"Images", localCompositeTransferFunction:new QuarkObject.CompositeTransferFunction(CloudManufacturerComponentObject.CalculateComponentImage)),
+            new DataSourceRendition("cmco_Parametrics","Parametric Data", string.Empty, false, 200, 10, localControlType:AlnevioUIElements.E_UIType.AlnevioUIDataGridView,localExtendedControlData:parametricDataDescriptor, localNewSubPanelString:"Parametric Data"),
+            new DataSourceRendition("cmco_IsEvalKit","Evaluation Kit", string.Empty, true, 200, -1, localControlType: AlnevioUIElements.E_UIType.AlnevioUICheckBox),
+            new DataSourceRendition("cmco_ConfidenceRating","Confidence", string.Empty, true, 120, 8, localControlType:AlnevioUIElements.E_UIType.AlnevioUIProgressBarEntity, localExtendedControlData:15),
+            new DataSourceRendition("cmco_MatchedTypes","Match Type", string.Empty, true, 100,9, localCompositeTransferFunction: new QuarkObject.CompositeTransferFunction(CloudManufacturerComponentObject.CalculateMatchedTypes)),
+            new DataSourceRendition("cmco_Categories","Categories", string.Empty, true, 200, -1)
         };
 
         /// <summary>

@@ -4,7 +4,7 @@ using System;
 using System.Drawing;
 using ServiceStack.Service;
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 
 namespace Alnevio.Platform.Cloud
 {
@@ -51,13 +51,9 @@ namespace Alnevio.Platform.Cloud
             // Raw columns that the extra columns or the combined display name already show are
             // hidden from view. Index 5 is given as a bare number, so it will not follow changes
             // to the index enum.
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_manufacturer_part_number].HideFromView();
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_associated_altium_component_vault_references].HideFromView();
+            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.manufacturer_part_number].HideFromView();
             CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[5].HideFromView();
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_normalised_parametric_parameters].HideFromView();
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_footprint].HideFromView();
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_recommended_partner_components].HideFromView();
-            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.cmco_search_node_scopes].HideFromView();
+            CloudManufacturerComponentParametricsObject.dynamicDataSourceRendition[(int)CloudManufacturerComponentObject.index.parametrics].HideFromView();
 
             // Instances created before this call have already copied the old pairs in their
             // constructor; clearing only affects objects constructed afterwards.
@@ -115,7 +111,7 @@ namespace Alnevio.Platform.Cloud
             // MatchFieldColour is applied to it.
             base.ConfigureExtendedProperties();
 
-            base.AddAttributeToComparisonAttributeList((int)CloudManufacturerComponentObject.index.cmco_lifecycle_PK, attributeData[(int)CloudManufacturerComponentObject.index.cmco_lifecycle_PK]);
+            base.AddAttributeToComparisonAttributeList((int)CloudManufacturerComponentObject.index.lifecycle_status, attributeData[(int)CloudManufacturerComponentObject.index.lifecycle_status]);
         }
 
         /// <summary>
@@ -127,7 +123,7 @@ namespace Alnevio.Platform.Cloud
         {
             // Only the lifecycle field gets coded colours. Every other field, a null lifecycle, or
             // an unknown lifecycle key falls back to gray.
-            if (associatedFieldIndex == (int)CloudManufacturerComponentObject.index.cmco_lifecycle_PK)
+            if (associatedFieldIndex == (int)CloudManufacturerComponentObject.index.lifecycle_status)
             {
                 if (LifecyclePK != null)
                 {
@@ -178,7 +174,7 @@ namespace Alnevio.Platform.Cloud
 
                 // The display name cell is computed from name plus part number instead of being
                 // read directly.
-                cloudManufacturerComponentParametricsObject.attributeData[(int)CloudManufacturerComponentObject.index.cmco_default_display_name].compositeTransferFunction = new QuarkObject.CompositeTransferFunction(CombineNameAndPartNumber);
+                cloudManufacturerComponentParametricsObject.attributeData[(int)CloudManufacturerComponentObject.index.manufacturer_name].compositeTransferFunction = new QuarkObject.CompositeTransferFunction(CombineNameAndPartNumber);
 
                 cloudManufacturerComponentParametricsObject.useAsyncImage = co.useAsyncImage;
                 // Only objects that use async images register with the image cache, so the cell
@@ -234,9 +230,9 @@ namespace Alnevio.Platform.Cloud
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // This reads the raw current values to avoid calling this same transfer function
             // again. The output is the name, then a newline, then the part number.
-            sb.Append(associatedAtomicObject.attributeData[(int)CloudManufacturerComponentObject.index.cmco_default_display_name].__current);
+            sb.Append(associatedAtomicObject.attributeData[(int)CloudManufacturerComponentObject.index.manufacturer_name].__current);
             sb.Append(Environment.NewLine);
-            sb.Append(associatedAtomicObject.attributeData[(int)CloudManufacturerComponentObject.index.cmco_manufacturer_part_number].__current);
+            sb.Append(associatedAtomicObject.attributeData[(int)CloudManufacturerComponentObject.index.manufacturer_part_number].__current);
 
             return sb.ToString();
         }

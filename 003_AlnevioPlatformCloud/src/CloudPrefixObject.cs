@@ -4,7 +4,7 @@ using Alnevio.ApiServer.SYMENIA.ClientDto;
 using System.Xml.Serialization;
 using Alnevio.Platform.Resources;
 using Alnevio.Platform.Resources.Properties;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 
 
 

@@ -60,21 +60,21 @@ namespace Alnevio.Platform.Cloud
     };
 
     public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition>()  {    // input for auto generation of column details in Shared Platform
-        new DataSourceRendition("cpao_ManufacturerComponentID", "Manufacturer Component ID", string.Empty, true, 150),
-        new DataSourceRendition("cpao_ManufacturerName", "Manufacturer", string.Empty, true, 200),
-        new DataSourceRendition("cpao_ManufacturerPartNumber", "Manufacturer Part Number", string.Empty, true, 200),
-        new DataSourceRendition("cpao_SupplierComponentID", "Supplier Component ID", string.Empty, true, 150),
-        new DataSourceRendition("cpao_SupplierName", "Supplier", string.Empty, false, 200, 1, AlnevioUIElements.E_UIType.Enumeration, propertyGridCategory: "Attributes", enumKeyValues: EnumerationLibrary.cloudSupplierEnumVals),
-        new DataSourceRendition("cpao_SupplierPartNumber", "Part Number", string.Empty, false, 200, rendererDisplayOrdering: 2),
-        new DataSourceRendition("cpao_IsAuthorised", "Auth", string.Empty, false, 80, 3, AlnevioUIElements.E_UIType.CheckBox),
-        new DataSourceRendition("cpao_StockLocation", "Location", string.Empty, false, 100, rendererDisplayOrdering: 4),
-        new DataSourceRendition("cpao_StockQuantity", "Stock", string.Empty, false, 100, rendererDisplayOrdering: 5, enumKeyValues: stockKeys),
-        new DataSourceRendition("cpao_PriceBreak1", "1", string.Empty, false, 80, rendererDisplayOrdering: 6),
-        new DataSourceRendition("cpao_PriceBreak10", "10", string.Empty, false, 80, rendererDisplayOrdering: 7),
-        new DataSourceRendition("cpao_PriceBreak50", "50", string.Empty, false, 80, rendererDisplayOrdering: 8),
-        new DataSourceRendition("cpao_PriceBreak100", "100", string.Empty, false, 80, rendererDisplayOrdering: 9),
-        new DataSourceRendition("cpao_PriceBreak1000", "1000", string.Empty, false, 80, rendererDisplayOrdering: 10),
-        new DataSourceRendition("cpao_PriceBreak10000", "10000", string.Empty, false, 80, rendererDisplayOrdering: 11),
+        new DataSourceRendition("cpao_ManufacturerComponentID", "Manufacturer Component ID", string.Empty, true, 150, -1),
+        new DataSourceRendition("cpao_ManufacturerName", "Manufacturer", string.Empty, true, 200, -1),
+        new DataSourceRendition("cpao_ManufacturerPartNumber", "Manufacturer Part Number", string.Empty, true, 200, -1),
+        new DataSourceRendition("cpao_SupplierComponentID", "Supplier Component ID", string.Empty, true, 150, -1),
+        new DataSourceRendition("cpao_SupplierName", "Supplier", string.Empty, false, 200, 1, AlnevioUIElements.E_UIType.AlnevioUIComboBox, localNewSubPanelString: "Attributes", localExtendedControlData: EnumerationLibrary.cloudSupplierEnumVals),
+        new DataSourceRendition("cpao_SupplierPartNumber", "Part Number", string.Empty, false, 200, 2),
+        new DataSourceRendition("cpao_IsAuthorised", "Auth", string.Empty, false, 80, 3, AlnevioUIElements.E_UIType.AlnevioUICheckBox),
+        new DataSourceRendition("cpao_StockLocation", "Location", string.Empty, false, 100, 4),
+        new DataSourceRendition("cpao_StockQuantity", "Stock", string.Empty, false, 100, 5, localExtendedControlData: stockKeys),
+        new DataSourceRendition("cpao_PriceBreak1", "1", string.Empty, false, 80, 6),
+        new DataSourceRendition("cpao_PriceBreak10", "10", string.Empty, false, 80, 7),
+        new DataSourceRendition("cpao_PriceBreak50", "50", string.Empty, false, 80, 8),
+        new DataSourceRendition("cpao_PriceBreak100", "100", string.Empty, false, 80, 9),
+        new DataSourceRendition("cpao_PriceBreak1000", "1000", string.Empty, false, 80, 10),
+        new DataSourceRendition("cpao_PriceBreak10000", "10000", string.Empty, false, 80, 11),
       };
 
     public static readonly List<DataSourceValidator> dataSourceValidator = new List<DataSourceValidator>() {

@@ -5,7 +5,7 @@ using ServiceStack.ServiceClient.Web;
 
 using Alnevio.Platform.Resources;
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
 using Alnevio.ApiServer.SYMENIA.LanteTix;
 
@@ -224,21 +224,21 @@ namespace Alnevio.Platform.Cloud
 		public static readonly List< DataSourceRendition > dataSourceRendition = new List< DataSourceRendition > ( ) {
 			
 			new DataSourceRendition( "ManufacturerComponentID", "Manufacturer Component ID", string.Empty, true, 150, -1 ),
-			new DataSourceRendition( "ManufacturerName", "Manufacturer", string.Empty, false, 200, 1, E_UIType.TextBox, null, "Attributes" ),
+			new DataSourceRendition( "ManufacturerName", "Manufacturer", string.Empty, false, 200, 1, E_UIType.AlnevioUITextBox, null, "Attributes" ),
 			new DataSourceRendition( "ManufacturerPartNumber", "Manufacturer Part Number", string.Empty, false, 200, 2 ),
 			
 			new DataSourceRendition( "SupplierComponentID", "Supplier Component ID", string.Empty, true, 150, -1 ),
 			new DataSourceRendition( "SupplierName", "Supplier", string.Empty, false, 200, 3 ),
 			new DataSourceRendition( "SupplierPartNumber", "Supplier Part Number", string.Empty, false, 200, 5 ),
 			new DataSourceRendition( "LifecycleStatus", "Lifecycle Status Indicator", string.Empty, true, 200, 6 ),
-			new DataSourceRendition( "DatasheetURL", "Datasheet URL", string.Empty, false, 200, 8, E_UIType.WebLink ),
-			new DataSourceRendition( "DetailURL", "Detail URL", string.Empty, false, 200, 9, E_UIType.WebLink ),
+			new DataSourceRendition( "DatasheetURL", "Datasheet URL", string.Empty, false, 200, 8, E_UIType.AlnevioUILinkLabel ),
+			new DataSourceRendition( "DetailURL", "Detail URL", string.Empty, false, 200, 9, E_UIType.AlnevioUILinkLabel ),
 			new DataSourceRendition( "Alias", "Alias", string.Empty, true, 200, 4 ),
-			new DataSourceRendition( "IsAuthorised", "Is Authorised", string.Empty, false, 200, 10, E_UIType.CheckBox ),
-			new DataSourceRendition( "RealTimeDataSupported", "Real Time Data Supported", string.Empty, false, 200, -1, E_UIType.CheckBox ),
-			new DataSourceRendition( "RealTimePrice", "Real Time Price", string.Empty, false, 200, 11, E_UIType.RealTimeDataGridView, realTimePriceDescriptor, "Real Time Price" ),
-			new DataSourceRendition( "RealTimeStock", "Real Time Stock", string.Empty, false, 200, 12, E_UIType.RealTimeDataGridView, realTimeStockDescriptor, "Real Time Stock" ), 
-			new DataSourceRendition( "Image", "Image", string.Empty, false, 200, 0, E_UIType.Image, null, "Images" )
+			new DataSourceRendition( "IsAuthorised", "Is Authorised", string.Empty, false, 200, 10, E_UIType.AlnevioUICheckBox ),
+			new DataSourceRendition( "RealTimeDataSupported", "Real Time Data Supported", string.Empty, false, 200, -1, E_UIType.AlnevioUICheckBox ),
+			new DataSourceRendition( "RealTimePrice", "Real Time Price", string.Empty, false, 200, 11, E_UIType.AlnevioUIAsyncDataGridView, realTimePriceDescriptor, "Real Time Price" ),
+			new DataSourceRendition( "RealTimeStock", "Real Time Stock", string.Empty, false, 200, 12, E_UIType.AlnevioUIAsyncDataGridView, realTimeStockDescriptor, "Real Time Stock" ), 
+			new DataSourceRendition( "Image", "Image", string.Empty, false, 200, 0, E_UIType.AlnevioUIPictureBox, null, "Images" )
 		};
 		
 		#region DataSrouceValidators

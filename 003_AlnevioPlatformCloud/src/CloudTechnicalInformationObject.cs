@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using Alnevio.Platform.Resources;
 
 using Alnevio.ApiServer.SYMENIA.ClientDto;
@@ -74,9 +74,9 @@ namespace Alnevio.Platform.Cloud
 		/// counterpart at the same position.
 		/// </summary>
 		public static readonly List< DataSourceRendition > dataSourceRendition = new List< DataSourceRendition > ( ) {
-			new DataSourceRendition( "ctio_Image", "Image", string.Empty, false, 200, 0, E_UIType.Image, null, "Images" ),
+			new DataSourceRendition( "ctio_Image", "Image", string.Empty, false, 200, 0, E_UIType.AlnevioUIPictureBox, null, "Images" ),
 			new DataSourceRendition( "ctio_ComponentID", "Component ID", string.Empty, true, 150, -1 ),
-			new DataSourceRendition( "ctio_Parametrics", "Parametric Data", string.Empty, false, 200, 1, E_UIType.DataGridView, parametricDataDescriptor, "Parametric Data" ),
+			new DataSourceRendition( "ctio_Parametrics", "Parametric Data", string.Empty, false, 200, 1, E_UIType.AlnevioUIDataGridView, parametricDataDescriptor, "Parametric Data" ),
 		};
 		
 		public static readonly List< DataSourceValidator > dataSourceValidator = new List< DataSourceValidator>( ) {

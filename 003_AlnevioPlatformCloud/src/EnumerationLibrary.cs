@@ -46,6 +46,17 @@ namespace Alnevio.Platform.Cloud
         };
 
         /// <summary>
+        /// Part search match types (keys of matchTypeDescriptors) by strength: an exact part number, a part number
+        /// prefix, a parameter (value/unit) match.
+        /// </summary>
+        public enum CloudQueryMatchTypeIndex
+        {
+            Exact_Match = 1,
+            Probably_Match = 2,
+            Parameter_Match = 4
+        }
+
+        /// <summary>
         /// The <see cref="ComponentLifecycleEnum"/> is 1..5
         /// </summary>
         private static Dictionary<long, EnumerationObject> lifecycleEnumeration = new Dictionary<long, EnumerationObject>()
@@ -265,7 +276,7 @@ namespace Alnevio.Platform.Cloud
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.ENUMERATION_INIT_FAIL, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_INITIALISING_FROM_CLOUD, associatedException = e });
             }
 
             return cloudInitSuccess;

@@ -100,7 +100,7 @@ namespace Alnevio.Platform.Cloud
             List<long> favourites = new List<long>();
             try
             {
-                List<UDSEntry> favouriteEntries = apiLibrary.GetUDSEntriesByCondition(favouriteListName, UDSCategory.UserPartsPrivate);
+                List<UDSEntry> favouriteEntries = apiLibrary.GetUDSEntriesByCondition(favouriteListName, UDSCategory.FAVORITE_COMPONENTS);
 
                 foreach (UDSEntry udsEntry in favouriteEntries)
                 {
@@ -129,7 +129,7 @@ namespace Alnevio.Platform.Cloud
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.NO_FAVOURITES_LOAD, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_ALL_FAVOURITES, associatedException = e });
             }
 
             // If an exception is caught, this is whatever was parsed so far, possibly empty, and
@@ -145,7 +145,7 @@ namespace Alnevio.Platform.Cloud
         {
             try
             {
-                List<UDSEntry> favouriteEntries = apiLibrary.GetUDSEntriesByCondition(favouriteListName, UDSCategory.UserPartsPrivate);
+                List<UDSEntry> favouriteEntries = apiLibrary.GetUDSEntriesByCondition(favouriteListName, UDSCategory.FAVORITE_COMPONENTS);
                 // Matches on the id's text form. If several entries hold the same id, only the
                 // first is deleted.
                 if (favouriteEntries.Any(x => x.DataContent == manufacturerComponentID.ToString()))
@@ -153,7 +153,7 @@ namespace Alnevio.Platform.Cloud
                     UDSResultCode? udsResultCode = apiLibrary.DeleteUDSEntryByGuid(favouriteEntries.Find(x => x.DataContent == manufacturerComponentID.ToString()).GUID);
                     if (udsResultCode.HasValue)
                     {
-                        if (udsResultCode == UDSResultCode.UDS_Succeed)
+                        if (udsResultCode == UDSResultCode.SUCCESS)
                         {
                             // The list is reloaded only when the service reports success.
                             GetAllFavourites(true, favouriteListName);
@@ -163,7 +163,7 @@ namespace Alnevio.Platform.Cloud
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.NO_FAVOURITES_DELETE, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_DELETING_FAVOURITE, associatedException = e });
             }
 
         }
@@ -180,7 +180,7 @@ namespace Alnevio.Platform.Cloud
             {
                 UDSEntry favouriteEntry = new UDSEntry
                 {
-                    CategoryId = (int)ApiServer.SYMENIA.LanteTix.Entity.UDSCategory.UserPartsPrivate,
+                    CategoryId = (int)ApiServer.SYMENIA.LanteTix.Entity.UDSCategory.FAVORITE_COMPONENTS,
                     DataTypeId = (int)AlnevioLibraryType.Alnevio,
                     DataName = favouriteListName,
                     DataContent = manufacturerComponentID.ToString(),
@@ -188,14 +188,14 @@ namespace Alnevio.Platform.Cloud
                 };
 
                 UDSResultCode? udsResultCode = apiLibrary.CreateUDSEntry(favouriteEntry);
-                if (udsResultCode.HasValue && udsResultCode.Value == UDSResultCode.UDS_Succeed)
+                if (udsResultCode.HasValue && udsResultCode.Value == UDSResultCode.SUCCESS)
                 {
                     GetAllFavourites(true, favouriteListName);
                 }
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.NO_FAVOURITES_CREATE, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_FAVOURITE, associatedException = e });
             }
         }
 

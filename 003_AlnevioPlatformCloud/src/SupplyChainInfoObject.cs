@@ -3,7 +3,6 @@ using System.Linq;
 using Alnevio.Platform.Core;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
 using System.Xml.Serialization;
-using Alnevio.Platform.UI;
 using System.Drawing;
 
 namespace Alnevio.Platform.Cloud
@@ -42,22 +41,22 @@ namespace Alnevio.Platform.Cloud
         /// </summary>
         public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition>
         {
-            new DataSourceRendition("qio_SupplierName", "Supplier Name"),
-            new DataSourceRendition("qio_PartNumber", "Part Number"),
-            new DataSourceRendition("qio_Currency", "Currency", transferFunction_:CalculateCurrency),
-            new DataSourceRendition("qio_NormalisedCurrency", "Normalised Currency", transferFunction_:CalculateNormalisedCurrency),
-            new DataSourceRendition("qio_MinimumOrderQuantity", "Minimum Order Quantity"),
-            new DataSourceRendition("qio_LeadTime", "Lead Time"),
-            new DataSourceRendition("qio_PricingObjects", "Pricing Objects"),
-            new DataSourceRendition("qio_StockObjects", "Stock Objects"),
-            new DataSourceRendition("qio_TotalPrice", "Total Price", transferFunction_:CalculateTotalPrice), 
-            new DataSourceRendition("qio_NormalisedTotalPrice", "Normalised Total Price", transferFunction_:CalculateNormalisedTotalPrice),
-            new DataSourceRendition("qio_UnitPrice", "Unit Price", transferFunction_:CalculateUnitPrice),
-            new DataSourceRendition("qio_NormalisedUnitPrice", "Normalised Unit Price", transferFunction_:CalculateNormalisedUnitPrice),
-            new DataSourceRendition("qio_OrderQuantity", "Order Quantity", transferFunction_:CalculateOrderQuantity),
-            new DataSourceRendition("qio_StockQuantity", "Stock Quantity", transferFunction_:CalculateStockQuantity),
-            new DataSourceRendition("qio_Active", "Active"),
-            new DataSourceRendition("qio_SupplierURL", "Supplier URL"),
+            new DataSourceRendition("qio_SupplierName", "Supplier Name", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_PartNumber", "Part Number", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_Currency", "Currency", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateCurrency),
+            new DataSourceRendition("qio_NormalisedCurrency", "Normalised Currency", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateNormalisedCurrency),
+            new DataSourceRendition("qio_MinimumOrderQuantity", "Minimum Order Quantity", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_LeadTime", "Lead Time", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_PricingObjects", "Pricing Objects", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_StockObjects", "Stock Objects", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_TotalPrice", "Total Price", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateTotalPrice), 
+            new DataSourceRendition("qio_NormalisedTotalPrice", "Normalised Total Price", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateNormalisedTotalPrice),
+            new DataSourceRendition("qio_UnitPrice", "Unit Price", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateUnitPrice),
+            new DataSourceRendition("qio_NormalisedUnitPrice", "Normalised Unit Price", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateNormalisedUnitPrice),
+            new DataSourceRendition("qio_OrderQuantity", "Order Quantity", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateOrderQuantity),
+            new DataSourceRendition("qio_StockQuantity", "Stock Quantity", string.Empty, false, 100, -1, localCompositeTransferFunction:CalculateStockQuantity),
+            new DataSourceRendition("qio_Active", "Active", string.Empty, false, 100, -1),
+            new DataSourceRendition("qio_SupplierURL", "Supplier URL", string.Empty, false, 100, -1),
         };
 
         /// <summary>
@@ -66,22 +65,22 @@ namespace Alnevio.Platform.Cloud
         /// </summary>
         public static readonly List<DataSourceValidator> dataSourceValidator = new List<DataSourceValidator>
         {
-            new DataSourceValidator(attributeName_:"qio_SupplierName", attributeDotNetType_:typeof(string), minimumValue_:1, maximumValue_:255, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true), 
-            new DataSourceValidator(attributeName_:"qio_PartNumber", attributeDotNetType_:typeof(string), minimumValue_:1, maximumValue_:255, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true), 
-            new DataSourceValidator(attributeName_:"qio_Currency", attributeDotNetType_:typeof(string), minimumValue_:3, maximumValue_:3, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true), 
-            new DataSourceValidator(attributeName_:"qio_NormalisedCurrency", attributeDotNetType_:typeof(string), minimumValue_:3, maximumValue_:3, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true), 
-            new DataSourceValidator(attributeName_:"qio_MinimumOrderQuantity", attributeDotNetType_:typeof(int), minimumValue_:int.MinValue, maximumValue_:int.MaxValue, defaultValue_:0, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_LeadTime", attributeDotNetType_:typeof(string), minimumValue_:0, maximumValue_:255, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_PricingObjects", attributeDotNetType_:typeof(List<PriceObject>), minimumValue_:null, maximumValue_:null, defaultValue_:null, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_StockObjects", attributeDotNetType_:typeof(List<StockObject>), minimumValue_:null, maximumValue_:null, defaultValue_:null, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_TotalPrice", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_NormalisedTotalPrice", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_UnitPrice", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_NormalisedUnitPrice", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_OrderQuantity", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_StockQuantity", attributeDotNetType_:typeof(decimal), minimumValue_:0, maximumValue_:decimal.MaxValue, defaultValue_:0.0m, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_Active", attributeDotNetType_:typeof(bool), minimumValue_:null, maximumValue_:null, defaultValue_:false, allowNullValue_:false, assignDefaultValueOnViolation_:true),
-            new DataSourceValidator(attributeName_:"qio_SupplierURL", attributeDotNetType_:typeof(string), minimumValue_:0, maximumValue_:5000, defaultValue_:string.Empty, allowNullValue_:false, assignDefaultValueOnViolation_:true),
+            new DataSourceValidator(localAttributeName:"qio_SupplierName", localDataType:typeof(string), localMinValue:1, localMaxValue:255, localDefaultValue:string.Empty, localIsMandatory:true), 
+            new DataSourceValidator(localAttributeName:"qio_PartNumber", localDataType:typeof(string), localMinValue:1, localMaxValue:255, localDefaultValue:string.Empty, localIsMandatory:true), 
+            new DataSourceValidator(localAttributeName:"qio_Currency", localDataType:typeof(string), localMinValue:3, localMaxValue:3, localDefaultValue:string.Empty, localIsMandatory:true), 
+            new DataSourceValidator(localAttributeName:"qio_NormalisedCurrency", localDataType:typeof(string), localMinValue:3, localMaxValue:3, localDefaultValue:string.Empty, localIsMandatory:true), 
+            new DataSourceValidator(localAttributeName:"qio_MinimumOrderQuantity", localDataType:typeof(int), localMinValue:int.MinValue, localMaxValue:int.MaxValue, localDefaultValue:0, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_LeadTime", localDataType:typeof(string), localMinValue:0, localMaxValue:255, localDefaultValue:string.Empty, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_PricingObjects", localDataType:typeof(List<PriceObject>), localMinValue:null, localMaxValue:null, localDefaultValue:null, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_StockObjects", localDataType:typeof(List<StockObject>), localMinValue:null, localMaxValue:null, localDefaultValue:null, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_TotalPrice", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_NormalisedTotalPrice", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_UnitPrice", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_NormalisedUnitPrice", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_OrderQuantity", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_StockQuantity", localDataType:typeof(decimal), localMinValue:0, localMaxValue:decimal.MaxValue, localDefaultValue:0.0m, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_Active", localDataType:typeof(bool), localMinValue:null, localMaxValue:null, localDefaultValue:false, localIsMandatory:true),
+            new DataSourceValidator(localAttributeName:"qio_SupplierURL", localDataType:typeof(string), localMinValue:0, localMaxValue:5000, localDefaultValue:string.Empty, localIsMandatory:true),
         };
 
         public SupplyChainInfoObject() : base(dataSourceValidator, dataSourceRendition) { }

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 #endregion
 
 namespace Alnevio.Platform.Cloud
@@ -82,7 +82,7 @@ namespace Alnevio.Platform.Cloud
 				false,
 				-80,
 				2,
-                E_UIType.TextBox),
+                E_UIType.AlnevioUITextBox),
 			new DataSourceRendition(
                  "scoo_BatchQuantity" , 			
 				"Batch",
@@ -90,7 +90,7 @@ namespace Alnevio.Platform.Cloud
 				false,
 				-80,
                 -1,
-                E_UIType.TextBox),
+                E_UIType.AlnevioUITextBox),
 			new DataSourceRendition(
                  "scoo_TotalQuantity" , 			
 				"Total",
@@ -98,7 +98,7 @@ namespace Alnevio.Platform.Cloud
 				false,
 				-80,
 				3,
-                E_UIType.TextBox, 
+                E_UIType.AlnevioUITextBox, 
                 null, 
                 null, 
                 null, 
@@ -110,7 +110,7 @@ namespace Alnevio.Platform.Cloud
 				false,
 				-80,
 				6,
-                E_UIType.TextBox, 
+                E_UIType.AlnevioUITextBox, 
                 residualLevelThresholds)
         };
 
@@ -304,7 +304,7 @@ namespace Alnevio.Platform.Cloud
                                 false,
                                 180,
                                 ++maxDefaultColumnPosition,
-                                E_UIType.PurchaseDetails),
+                                E_UIType.AlnevioUIPurchaseDetailsEntity),
                             new DataSourceValidator(supplierNamesWithKey.Key, typeof(AlnevioUIPurchaseDetailsEntity)));
                     }
                 }
@@ -328,7 +328,7 @@ namespace Alnevio.Platform.Cloud
                                 false,
                                 180,
                                 ++maxDefaultColumnPosition,
-                                E_UIType.PurchaseDetails),
+                                E_UIType.AlnevioUIPurchaseDetailsEntity),
                             new DataSourceValidator(SUPPLY_CHAIN_PARAM_PREFIX + additionalDataSourceCount, typeof(AlnevioUIPurchaseDetailsEntity)));
 
                         // Advanced only when a column was actually added, so skipped duplicates do

@@ -55,7 +55,7 @@ namespace Alnevio.Platform.Cloud
          }
          catch (Exception e)
          {
-            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.SemaphoreReleaseFailed, associatedException = e, associatedValue = stackTrace });
+            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_RELEASING_SEMAPHORE, associatedException = e, associatedValue = stackTrace });
          }
       }
 
@@ -96,7 +96,7 @@ namespace Alnevio.Platform.Cloud
          }
          catch (Exception e)
          {
-            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.MutexReleaseFailed, associatedException = e });
+            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_RELEASING_MUTEX, associatedException = e });
          }
       }
       #endregion
@@ -125,7 +125,7 @@ namespace Alnevio.Platform.Cloud
          }
          catch (Exception e)
          {
-            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.MethodInvokerWaitAndUpdateFailed, associatedException = e });
+            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_METHOD_INVOKE_WAIT_AND_UPDATE, associatedException = e });
          }
       }
       #endregion
