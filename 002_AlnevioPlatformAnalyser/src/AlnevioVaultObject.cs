@@ -101,14 +101,14 @@ namespace Alnevio.Platform.Analyser {
         /// </summary>
         public static readonly List<DataSourceRendition> 	     dataSourceRendition
 			                                                        = new List<DataSourceRendition> {
-			    new DataSourceRendition("cvo_VaultGUID"		            , "Vault GUID"              , String.Empty	                        ,isReadOnly: true   , width: 150 , displayOrder: -1 ),
-			    new DataSourceRendition("cvo_ItemGUID"		            , "Item GUID"               , String.Empty	                        ,isReadOnly: true   , width: 150 , displayOrder: -1 ),
-			    new DataSourceRendition("cvo_RevisionGUID"	            , "Revision GUID"           , String.Empty	                        ,isReadOnly: true   , width: 150 , displayOrder: -1 ),
-			    new DataSourceRendition("cvo_ItemHRID"		            , "Item HRID"               , String.Empty	                        ,isReadOnly: false  , width: 250 , displayOrder: 1 	),
-			    new DataSourceRendition("cvo_MatchType"		            , "Match Type"              , String.Empty	                        ,isReadOnly: false  , width: 250 , displayOrder: 2  , quarkValueFunc : new QuarkObject.CompositeTransferFunction(CalculateMatchedTypes)	),
-			    new DataSourceRendition("cvo_ActionType"	            , "Action"                  , String.Empty	                        ,isReadOnly: false  , width: 250 , displayOrder: 3  , quarkValueFunc : new QuarkObject.CompositeTransferFunction(CalculateActionTypes)	),
-                new DataSourceRendition("cvo_LibraryFile"               , "Library File"            , String.Empty                          ,isReadOnly: true   , width: 250 , displayOrder: 5  ),
-			    new DataSourceRendition("cvo_LibraryFileHash"   	    , "Library File Hash"       , String.Empty	                        ,isReadOnly: true   , width: 250 , displayOrder: 6  )
+			    new DataSourceRendition("cvo_VaultGUID"		            , "Vault GUID"              , String.Empty	                        ,localIsNormallyHidden: true   , localDefaultMinColumnWidth: 150 , localDefaultFieldPosition: -1 ),
+			    new DataSourceRendition("cvo_ItemGUID"		            , "Item GUID"               , String.Empty	                        ,localIsNormallyHidden: true   , localDefaultMinColumnWidth: 150 , localDefaultFieldPosition: -1 ),
+			    new DataSourceRendition("cvo_RevisionGUID"	            , "Revision GUID"           , String.Empty	                        ,localIsNormallyHidden: true   , localDefaultMinColumnWidth: 150 , localDefaultFieldPosition: -1 ),
+			    new DataSourceRendition("cvo_ItemHRID"		            , "Item HRID"               , String.Empty	                        ,localIsNormallyHidden: false  , localDefaultMinColumnWidth: 250 , localDefaultFieldPosition: 1 	),
+			    new DataSourceRendition("cvo_MatchType"		            , "Match Type"              , String.Empty	                        ,localIsNormallyHidden: false  , localDefaultMinColumnWidth: 250 , localDefaultFieldPosition: 2  , localCompositeTransferFunction : new QuarkObject.CompositeTransferFunction(CalculateMatchedTypes)	),
+			    new DataSourceRendition("cvo_ActionType"	            , "Action"                  , String.Empty	                        ,localIsNormallyHidden: false  , localDefaultMinColumnWidth: 250 , localDefaultFieldPosition: 3  , localCompositeTransferFunction : new QuarkObject.CompositeTransferFunction(CalculateActionTypes)	),
+                new DataSourceRendition("cvo_LibraryFile"               , "Library File"            , String.Empty                          ,localIsNormallyHidden: true   , localDefaultMinColumnWidth: 250 , localDefaultFieldPosition: 5  ),
+			    new DataSourceRendition("cvo_LibraryFileHash"   	    , "Library File Hash"       , String.Empty	                        ,localIsNormallyHidden: true   , localDefaultMinColumnWidth: 250 , localDefaultFieldPosition: 6  )
 			};
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace Alnevio.Platform.Analyser
         {
             // Applies only to requests sent after this call; the default is ValuePackageMatch, and
             // nothing here switches back to it.
-            matchLevel = MatchLevel.CellMatch;
+            matchLevel = MatchLevel.Cell;
         }
 
         #endregion
@@ -177,7 +177,7 @@ namespace Alnevio.Platform.Analyser
             // This may log in again as a side effect, since GetApiClient rebuilds the client when
             // the credentials returned by the delegates have changed. ConfigureDependencies must
             // have run first or the delegate calls throw, which the callers catch and report.
-            return GetApiClient(BOM_ANALYSER_URL, getUsername(), getPassword()) != null;
+            return GetApiClient(string.IsNullOrEmpty(BOMAnalyserAddress) ? BOM_ANALYSER_URL : BOMAnalyserAddress, getUsername(), getPassword()) != null;
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.ALTIUM_ANALYZER_POST_BOM_FAILED,
+                    exceptionCode = ExceptionCode.EXCEPTION_SENDING_TO_CLOUD_FOR_ANALYSIS,
                     associatedException = ex
                 });
             }
@@ -264,7 +264,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.ALTIUM_ANALYZER_GET_BOM_FAILED,
+                    exceptionCode = ExceptionCode.EXCEPTION_GETTING_ANALYSIS_RESULTS_FROM_CLOUD,
                     associatedException = ex
                 });
             }
@@ -300,7 +300,7 @@ namespace Alnevio.Platform.Analyser
                             // A stored credential for this proxy and service address, when it has
                             // a user name, replaces the default Windows credentials set just
                             // above.
-                            CredentialManagement.Credential credentialsConfigured = CredentialLibrary.FindCred(proxy, BOM_ANALYSER_URL);
+                            CredentialManagement.Credential credentialsConfigured = CredentialLibrary.FindCred(proxy, baseUri);
                             if (credentialsConfigured != null && !string.IsNullOrEmpty(credentialsConfigured.Username))
                             {
                                 proxy.Credentials = new NetworkCredential(credentialsConfigured.Username, credentialsConfigured.Password);
@@ -326,7 +326,7 @@ namespace Alnevio.Platform.Analyser
                     GetLastError = string.Join("\n", new string[] { ex.Message });
                     ExceptionHandler.ReportSoftException(new ExceptionData
                     {
-                        exceptionCode = ExceptionCode.ALTIUM_ANALYZER_OPEN_CLIENT_FAILED,
+                        exceptionCode = ExceptionCode.EXCEPTION_GETTING_ANALYSER_API_CLIENT,
                         associatedException = ex
                     });
                 }
@@ -341,6 +341,11 @@ namespace Alnevio.Platform.Analyser
         /// Base address of the BOM analyser service.
         /// </summary>
         private const string BOM_ANALYSER_URL = "https://bom-service.example/bom-analyzer/api";
+        /// <summary>
+        /// Address of the BOM analyser service, a setting handed over by the application; when empty,
+        /// BOM_ANALYSER_URL is used.
+        /// </summary>
+        public static string BOMAnalyserAddress { get; set; } = string.Empty;
         /// <summary>
         /// Authenticated client used for calls to the analyser service.
         /// </summary>
@@ -376,7 +381,7 @@ namespace Alnevio.Platform.Analyser
         /// <summary>
         /// Required MatchLevel set
         /// </summary>
-        private MatchLevel matchLevel = MatchLevel.ValuePackageMatch;
+        private MatchLevel matchLevel = MatchLevel.Column;
         #endregion
     }
 }

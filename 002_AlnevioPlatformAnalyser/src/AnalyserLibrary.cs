@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
 using Alnevio.Platform.Cloud;
-using Alnevio.Platform.Cloud.CloudAPIInterface;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.Resources;
 using Alnevio.WebServer.SYMENIA.LanteTix.Analyse;
-using Manufacturer = Alnevio.Platform.Cloud.CloudAPIInterface.Manufacturer;
 using PriceBreak = Alnevio.WebServer.SYMENIA.LanteTix.Analyse.PriceBreak;
 
 namespace Alnevio.Platform.Analyser
@@ -130,7 +128,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryMarkupWithAnalysisModel,
+                    exceptionCode = ExceptionCode.EXCEPTION_MARKUP_MODEL_WITH_ANALYSIS_RESULTS,
                     associatedException = ex
                 });
             }
@@ -165,7 +163,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryMarkupWithOmittedAnalysisComponents,
+                    exceptionCode = ExceptionCode.EXCEPTION_MARKUP_MODEL_WITH_OMITTED_COMPONENTS,
                     associatedException = ex
                 });
             }
@@ -202,7 +200,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryCheckForAlnevioIDsOnSelectedManufacturerComponents,
+                    exceptionCode = ExceptionCode.EXCEPTION_CHECKING_ALNEVIO_IDS_ON_MANUFACTURER_COMPONENTS,
                     associatedException = ex
                 });
             }
@@ -317,7 +315,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryGetCompleteDataForSelectedManufacturerComponents,
+                    exceptionCode = ExceptionCode.EXCEPTION_GET_COMPLETE_COMPONENT_DATA,
                     associatedException = ex
                 });
             }
@@ -357,7 +355,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibrarySelectManufacturerComponentGetCompleteData,
+                    exceptionCode = ExceptionCode.EXCEPTION_GET_SELECTED_MANUFACTURER_COMPONENT_DATA,
                     associatedException = ex
                 });
             }
@@ -460,7 +458,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryGetSupplyChainDataForManufacturerComponents,
+                    exceptionCode = ExceptionCode.EXCEPTION_GET_SUPPLY_CHAIN_DATA_FOR_MANUFACTURER_COMPONENTS,
                     associatedException = ex
                 });
             }
@@ -533,7 +531,7 @@ namespace Alnevio.Platform.Analyser
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData
                 {
-                    exceptionCode = ExceptionCode.AnalyserLibraryGetCompleteDataForSuggestedManufacturerComponents,
+                    exceptionCode = ExceptionCode.EXCEPTION_GET_COMPLETE_DATA_FOR_SUGGESTED_COMPONENTS,
                     associatedException = ex
                 });
             }

@@ -83,14 +83,14 @@ namespace Alnevio.Platform.Analyser
 		/// uses -1. Entries line up with the validators through the shared "anso_" names.
 		/// </summary>
 		public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition>() {
-				new DataSourceRendition("anso_LifecycleSummary","Lifecycle Summary",string.Empty, false, 200, 3, AlnevioUIElements.E_UIType.UIType_PieChartByCategory, chartPopulateInstruction, "Lifecycle Summary", null, null, false),
-				new DataSourceRendition("anso_SupplierSourceSummary","Supplier Source Summary",string.Empty, false, 200, 2, AlnevioUIElements.E_UIType.UIType_PieChartByCategory, chartPopulateInstruction, "Supplier Source Summary", null, null, false),
-				new DataSourceRendition("anso_SingleProductVsQuantity","Unit Cost vs. Quantity",string.Empty, false, 200, 1, AlnevioUIElements.E_UIType.UIType_BarChartHorizontal, chartPopulateInstruction, "Cost Estimate", null, null, false),
-                new DataSourceRendition("anso_UnitCost","Unit Cost",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.UIType_AttributeEditText_CostPerItem, null, null, null, null, false),
-                new DataSourceRendition("anso_TotalCost","Total Cost",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.UIType_AttributeEditText_CostPerItem, null, null, null, null, false),
-                new DataSourceRendition("anso_Coverage","Coverage",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.UIType_AttributeEditText_CostPerItem , null, null, null, null, false),
-				new DataSourceRendition("anso_UniqueComponents","Unique Components",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.UIType_AttributeEditText_CostPerItem, null, null, null, null, false),
-				new DataSourceRendition("anso_TotalComponents","Total Components",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.UIType_AttributeEditText_CostPerItem, null, null, null, null, false)
+				new DataSourceRendition("anso_LifecycleSummary","Lifecycle Summary",string.Empty, false, 200, 3, AlnevioUIElements.E_UIType.AlnevioUIPieChart, chartPopulateInstruction, "Lifecycle Summary", null, null, false),
+				new DataSourceRendition("anso_SupplierSourceSummary","Supplier Source Summary",string.Empty, false, 200, 2, AlnevioUIElements.E_UIType.AlnevioUIPieChart, chartPopulateInstruction, "Supplier Source Summary", null, null, false),
+				new DataSourceRendition("anso_SingleProductVsQuantity","Unit Cost vs. Quantity",string.Empty, false, 200, 1, AlnevioUIElements.E_UIType.AlnevioUIBarChart, chartPopulateInstruction, "Cost Estimate", null, null, false),
+                new DataSourceRendition("anso_UnitCost","Unit Cost",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.AlnevioUITextBox, null, null, null, null, false),
+                new DataSourceRendition("anso_TotalCost","Total Cost",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.AlnevioUITextBox, null, null, null, null, false),
+                new DataSourceRendition("anso_Coverage","Coverage",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.AlnevioUITextBox , null, null, null, null, false),
+				new DataSourceRendition("anso_UniqueComponents","Unique Components",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.AlnevioUITextBox, null, null, null, null, false),
+				new DataSourceRendition("anso_TotalComponents","Total Components",string.Empty, true, 100, -1, AlnevioUIElements.E_UIType.AlnevioUITextBox, null, null, null, null, false)
 				};
 		/// <summary>
 		/// Entries follow the order of the index enum. The three chart entries are optional with no

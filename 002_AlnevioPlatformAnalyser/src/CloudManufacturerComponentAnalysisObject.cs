@@ -215,7 +215,7 @@ namespace Alnevio.Platform.Analyser
                         }
                         catch (Exception err)
                         {
-                            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.analyser_ModelParamImportFailed, associatedException = err });
+                            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SETTING_ASSOCIATED_GROUPED_DES_COMPONENT_OBJECT, associatedException = err });
                         }
                     }
                 }
@@ -268,7 +268,7 @@ namespace Alnevio.Platform.Analyser
                                 // Errors are reported as soft exceptions so that one bad parameter
                                 // does not stop the remaining parameters or the supply-chain copy
                                 // below.
-                                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.analyser_SupplierParamImportFailed, associatedException = err });
+                                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SETTING_SELECTED_MANUFACTURER_COMPONENT_OBJECT, associatedException = err });
                             }
                         }
                     }
@@ -425,7 +425,7 @@ namespace Alnevio.Platform.Analyser
                 parametricParameterNamesWithKeys,
                 parametricParameterNames,
                 100,
-                AlnevioUIElements.E_UIType.text_basic,
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,
                 typeof(string)
                );
         }
@@ -442,7 +442,7 @@ namespace Alnevio.Platform.Analyser
                 supplierNamesWithKeys,
                 supplierNames,
                 180,
-                AlnevioUIElements.E_UIType.custom_supplier_selector,
+                AlnevioUIElements.E_UIType.AlnevioUIComboBox,
                 // The supplier dropdown will contain the rest of the information required to be encapsulaed in a CloudManufactureComponentObject
                 typeof(List<SupplyChainInfoObject>)
                );
@@ -460,7 +460,7 @@ namespace Alnevio.Platform.Analyser
                 parameterNamesWithKeys,
                 normalisedDesignParameterNames,
                 200,
-                AlnevioUIElements.E_UIType.text_basic,
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,
                 typeof(string)
                );
         }
@@ -1235,12 +1235,12 @@ namespace Alnevio.Platform.Analyser
                 false,              // Read only control?
                 150,				// Control width
                 6,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : DesignStatus,    // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : DesignStatus    // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_PrivateVaultStatus",		// Attribute Name                                                
                 "Vault Status",     // Friendly Attribute name
@@ -1248,12 +1248,12 @@ namespace Alnevio.Platform.Analyser
                 false,              // Read only control?
                 150,				// Control width
                 7,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : VaultStatus,    // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : VaultStatus    // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_SchUniqueID",		// Attribute Name
                 "Schematic Unique ID",     // Friendly Attribute name
@@ -1261,12 +1261,12 @@ namespace Alnevio.Platform.Analyser
                 false,              // Read only control?
                 150,				// Control width
                 1,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                null,    // Engine inward transfer function
-                multiValues: false),
+                null    // Engine inward transfer function
+                ),
 
             new  DataSourceRendition("cmcao_Description",		// Attribute Name
                 "Description",     // Friendly Attribute name
@@ -1274,12 +1274,12 @@ namespace Alnevio.Platform.Analyser
                 true,               // Read only control?
                 180,				// Control width
                 4,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : Description,    // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : Description    // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_Designators",		// Attribute Name
                 "Designators",     // Friendly Attribute name
@@ -1287,12 +1287,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?
                 100,				// Control width
                 3,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : Designators,    // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : Designators    // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_Quantity",		// Attribute Name
                 "Quantity",     // Friendly Attribute name
@@ -1300,12 +1300,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?
                 80,				// Control width
                 9,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateQuantity,    // Engine inward transfer function
-                multiValues: false),                
+                localCompositeTransferFunction : CalculateQuantity    // Engine inward transfer function
+                ),                
 
             new DataSourceRendition("cmcao_ManufacturerName",		// Attribute Name
                 "Manufacturer",     // Friendly Attribute name
@@ -1313,12 +1313,12 @@ namespace Alnevio.Platform.Analyser
                 true,               // Read only control?      
                 200,				// Control width
                 -1,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : SelectedManufacturerName,    // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : SelectedManufacturerName    // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_ManufacturerPartNumber",		// Attribute Name
                 "Manufacturer Part",     // Friendly Attribute name
@@ -1326,12 +1326,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?      
                 240,				// Control width
                 2,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : SelectedManufacturerPartNumber,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : SelectedManufacturerPartNumber     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_LifecycleStatus",		// Attribute Name
                 "Lifecycle Status Indicator",     // Friendly Attribute name
@@ -1339,12 +1339,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?      
                 150,				// Control width
                 10,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : LifecycleStatus,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : LifecycleStatus     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_Unit",		// Attribute Name
                 "Unit",     // Friendly Attribute name
@@ -1352,12 +1352,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?      
                 -80,				// Control width
                 10004,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateUnitQuantity,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateUnitQuantity     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_Total",		// Attribute Name
                 "Total",     // Friendly Attribute name
@@ -1365,12 +1365,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?      
                 -80,				// Control width
                 10005,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateTotalQuantity,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateTotalQuantity     // Engine inward transfer function
+                ),
 
 
             new DataSourceRendition("cmcao_Residual",		// Attribute Name
@@ -1379,12 +1379,12 @@ namespace Alnevio.Platform.Analyser
                 true,               // Read only control?           
                 -80,				// Control width
                 10006,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateResidualQuantity,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateResidualQuantity     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_ConfidenceRating",		// Attribute Name
                 "Confidence",     // Friendly Attribute name
@@ -1396,8 +1396,8 @@ namespace Alnevio.Platform.Analyser
                 15,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateConfidenceScore,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateConfidenceScore     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_NormalisedTotalPrice",		// Attribute Name
                 "Total Price",     // Friendly Attribute name
@@ -1405,12 +1405,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?           
                 -110,				// Control width
                 10008,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateNormalisedTotalPrice,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateNormalisedTotalPrice     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_NormalisedUnitPrice",		// Attribute Name
                 "Unit Price",     // Friendly Attribute name
@@ -1418,12 +1418,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?           
                 -110,				// Control width
                 10007,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateNormalisedUnitPrice,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateNormalisedUnitPrice     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_MatchedTypes",		// Attribute Name
                 "Match Type",     // Friendly Attribute name
@@ -1431,12 +1431,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?           
                 150,				// Control width
                 8,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateMatchedTypes,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateMatchedTypes     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_SupplierSource",		// Attribute Name
                 "Source",     // Friendly Attribute name
@@ -1444,12 +1444,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 130,				// Control width
                 10001,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : DetermineSupplierSource,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : DetermineSupplierSource     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_ActivePriceBreak",		// Attribute Name
                 "Price Break",     // Friendly Attribute name
@@ -1457,12 +1457,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 130,				// Control width
                 10003,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : DetermineActivePriceBreak,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : DetermineActivePriceBreak     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_ActiveStockLevel",		// Attribute Name
                 "Stock Level",     // Friendly Attribute name
@@ -1470,12 +1470,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 130,				// Control width
                 10002,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : DetermineActiveStockLevel,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : DetermineActiveStockLevel     // Engine inward transfer function
+                ),
 
 
             new DataSourceRendition("cmcao_ComponentDescription",		// Attribute Name
@@ -1484,12 +1484,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 180,				// Control width
                 10009,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : ComponentDescription,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : ComponentDescription     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_AlnevioID",		// Attribute Name
                 "AlnevioID",     // Friendly Attribute name
@@ -1497,12 +1497,12 @@ namespace Alnevio.Platform.Analyser
                 true,               // Read only control?               
                 150,				// Control width
                 10010,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateAlnevioID,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateAlnevioID     // Engine inward transfer function
+                ),
 
 
             new DataSourceRendition("cmcao_SymbolName",		// Attribute Name
@@ -1511,12 +1511,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 150,				// Control width
                 10011,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateSymbolName,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateSymbolName     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_FootprintName",		// Attribute Name
                 "Footprint Name",     // Friendly Attribute name
@@ -1524,12 +1524,12 @@ namespace Alnevio.Platform.Analyser
                 false,               // Read only control?               
                 150,				// Control width
                 10012,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateFootprintName,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateFootprintName     // Engine inward transfer function
+                ),
 
             new DataSourceRendition("cmcao_AlnevioCategory",		// Attribute Name
                 "AlnevioCategory",     // Friendly Attribute name
@@ -1537,12 +1537,12 @@ namespace Alnevio.Platform.Analyser
                 true,               // Read only control?               
                 150,				// Control width
                 10013,				    // Default Attribute Position
-                AlnevioUIElements.E_UIType.text_basic,	// Array UI control if required
+                AlnevioUIElements.E_UIType.AlnevioUITextBox,	// Array UI control if required
                 null,				// Array parameter if required
                 null,				// Regex query string
                 null,				// Attribute transfor function
-                CalculateAttribute : CalculateAlnevioCategory,     // Engine inward transfer function
-                multiValues: false),
+                localCompositeTransferFunction : CalculateAlnevioCategory     // Engine inward transfer function
+                ),
 
 
 

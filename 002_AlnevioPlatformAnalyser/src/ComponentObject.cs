@@ -119,16 +119,16 @@ namespace Alnevio.Platform.Analyser
             int dataSourceCount = dataSourceRenditionValidatorPair.Keys.Max(x => x.defaultAttributePosition) + 1;
 
             //Add the extended core of the component.
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_SchUniqueID", "Schematic Unique ID", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator("co_SchUniqueID", typeof(string), readOnly: true));
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_SchUniquePartID", "Schematic Unique Part ID", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator("co_SchUniquePartID", typeof(string), readOnly: true));
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Designators", "Designators", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator("co_Designators", typeof(string), readOnly: true));
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Description", "Description", string.Empty, false, 150, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator("co_Description", typeof(string), readOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_SchUniqueID", "Schematic Unique ID", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator("co_SchUniqueID", typeof(string), localIsReadOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_SchUniquePartID", "Schematic Unique Part ID", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator("co_SchUniquePartID", typeof(string), localIsReadOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Designators", "Designators", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator("co_Designators", typeof(string), localIsReadOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Description", "Description", string.Empty, false, 150, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator("co_Description", typeof(string), localIsReadOnly: true));
             // The shown value is computed from the Symbols list rather than stored. An empty list
             // shows an empty string.
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Symbol", "Symbol", string.Empty, false, 200, dataSourceCount++, AlnevioUIElements.E_UIType.RawText, transferFunction: CalculateSymbolName), new DataSourceValidator("co_Symbol", typeof(string), readOnly: true));
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Footprint", "Footprint", string.Empty, false, 200, dataSourceCount++, AlnevioUIElements.E_UIType.RawText, transferFunction: CalculateFootprintName), new DataSourceValidator("co_Footprint", typeof(string), readOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Symbol", "Symbol", string.Empty, false, 200, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity, localCompositeTransferFunction: CalculateSymbolName), new DataSourceValidator("co_Symbol", typeof(string), localIsReadOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Footprint", "Footprint", string.Empty, false, 200, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity, localCompositeTransferFunction: CalculateFootprintName), new DataSourceValidator("co_Footprint", typeof(string), localIsReadOnly: true));
             // Quantity accepts the full int range and defaults to 1.
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Quantity", "Quantity", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator("co_Quantity", typeof(int), minimum: int.MinValue, maximum: int.MaxValue, defaultValue: 1, readOnly: true));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("co_Quantity", "Quantity", string.Empty, true, 150, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator("co_Quantity", typeof(int), localMinValue: int.MinValue, localMaxValue: int.MaxValue, localDefaultValue: 1, localIsReadOnly: true));
 
             //Add the parameter parameter core of the component.
             int additionalDataSourceCount = 1;
@@ -141,7 +141,7 @@ namespace Alnevio.Platform.Analyser
                     // Dictionary.Add throws if that key is already a column.
                     if (dataSourceRenditionValidatorPair.Keys.Any(x => (x.friendlyAttributeName == parameterNamesWithKey.Value) && x.attributeName.Contains(DESIGN_PARAMETRIC_PARAM_PREFIX)) == false)
                     {
-                        dataSourceRenditionValidatorPair.Add(new DataSourceRendition(parameterNamesWithKey.Key, parameterNamesWithKey.Value, string.Empty, false, 100, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator(parameterNamesWithKey.Key, typeof(string), null, null, string.Empty, false, false, false, false, false));
+                        dataSourceRenditionValidatorPair.Add(new DataSourceRendition(parameterNamesWithKey.Key, parameterNamesWithKey.Value, string.Empty, false, 100, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator(parameterNamesWithKey.Key, typeof(string), null, null, string.Empty, false, false, false, false, false));
                     }
                 }
             }
@@ -162,7 +162,7 @@ namespace Alnevio.Platform.Analyser
                     // therefore only advances for added columns, keeping suffixes contiguous.
                     if (dataSourceRenditionValidatorPair.Keys.Any(x => (x.friendlyAttributeName == parameterName) && x.attributeName.Contains(DESIGN_PARAMETRIC_PARAM_PREFIX)) == false)
                     {
-                        dataSourceRenditionValidatorPair.Add(new DataSourceRendition(string.Format("{0}{1}", DESIGN_PARAMETRIC_PARAM_PREFIX, additionalDataSourceCount), parameterName, string.Empty, false, 100, dataSourceCount++, AlnevioUIElements.E_UIType.RawText), new DataSourceValidator(string.Format("{0}{1}", DESIGN_PARAMETRIC_PARAM_PREFIX, additionalDataSourceCount), typeof(string), null, null, string.Empty, false, false, false, false, false));
+                        dataSourceRenditionValidatorPair.Add(new DataSourceRendition(string.Format("{0}{1}", DESIGN_PARAMETRIC_PARAM_PREFIX, additionalDataSourceCount), parameterName, string.Empty, false, 100, dataSourceCount++, AlnevioUIElements.E_UIType.AlnevioUITextLabelEntity), new DataSourceValidator(string.Format("{0}{1}", DESIGN_PARAMETRIC_PARAM_PREFIX, additionalDataSourceCount), typeof(string), null, null, string.Empty, false, false, false, false, false));
                         additionalDataSourceCount++;
                     }
                 }

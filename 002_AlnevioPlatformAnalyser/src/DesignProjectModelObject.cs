@@ -190,7 +190,7 @@ namespace Alnevio.Platform.Analyser
             {
                 // Store and Report
                 ExceptionData exceptionData = new ExceptionData();
-                exceptionData.exceptionCode = ExceptionCode.SerialisationFailure;
+                exceptionData.exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_DESIGN_OBJECT_MODEL;
                 exceptionData.associatedException = exception;
                 ExceptionHandler.ReportSoftException(exceptionData);
             }
@@ -294,7 +294,7 @@ namespace Alnevio.Platform.Analyser
             {
                 // Store and Report
                 ExceptionData exceptionData = new ExceptionData();
-                exceptionData.exceptionCode = ExceptionCode.DeSerialisationFailure;
+                exceptionData.exceptionCode = ExceptionCode.EXCEPTION_CREATING_DESIGN_OBJECT_MODEL_FROM_XML;
                 exceptionData.associatedException = exception;
                 ExceptionHandler.ReportSoftException(exceptionData);
             }

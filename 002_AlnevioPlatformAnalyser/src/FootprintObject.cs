@@ -3,11 +3,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using Alnevio.Platform.Core;
-using SP = Alnevio.Platform.Resources.Properties.Settings;
 using Alnevio.Platform.Resources;
-using OSE = Alnevio.Platform.Core.AlnevioOrganisationalStructureElements;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
-using PDM = Alnevio.Platform.DocumentManager;
 
 namespace Alnevio.Platform.Analyser
 {
@@ -56,7 +53,7 @@ namespace Alnevio.Platform.Analyser
             // maximum of 7 gives position 8.
             var maxExistingPosition = baseDataSourceRendition.Max(x => x.defaultAttributePosition);
 
-            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("fo_FootprintName", "Footprint Name", String.Empty, false, 0, ++maxExistingPosition, AlnevioUIElements.E_UIType.text, null), new DataSourceValidator("fo_FootprintName", typeof(string), null, null, null, true, true, false, false, false));
+            dataSourceRenditionValidatorPair.Add(new DataSourceRendition("fo_FootprintName", "Footprint Name", String.Empty, false, 0, ++maxExistingPosition, AlnevioUIElements.E_UIType.AlnevioUITextBox, null), new DataSourceValidator("fo_FootprintName", typeof(string), null, null, null, true, true, false, false, false));
         }
 
         public FootprintObject()

@@ -3,12 +3,9 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using Alnevio.Platform.Core;
-using SP = Alnevio.Platform.Resources.Properties.Settings;
 using Alnevio.Platform.Resources;
 using DXP = DxpServerSDK.Classes;
-using OSE = Alnevio.Platform.Core.AlnevioOrganisationalStructureElements;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
-using PDM = Alnevio.Platform.DocumentManager;
 
 namespace Alnevio.Platform.Analyser
 {

@@ -4,9 +4,8 @@ using System.Linq;
 using Alnevio.Platform.Core;
 using System.Xml.Serialization;
 using System.Data;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 using DxpServerSDK;
-using Alnevio.Platform.Core.ObjectEventPackages;
 
 namespace Alnevio.Platform.Analyser
 {

@@ -42,7 +42,7 @@ namespace Alnevio.Platform.Analyser
             }
             catch(System.Exception ex) {
                 ExceptionHandler.ReportSoftException(new ExceptionData {
-                    exceptionCode                   = ExceptionCode.ANALYSER_STATISTICS_LIBRARY,
+                    exceptionCode                   = ExceptionCode.EXCEPTION_UPDATING_SUMMARY_DATA,
                     associatedException             = ex
                 });
             }

@@ -93,7 +93,7 @@ namespace Alnevio.Platform.Analyser
             catch (Exception ex)
             {
                 ExceptionData data = new ExceptionData {
-                    exceptionCode = ExceptionCode.ERROR_SERIALISE_FAILURE,
+                    exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_ATOMIC_OBJECT,
                     associatedException = ex
                 };
                 // Failures are reported rather than thrown, so callers cannot tell from the call
@@ -201,7 +201,7 @@ namespace Alnevio.Platform.Analyser
             catch (Exception ex)
             {
                 ExceptionData data = new ExceptionData {
-                    exceptionCode = ExceptionCode.ERROR_DESERIALISE_FAILURE,
+                    exceptionCode = ExceptionCode.EXCEPTION_LOADING_DATA_MODEL,
                     associatedException = ex
                 };
                 ExceptionHandler.ReportSoftException(data);

@@ -33,7 +33,7 @@ namespace Alnevio.Platform.Analyser
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.e_88004, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_ATOMIC_OBJECT, associatedException = e });
             }
         }
 
@@ -61,7 +61,7 @@ namespace Alnevio.Platform.Analyser
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.e_88005, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_CREATING_PART_ITEM_COLLECTION_OBJECT_FROM_XML, associatedException = e });
             }
           
             return result;

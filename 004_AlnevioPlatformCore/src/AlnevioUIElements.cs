@@ -41,6 +41,7 @@ namespace Alnevio.Platform.Core
           , AlnevioUIColourButton = 21
           , AlnevioUIAtomicObjectCompare = 22
           , PropertiesTreeViewNew = 23
+          , custom_score_selector = 24
         }
 
         #endregion Public Enumerations

@@ -11,7 +11,7 @@ namespace Alnevio.Platform.Core
     {
         #region Deploy State
 
-        public enum E_DeploymentTarget { UNKNOWN, WINDOWS_UI, WEB_UI }
+        public enum E_DeploymentTarget { UNKNOWN, WINDOWS_UI, WEB_UI, altium_pcb }
         private static E_DeploymentTarget deploymentTarget = E_DeploymentTarget.UNKNOWN;
         public static E_DeploymentTarget DeploymentTarget
         {
