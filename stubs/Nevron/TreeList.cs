@@ -220,6 +220,8 @@ namespace Nevron.UI.WinForm.Controls
         public NTreeNodeCollection Nodes { get; private set; }
         public NTreeNode Parent { get; internal set; }
         public object Tag { get; set; }
+        /// <summary>Icon drawn in the tree column just before the node's content.</summary>
+        public Image Image { get; set; }
         public NTooltipInfo TooltipInfo { get; set; }
         public bool IsExpanded { get { return expanded; } }
 
@@ -1208,7 +1210,15 @@ namespace Nevron.UI.WinForm.Controls
         private int TreeIndent(NTreeListNode node)
         {
             bool nested = Nodes.Any(root => root.Nodes.Count > 0);
-            return node.Depth * Indent + (nested ? Indent : 0) + (node.CheckStyle != ItemCheckStyle.Never ? Indent : 0);
+            return node.Depth * Indent + (nested ? Indent : 0) + PrefixWidth(node);
+        }
+
+        /// <summary>
+        /// Room of the check box and the icon, which sit in that order just before the content.
+        /// </summary>
+        private static int PrefixWidth(NTreeListNode node)
+        {
+            return (node.CheckStyle != ItemCheckStyle.Never ? Indent : 0) + (node.Image != null ? Indent : 0);
         }
 
         private Rectangle BodyBounds
@@ -1365,7 +1375,7 @@ namespace Nevron.UI.WinForm.Controls
             g.SetClip(clip);
             if (column == TreeColumn)
             {
-                int glyphX = cell.X - (node.CheckStyle != ItemCheckStyle.Never ? 2 * Indent : Indent);
+                int glyphX = cell.X - Indent - PrefixWidth(node);
                 int middle = cell.Y + cell.Height / 2;
                 if (node.Nodes.Count > 0)
                 {
@@ -1375,7 +1385,9 @@ namespace Nevron.UI.WinForm.Controls
                         g.DrawLine(SystemPens.ControlText, glyphX + 7, middle - 2, glyphX + 7, middle + 2);
                 }
                 if (node.CheckStyle != ItemCheckStyle.Never)
-                    ControlPaint.DrawCheckBox(g, cell.X - Indent + 1, middle - 6, 13, 13, node.CheckState == ItemCheckState.Checked ? ButtonState.Checked : ButtonState.Normal);
+                    ControlPaint.DrawCheckBox(g, cell.X - PrefixWidth(node) + 1, middle - 6, 13, 13, node.CheckState == ItemCheckState.Checked ? ButtonState.Checked : ButtonState.Normal);
+                if (node.Image != null)
+                    g.DrawImage(node.Image, cell.X - Indent, middle - 8, 16, 16);
             }
             context.PaintBounds = cell;
             NTreeListNodeSubItem subItem = node.SubItemFor(column);
@@ -1407,8 +1419,8 @@ namespace Nevron.UI.WinForm.Controls
             else if (node != null)
             {
                 int contentX = TreeColumn != null ? CellBounds(node, TreeColumn).X : 0;
-                bool onCheckBox = node.CheckStyle != ItemCheckStyle.Never && e.X >= contentX - Indent && e.X < contentX;
-                int glyphX = contentX - (node.CheckStyle != ItemCheckStyle.Never ? 2 * Indent : Indent);
+                bool onCheckBox = node.CheckStyle != ItemCheckStyle.Never && e.X >= contentX - PrefixWidth(node) && e.X < contentX - PrefixWidth(node) + Indent;
+                int glyphX = contentX - Indent - PrefixWidth(node);
                 if (node.Nodes.Count > 0 && e.X >= glyphX && e.X < glyphX + Indent)
                 {
                     if (node.IsExpanded)
