@@ -29,6 +29,7 @@ namespace Alnevio.Platform.Core
             notFiltered = 0,
             failFilter = 1,
             passFilter = 2,
+            partialFilter = 3,
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Alnevio.Platform.WinUI {
 			// Designer hosting stops here so resources and preferences are not touched.
 			if (WinUIGlobalLibrary.InDesignMode()) return;
 
-			this.Icon = Resources.AlnevioIcon32;
+			this.Icon = Resources.Properties.Resources.AlnevioIcon32;
 			dialogTypeName = this.GetType().Name;
             ShowInTaskbar = false;
 			WinUIGlobalLibrary.AlnevioIdle();
@@ -55,7 +55,7 @@ namespace Alnevio.Platform.WinUI {
 			controlRenderPanel.Dock = DockStyle.Fill;
 			this.controlHostPanel.Controls.Add(controlRenderPanel);
 
-			this.Icon = Resources.AlnevioIcon32;
+			this.Icon = Resources.Properties.Resources.AlnevioIcon32;
 			dialogTypeName = this.GetType().Name;
 			WinUIGlobalLibrary.AlnevioIdle();
 		}

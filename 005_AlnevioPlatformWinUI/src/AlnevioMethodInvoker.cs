@@ -31,7 +31,7 @@ namespace Alnevio.Platform.WinUI
                     ExceptionHandler.ReportSoftException(
                         new ExceptionData()
                         {
-                            exceptionCode = ExceptionCode.INVOKE_FAULT,
+                            exceptionCode = ExceptionCode.EXCEPTION_DURING_METHOD_INVOKE,
                             associatedException = exception,
                             innerException = exception.InnerException
                         });

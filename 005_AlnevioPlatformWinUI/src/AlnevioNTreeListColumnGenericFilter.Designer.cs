@@ -69,7 +69,7 @@ namespace Alnevio.Platform.WinUI
                 if (this.filterOnFilterState)
                 {
                     //This is the 2nd pass of the filter check
-                    if (objectAssociatedWithThisSubItem.genericColumnFilterHitState().Values.ToList().CollectiveFilterState() != AtomicObject.E_FilterHitState.pass)
+                    if (objectAssociatedWithThisSubItem.genericColumnFilterHitState().Values.ToList().CollectiveFilterState() != AtomicObject.E_FilterHitState.passFilter)
                     {
                         rowShouldBeFiltered = false;
                     }
@@ -89,10 +89,10 @@ namespace Alnevio.Platform.WinUI
 
                     if (objectAssociatedWithThisSubItem.genericColumnFilterHitState().ContainsKey(this) == false)
                     {
-                        objectAssociatedWithThisSubItem.genericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.pending);
+                        objectAssociatedWithThisSubItem.genericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.notFiltered);
                     }
 
-                    AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.pending;
+                    AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.notFiltered;
 
                     if (this.ownerTreeList.FilterObjectType == objectAssociatedWithThisSubItem.GetType())
                     {
@@ -141,11 +141,11 @@ namespace Alnevio.Platform.WinUI
 
                         if (passesGenericFilter == true)
                         {
-                            filterState = AtomicObject.E_FilterHitState.pass; 
+                            filterState = AtomicObject.E_FilterHitState.passFilter; 
                         }
                         else
                         {
-                            filterState = AtomicObject.E_FilterHitState.fail;
+                            filterState = AtomicObject.E_FilterHitState.failFilter;
                         }
 
                         objectAssociatedWithThisSubItem.genericColumnFilterHitState()[this] = filterState;
@@ -162,13 +162,13 @@ namespace Alnevio.Platform.WinUI
 
                         if (parentObject.genericColumnFilterHitState().ContainsKey(this))
                         {
-                            if (parentObject.genericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.pending)
+                            if (parentObject.genericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.notFiltered)
                             {
                                 parentObject.genericColumnFilterHitState()[this] = filterState;
                             }
-                            else if (parentObject.genericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.fail)
+                            else if (parentObject.genericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.failFilter)
                             {
-                                if (objectAssociatedWithThisSubItem.genericColumnFilterHitState().Values.ToList().CollectiveFilterState() == AtomicObject.E_FilterHitState.pass)
+                                if (objectAssociatedWithThisSubItem.genericColumnFilterHitState().Values.ToList().CollectiveFilterState() == AtomicObject.E_FilterHitState.passFilter)
                                 {
                                     parentObject.genericColumnFilterHitState()[this] = filterState;
                                 }
@@ -196,7 +196,7 @@ namespace Alnevio.Platform.WinUI
                         }
                     }
 
-                    if (filterState == AtomicObject.E_FilterHitState.pass)
+                    if (filterState == AtomicObject.E_FilterHitState.passFilter)
                     {
                         this.SetChildNodeObjectPassFilter(objectAssociatedWithThisSubItem.associatedTreeListNode());
                     }
@@ -218,11 +218,11 @@ namespace Alnevio.Platform.WinUI
 
                 if (currentAtomicObject.genericColumnFilterHitState().ContainsKey(this))
                 {
-                    currentAtomicObject.genericColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.pass;
+                    currentAtomicObject.genericColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.passFilter;
                 }
                 else
                 {
-                    currentAtomicObject.genericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.pass);
+                    currentAtomicObject.genericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.passFilter);
                 }
 
                 SetChildNodeObjectPassFilter(childTreeListNode);

@@ -76,7 +76,7 @@ namespace Alnevio.Platform.WinUI
                 if (filterOnFilterState)
                 {
                     if (atomicObject.numericColumnFilterHitState().Values.ToList().CollectiveFilterState()
-                        != AtomicObject.E_FilterHitState.HIT)
+                        != AtomicObject.E_FilterHitState.passFilter)
                         result = false;
                     else
                     {
@@ -97,9 +97,9 @@ namespace Alnevio.Platform.WinUI
                     expandedNodes.Clear();
                     // Seed NONE so objects of other types still carry an entry for this filter.
                     if (!atomicObject.numericColumnFilterHitState().ContainsKey(this))
-                        atomicObject.numericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.NONE);
+                        atomicObject.numericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.notFiltered);
 
-                    AtomicObject.E_FilterHitState thisNodeHit = AtomicObject.E_FilterHitState.NONE;
+                    AtomicObject.E_FilterHitState thisNodeHit = AtomicObject.E_FilterHitState.notFiltered;
 
                     // Only objects of the filtered type are tested; other objects keep NONE in
                     // their own entry.
@@ -143,9 +143,9 @@ namespace Alnevio.Platform.WinUI
                         }
 
                         if (passesFilter)
-                            thisNodeHit = AtomicObject.E_FilterHitState.HIT;
+                            thisNodeHit = AtomicObject.E_FilterHitState.passFilter;
                         else
-                            thisNodeHit = AtomicObject.E_FilterHitState.FALSE;
+                            thisNodeHit = AtomicObject.E_FilterHitState.failFilter;
 
                         atomicObject.numericColumnFilterHitState()[this] = thisNodeHit;
                     }
@@ -161,14 +161,14 @@ namespace Alnevio.Platform.WinUI
                     {
                         if (parentAtomicObject.numericColumnFilterHitState().ContainsKey(this))
                         {
-                            if (parentAtomicObject.numericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.NONE)
+                            if (parentAtomicObject.numericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.notFiltered)
                             {
                                 parentAtomicObject.numericColumnFilterHitState()[this] = thisNodeHit;
                             }
-                            else if (parentAtomicObject.numericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.FALSE)
+                            else if (parentAtomicObject.numericColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.failFilter)
                             {
                                 if (atomicObject.numericColumnFilterHitState().Values.ToList().CollectiveFilterState()
-                                    == AtomicObject.E_FilterHitState.HIT)
+                                    == AtomicObject.E_FilterHitState.passFilter)
                                 {
                                     parentAtomicObject.numericColumnFilterHitState()[this] = thisNodeHit;
                                 }
@@ -196,7 +196,7 @@ namespace Alnevio.Platform.WinUI
 
                     // A hit passes every descendant, so the children of a matching row remain
                     // visible.
-                    if (thisNodeHit == AtomicObject.E_FilterHitState.HIT)
+                    if (thisNodeHit == AtomicObject.E_FilterHitState.passFilter)
                         SetChildNodeObjectPassFilter(atomicObject.associatedTreeListNode());
                 }
             }
@@ -216,9 +216,9 @@ namespace Alnevio.Platform.WinUI
             {
                 AtomicObject childAtomicObject = childNTreeListNode.associatedAtomicObject;
                 if (childAtomicObject.numericColumnFilterHitState().ContainsKey(this))
-                    childAtomicObject.numericColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.HIT;
+                    childAtomicObject.numericColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.passFilter;
                 else
-                    childAtomicObject.numericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.HIT);
+                    childAtomicObject.numericColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.passFilter);
 
                 SetChildNodeObjectPassFilter(childNTreeListNode);
             }

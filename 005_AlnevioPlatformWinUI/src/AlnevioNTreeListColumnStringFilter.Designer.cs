@@ -59,7 +59,7 @@ namespace Alnevio.Platform.WinUI
                 if (this.filterOnFilterState)
                 {
                     //This is the 2nd pass of the filter check
-                    if (objectAssociatedWithThisSubItem.stringColumnFilterHitState().Values.ToList().CollectiveFilterState() != AtomicObject.E_FilterHitState.pass)
+                    if (objectAssociatedWithThisSubItem.stringColumnFilterHitState().Values.ToList().CollectiveFilterState() != AtomicObject.E_FilterHitState.passFilter)
                     {
                         rowShouldBeFiltered = false;
                     }
@@ -79,20 +79,20 @@ namespace Alnevio.Platform.WinUI
 
                     if (objectAssociatedWithThisSubItem.stringColumnFilterHitState().ContainsKey(this) == false)
                     {
-                        objectAssociatedWithThisSubItem.stringColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.pending);
+                        objectAssociatedWithThisSubItem.stringColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.notFiltered);
                     }
 
-                    AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.pending;
+                    AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.notFiltered;
 
                     if (this.ownerTreeList.FilterObjectType == objectAssociatedWithThisSubItem.GetType())
                     {
                         if (base.FilterCore(treeListNodeSubItem) == true)
                         {
-                            filterState = AtomicObject.E_FilterHitState.pass;
+                            filterState = AtomicObject.E_FilterHitState.passFilter;
 			            } 
 			            else
 			            {
-	                        filterState = AtomicObject.E_FilterHitState.fail;
+	                        filterState = AtomicObject.E_FilterHitState.failFilter;
 			            }
 
                         objectAssociatedWithThisSubItem.stringColumnFilterHitState()[this] = filterState;
@@ -109,13 +109,13 @@ namespace Alnevio.Platform.WinUI
 
                         if (parentObject.stringColumnFilterHitState().ContainsKey(this) == true)
                         {
-                            if (parentObject.stringColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.pending)
+                            if (parentObject.stringColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.notFiltered)
                             {
                                 parentObject.stringColumnFilterHitState()[this] = filterState;
                             }
-							else if (parentObject.stringColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.fail)
+							else if (parentObject.stringColumnFilterHitState()[this] == AtomicObject.E_FilterHitState.failFilter)
 							{
-                                if (objectAssociatedWithThisSubItem.stringColumnFilterHitState().Values.ToList().CollectiveFilterState() == AtomicObject.E_FilterHitState.pass)
+                                if (objectAssociatedWithThisSubItem.stringColumnFilterHitState().Values.ToList().CollectiveFilterState() == AtomicObject.E_FilterHitState.passFilter)
 								{
 	                        	    parentObject.stringColumnFilterHitState()[this] = filterState;
 								}	
@@ -143,7 +143,7 @@ namespace Alnevio.Platform.WinUI
                         }
                     }
                     
-                    if (filterState == AtomicObject.E_FilterHitState.pass)
+                    if (filterState == AtomicObject.E_FilterHitState.passFilter)
                     {
                         this.SetChildNodeObjectPassFilter(objectAssociatedWithThisSubItem.associatedTreeListNode());
                     }
@@ -165,11 +165,11 @@ namespace Alnevio.Platform.WinUI
 
                 if (currentAtomicObject.stringColumnFilterHitState().ContainsKey(this))
                 {
-                    currentAtomicObject.stringColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.pass;
+                    currentAtomicObject.stringColumnFilterHitState()[this] = AtomicObject.E_FilterHitState.passFilter;
                 }
                 else
                 {
-                    currentAtomicObject.stringColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.pass);
+                    currentAtomicObject.stringColumnFilterHitState().Add(this, AtomicObject.E_FilterHitState.passFilter);
                 }
 
                 SetChildNodeObjectPassFilter(childTreeListNode);

@@ -158,7 +158,7 @@ namespace Alnevio.Platform.WinUI
 
 			CreateButtons(buttonBottomSpace, widthOffet, heightOffet);
 
-			Icon = Resources.AlnevioIcon32;
+			Icon = Resources.Properties.Resources.AlnevioIcon32;
 			Name = "AlnevioNUserControlHostForm";
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;

@@ -217,7 +217,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioNavigator_UnhandledFilterSelectionChangeException, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_CHANGING_ACTIVE_FILTER, associatedException = ex });
             }
         }
         private void editActiveFilters_Click(object sender, EventArgs e)
@@ -246,7 +246,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioNavigator_UnhandledViewSelectionChangeException, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_CHANGING_ACTIVE_VIEW, associatedException = ex });
             }
         }
         private void editActiveViews_Click(object sender, EventArgs e)
@@ -315,7 +315,7 @@ namespace Alnevio.Platform.WinUI
                         }
                         catch (Exception ex)
                         {
-                            ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioNavigator_FilterConfigurationDeserializationFailure, associatedException = ex });
+                            ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_CONFIGURING_VISIBLE_COLUMNS_CONTEXT_MENU, associatedException = ex });
                         }
                     }
                 }

@@ -1,4 +1,3 @@
-using Alnevio.Platform.Data;
 using Alnevio.Platform.Resources.Properties;
 using System;
 using System.Windows.Forms;

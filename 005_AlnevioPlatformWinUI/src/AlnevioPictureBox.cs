@@ -56,7 +56,7 @@ namespace Alnevio.Platform.WinUI
             try
             {
                 // Download and save image to local storage
-                WebResponse webResponse = WebClientProxy.ExecuteRequestOnProxyAwareWebRequest(imageURL);
+                WebResponse webResponse = Cloud.WebClientProxy.ExecuteRequestOnProxyAwareWebRequest(imageURL);
                 Stream responseStream = webResponse.GetResponseStream();
 
                 string locImageLocation = System.IO.Path.GetTempFileName();

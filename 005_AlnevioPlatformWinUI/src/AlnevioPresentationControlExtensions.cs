@@ -176,7 +176,7 @@ namespace Alnevio.Platform.WinUI
 						{
 							// Hide unless the states from every filter, taken together, come out
 							// as wasFiltered.
-							if (atomObjAssociated.nodeFilterHitState().Values.ToList<AtomicObject.E_FilterHitState>().CollectiveFilterState() != AtomicObject.E_FilterHitState.wasFiltered)
+							if (atomObjAssociated.nodeFilterHitState().Values.ToList<AtomicObject.E_FilterHitState>().CollectiveFilterState() != AtomicObject.E_FilterHitState.passFilter)
 							{
 								retVal = false;
 							}
@@ -198,10 +198,10 @@ namespace Alnevio.Platform.WinUI
 
 							if (!atomObjAssociated.nodeFilterHitState().ContainsKey(this))
 							{
-								atomObjAssociated.nodeFilterHitState().Add(this, AtomicObject.E_FilterHitState.notEvaluated);
+								atomObjAssociated.nodeFilterHitState().Add(this, AtomicObject.E_FilterHitState.notFiltered);
 							}
 
-							AtomicObject.E_FilterHitState hitStateUpdate = AtomicObject.E_FilterHitState.notEvaluated;
+							AtomicObject.E_FilterHitState hitStateUpdate = AtomicObject.E_FilterHitState.notFiltered;
 
 							// Only nodes of the tree's FilterObjectType are matched by name;
 							// others keep notEvaluated for this filter but still pass their state
@@ -210,7 +210,7 @@ namespace Alnevio.Platform.WinUI
 							{
 								if (base.FilterCore(treeNode))
 								{
-									hitStateUpdate = AtomicObject.E_FilterHitState.wasFiltered;
+									hitStateUpdate = AtomicObject.E_FilterHitState.passFilter;
 								}
 								else
 								{
@@ -225,7 +225,7 @@ namespace Alnevio.Platform.WinUI
 							{
 								if (pAO.nodeFilterHitState().ContainsKey(this))
 								{
-									if (pAO.nodeFilterHitState()[this] != Alnevio.Platform.Core.AtomicObject.E_FilterHitState.wasFiltered)
+									if (pAO.nodeFilterHitState()[this] != Alnevio.Platform.Core.AtomicObject.E_FilterHitState.passFilter)
 									{
 										pAO.nodeFilterHitState()[this] = hitStateUpdate;
 									}
@@ -236,7 +236,7 @@ namespace Alnevio.Platform.WinUI
 								}
 							}
 
-							if (hitStateUpdate == AtomicObject.E_FilterHitState.wasFiltered)
+							if (hitStateUpdate == AtomicObject.E_FilterHitState.passFilter)
 							{
 								// Everything beneath a match passes too, so a matched branch shows
 								// whole.
@@ -262,11 +262,11 @@ namespace Alnevio.Platform.WinUI
 				AtomicObject atomObjAssociated = childNode.associatedAtomicObject;
 				if (atomObjAssociated.nodeFilterHitState().ContainsKey(this))
 				{
-					atomObjAssociated.nodeFilterHitState()[this] = AtomicObject.E_FilterHitState.wasFiltered;
+					atomObjAssociated.nodeFilterHitState()[this] = AtomicObject.E_FilterHitState.passFilter;
 				}
 				else
 				{
-					atomObjAssociated.nodeFilterHitState().Add(this, AtomicObject.E_FilterHitState.wasFiltered);
+					atomObjAssociated.nodeFilterHitState().Add(this, AtomicObject.E_FilterHitState.passFilter);
 				}
 				SetChildNodeObjectPassFilter(childNode);
 			}

@@ -8,7 +8,7 @@ using Nevron.UI.WinForm.Controls;
 using Nevron.UI.WinForm.Docking;
 
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Core.AlnevioUIElements;
+using static Alnevio.Platform.Core.AlnevioUIElements;
 
 namespace Alnevio.Platform.WinUI
 {
@@ -408,7 +408,7 @@ namespace Alnevio.Platform.WinUI
                     }
                     else
                     {
-                        if (treeListColumn.associatedControlDataType == E_UIType.checkBox)
+                        if (treeListColumn.associatedControlDataType == E_UIType.AlnevioUICheckBox)
                         {
                             bool boolSearchTerm;
 
@@ -430,7 +430,7 @@ namespace Alnevio.Platform.WinUI
                                 invalidSearchTerm = true;
                             }
                         }
-                        else if (treeListColumn.associatedControlDataType == E_UIType.dateTimePicker)
+                        else if (treeListColumn.associatedControlDataType == E_UIType.AlnevioUIDateTimePicker)
                         {
                             DateTime initDateTime;
                             // One date means that exact date. "date1,date2" means a range. Three
@@ -532,7 +532,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch(Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { associatedException = e, exceptionCode = ExceptionCode.AlnevioTreeListTextFilterReapplyFilterFailure });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { associatedException = e, exceptionCode = ExceptionCode.EXCEPTION_APPLYING_COLUMN_FILTERS });
             }
 
 
@@ -770,7 +770,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.AlnevioTreeListTextFilterClearFilterFailure, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CLEARING_COLUMN_FILTERS, associatedException = e });
             }
 
 

@@ -124,7 +124,7 @@ namespace Alnevio.Platform.WinUI
                          var quarkObject = atomicObjectInitialiseCheckedValues.attributeData.First(x => x.attributeFriendlyName == item.AttributeName);
                          string toCompare = quarkObject.current.ToStringEx();
 
-                         if (quarkObject.controlType == AlnevioUIElements.E_UIType.DatePicker)
+                         if (quarkObject.controlType == AlnevioUIElements.E_UIType.AlnevioUIDateTimePicker)
                          {
                              // Dates are compared in the same format the column displays, so
                              // ToStringEx alone would not match.

@@ -69,8 +69,8 @@ namespace Alnevio.Platform.WinUI
         /// <summary>
         /// Adds Properties User Control for T
         /// </summary>
-        public AtomicObjectProperties(List<DataSourceRendition> initDataSourceRendition, List<DataSourceValidator> initDataSourceValidator, List<int> initMultiObjectControlDisable, bool initShowNotes, ExtendedUIControls initExtendedUIControls, Dictionary<ExtendedUIControls, EventHandler> initExtendedControlsAddButtonEventHandlers,
-            EventHandler initMouseHoverEventHandler, EventHandler initValueChangedEventHandler, int? controlOffsetOverride = null, int? maxControlWidthOverride = null, bool initAnchorLastControlBottom = false, bool initDoubleGridHeight = false)
+        public AtomicObjectProperties(List<DataSourceRendition> initDataSourceRendition, List<DataSourceValidator> initDataSourceValidator, List<int> initMultiObjectControlDisable = null, bool initShowNotes = false, ExtendedUIControls initExtendedUIControls = ExtendedUIControls.none, Dictionary<ExtendedUIControls, EventHandler> initExtendedControlsAddButtonEventHandlers = null,
+            EventHandler initMouseHoverEventHandler = null, EventHandler initValueChangedEventHandler = null, int? controlOffsetOverride = null, int? maxControlWidthOverride = null, bool initAnchorLastControlBottom = false, bool initDoubleGridHeight = false)
         {
             InitializeComponent();
 

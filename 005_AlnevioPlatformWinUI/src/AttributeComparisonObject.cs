@@ -34,16 +34,16 @@ namespace Alnevio.Platform.WinUI {
       /// </summary>
       internal static readonly List<DataSourceRendition> radioTextCellDataSourceRendition = new List<DataSourceRendition>(new DataSourceRendition[] {
          new DataSourceRendition("aco_Attribute", "Attribute", "Attrib", false, 150, (int) index._attribute_name, null),
-         new DataSourceRendition("aco_Field1", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_a, AlnevioUIElements.E_UIType.radioTextObject),
-         new DataSourceRendition("aco_Field2", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_b, AlnevioUIElements.E_UIType.radioTextObject),
-         new DataSourceRendition("aco_result", string.Empty, string.Empty, false, 150, (int) index._object_attribute_differences, AlnevioUIElements.E_UIType.diffTextbox),
+         new DataSourceRendition("aco_Field1", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_a, AlnevioUIElements.E_UIType.AlnevioUIRadioButtonEntity),
+         new DataSourceRendition("aco_Field2", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_b, AlnevioUIElements.E_UIType.AlnevioUIRadioButtonEntity),
+         new DataSourceRendition("aco_result", string.Empty, string.Empty, false, 150, (int) index._object_attribute_differences, AlnevioUIElements.E_UIType.AlnevioUIRichTextBox),
       });
 
       internal static readonly List<DataSourceRendition> textBoxDataSourceRendition = new List<DataSourceRendition>(new DataSourceRendition[] {
          new DataSourceRendition("aco_Attribute", "Attribute", "Attrib", false, 150, (int) index._attribute_name, null),
-         new DataSourceRendition("aco_Field1", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_a, AlnevioUIElements.E_UIType.textbox),
-         new DataSourceRendition("aco_Field2", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_b, AlnevioUIElements.E_UIType.textbox),
-         new DataSourceRendition("aco_result", string.Empty, string.Empty, false, 150, (int) index._object_attribute_differences, AlnevioUIElements.E_UIType.diffTextbox),
+         new DataSourceRendition("aco_Field1", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_a, AlnevioUIElements.E_UIType.AlnevioUITextBox),
+         new DataSourceRendition("aco_Field2", string.Empty, string.Empty, false, 150, (int) index._object_attribute_value_b, AlnevioUIElements.E_UIType.AlnevioUITextBox),
+         new DataSourceRendition("aco_result", string.Empty, string.Empty, false, 150, (int) index._object_attribute_differences, AlnevioUIElements.E_UIType.AlnevioUIRichTextBox),
       });
 
       internal static readonly List<DataSourceValidator> dataSourceValidator = new List<DataSourceValidator>(new DataSourceValidator[] {
@@ -284,7 +284,7 @@ namespace Alnevio.Platform.WinUI {
                   if (objectToCompareA != null) {
                      // Date fields go through FormatDateTime, so the diff and the merge see
                      // formatted text and not the stored value.
-                     if (quark.controlType == AlnevioUIElements.E_UIType.date) {
+                     if (quark.controlType == AlnevioUIElements.E_UIType.AlnevioUIDateTimePicker) {
                         cao.AttributeValueA = (((QuarkObject) objectToCompareA.attributeData[i]).current).FormatDateTime();
                      } else {
                         cao.AttributeValueA = ((QuarkObject) objectToCompareA.attributeData[i]).current.ToStringEx();
@@ -292,7 +292,7 @@ namespace Alnevio.Platform.WinUI {
                   }
 
                   if (objectToCompareB != null) {
-                     if (quark.controlType == AlnevioUIElements.E_UIType.date) {
+                     if (quark.controlType == AlnevioUIElements.E_UIType.AlnevioUIDateTimePicker) {
                         cao.AttributeValueB = (((QuarkObject) objectToCompareB.attributeData[i]).current).FormatDateTime();
                      } else {
                         cao.AttributeValueB = ((QuarkObject) objectToCompareB.attributeData[i]).current.ToStringEx();

@@ -90,7 +90,7 @@ namespace Alnevio.Platform.WinUI {
 			    catch (Exception ex) {
 				    // Failures are reported as soft exceptions so typing continues; the method
 				    // then returns false.
-				    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.UICloudSearchFailure, associatedException = ex });
+				    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_SEARCH_SUGGESTION, associatedException = ex });
 			    }
 			    finally {
 				    TaskSynchronisation.ReleaseGUIInputEventLock();

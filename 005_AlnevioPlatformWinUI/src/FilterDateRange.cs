@@ -27,17 +27,17 @@ namespace Alnevio.Platform.WinUI
                 {
                 switch (filterCondition)
                     {
-                    case FilterConditionObject.E_FilterCondition.IsInTheFuture:
-                    case FilterConditionObject.E_FilterCondition.IsInThePast:
-                    case FilterConditionObject.E_FilterCondition.InTheLast:
-                    case FilterConditionObject.E_FilterCondition.NotInTheLast:
+                    case FilterConditionObject.E_FilterCondition.after:
+                    case FilterConditionObject.E_FilterCondition.before:
+                    case FilterConditionObject.E_FilterCondition.equals:
+                    case FilterConditionObject.E_FilterCondition.not_equals:
                         param1Label.Text = "Date";
                         param1Label.Visible = true;
                         param1DateTimePicker.Visible = true;
                         param2Label.Visible = false;
                         param2DateTimePicker.Visible = false;
                         break;
-                    case FilterConditionObject.E_FilterCondition.IsInternal:
+                    case FilterConditionObject.E_FilterCondition.between:
                         // param2Label keeps its designer text "End Date".
                         param1Label.Text = "Start Date";
                         param1Label.Visible = true;
@@ -66,7 +66,7 @@ namespace Alnevio.Platform.WinUI
             {
             errorOccurred = false;
 
-            FilterConditionObject filterCondition = new FilterConditionObject(AlnevioUIElements.E_UIType.Date);
+            FilterConditionObject filterCondition = new FilterConditionObject(AlnevioUIElements.E_UIType.AlnevioUIFilterDateRange);
 
             List<String> filterValues = new List<String>();
 
@@ -171,7 +171,7 @@ namespace Alnevio.Platform.WinUI
             {
             errorOccurred = false;
 
-            FilterConditionObject filterCondition = new FilterConditionObject(AlnevioUIElements.E_UIType.Choice);
+            FilterConditionObject filterCondition = new FilterConditionObject(AlnevioUIElements.E_UIType.AlnevioUIFilterEnumerationRange);
             // The filter values are the checked items' descriptions, which are the labels built in
             // AddEnumValues, not enumeration keys.
             filterCondition.FilterValues = enumValueTreeList.GetCheckedObjects<GenericObject>().Select(x => x.Description).ToList();

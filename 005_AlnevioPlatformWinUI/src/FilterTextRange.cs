@@ -25,12 +25,12 @@ namespace Alnevio.Platform.WinUI
             {
                 switch ((FilterConditionObject.E_FilterCondition)filterCondition)
                 {
-                    case FilterConditionObject.E_FilterCondition.EqualTo:
-                    case FilterConditionObject.E_FilterCondition.GreaterThan:
-                    case FilterConditionObject.E_FilterCondition.GreaterThanOrEqualTo:
-                    case FilterConditionObject.E_FilterCondition.LessThan:
-                    case FilterConditionObject.E_FilterCondition.LessThanOrEqualTo:
-                    case FilterConditionObject.E_FilterCondition.NotEqualTo:
+                    case FilterConditionObject.E_FilterCondition.equals:
+                    case FilterConditionObject.E_FilterCondition.contains:
+                    case FilterConditionObject.E_FilterCondition.greater_than_or_equals:
+                    case FilterConditionObject.E_FilterCondition.doesnt_contain:
+                    case FilterConditionObject.E_FilterCondition.less_than_or_equals:
+                    case FilterConditionObject.E_FilterCondition.not_equals:
                         // The label text is reset here because the Between case changes it to
                         // "Start Value".
                         param1Label.Text = "Value";
@@ -39,7 +39,7 @@ namespace Alnevio.Platform.WinUI
                         param2Label.Visible = false;
                         param2TextBox.Visible = false;
                         break;
-                    case FilterConditionObject.E_FilterCondition.Between:
+                    case FilterConditionObject.E_FilterCondition.between:
                         param1Label.Text = "Start Value";
                         param1Label.Visible = true;
                         param1TextBox.Visible = true;
@@ -71,7 +71,7 @@ namespace Alnevio.Platform.WinUI
         {
             errorOccurred = false;
 
-            FilterConditionObject filterConditionObject = new FilterConditionObject(AlnevioUIElements.E_UIType.FilterTextRange);
+            FilterConditionObject filterConditionObject = new FilterConditionObject(AlnevioUIElements.E_UIType.AlnevioUIFilterTextRange);
 
             List<string> filterValues = new List<string>();
             // Visible reads false whenever this control or a parent is hidden, so values are

@@ -37,10 +37,10 @@ namespace Alnevio.Platform.WinUI
         public static readonly List<DataSourceRendition> dataSourceRendition = new List<DataSourceRendition> {
             new DataSourceRendition("CloudComponentMatches",  "Cloud Component Search Result",
                 string.Empty, false, 200, (int)index.cloud_component_matches,
-                (int)AlnevioUIElements.E_UIType.CHART_WITH_TITLE,chartPopulateInstruction,"Component Match Summary"),
+                AlnevioUIElements.E_UIType.AlnevioUIPieChart,chartPopulateInstruction,"Component Match Summary"),
             new DataSourceRendition("CloudLifecycleSummary",  "Cloud Component Lifecycle Summary",
 				string.Empty, false, 200, (int)index.cloud_lifecycle_summary,
-                (int)AlnevioUIElements.E_UIType.CHART_WITH_TITLE,chartPopulateInstruction, "Lifecycle Summary")
+                AlnevioUIElements.E_UIType.AlnevioUIPieChart,chartPopulateInstruction, "Lifecycle Summary")
         };
 
         internal PieChartDataObject CloudComponentMatches

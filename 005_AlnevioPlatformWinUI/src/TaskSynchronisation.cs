@@ -41,7 +41,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch(Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.FailedToReleaseSemaphore, associatedException = ex, associatedValue = stackTrace });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_RELEASING_SEMAPHORE, associatedException = ex, associatedValue = stackTrace });
             }
         }
 
@@ -131,7 +131,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.FailedToReleaseMutex, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_RELEASING_MUTEX, associatedException = ex });
             }
         }
 
@@ -165,7 +165,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.FailedToInvokeAsyncUpdate, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_METHOD_INVOKE_WAIT_AND_UPDATE, associatedException = ex });
             }
         }
 

@@ -106,7 +106,7 @@ namespace Alnevio.Platform.WinUI {
             }
          } catch (Exception exception) {
             ExceptionData exceptionData = new ExceptionData {
-               exceptionCode = ExceptionCode.AlnevioTreeList,
+               exceptionCode = ExceptionCode.EXCEPTION_SAVE_TREE_STATE,
                associatedException = exception
             };
             ExceptionHandler.ReportSoftException(exceptionData);

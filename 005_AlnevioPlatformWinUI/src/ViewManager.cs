@@ -65,8 +65,8 @@ namespace Alnevio.Platform.WinUI
 
 		private void CreateUIControls()
 		{
-			viewConfigurationPropertiesUI = new AtomicObjectProperties<ViewConfigurationObject>(ViewConfigurationObject.dataSourceRendition, ViewConfigurationObject.dataSourceValidator, itemChanged: new EventHandler(ViewPropertyChanged));
-			viewAttributeConfigurationPropertiesUI = new AtomicObjectProperties<ViewAttributeConfigurationObject>(ViewAttributeConfigurationObject.dataSourceRendition, ViewAttributeConfigurationObject.dataSourceValidator, itemChanged: new EventHandler(ViewPropertyChanged));
+			viewConfigurationPropertiesUI = new AtomicObjectProperties<ViewConfigurationObject>(ViewConfigurationObject.dataSourceRendition, ViewConfigurationObject.dataSourceValidator, initValueChangedEventHandler: new EventHandler(ViewPropertyChanged));
+			viewAttributeConfigurationPropertiesUI = new AtomicObjectProperties<ViewAttributeConfigurationObject>(ViewAttributeConfigurationObject.dataSourceRendition, ViewAttributeConfigurationObject.dataSourceValidator, initValueChangedEventHandler: new EventHandler(ViewPropertyChanged));
 
 			instructionLabel.Visible = true;
 			viewConfigurationPropertiesUI.controlRenderPanel.Visible = false;
@@ -166,7 +166,7 @@ namespace Alnevio.Platform.WinUI
 			catch (Exception e)
 			{
 				AlnevioMessageBox.Show("An unexpected error occurred updating the view. If you continue to experience this error, please contact support@vendor.example.", "Error Updating View", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.Ex0137_ViewError, associatedException = e });
+				ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_UPDATING_ATTRIBUTE_POSITION_IN_VIEW, associatedException = e });
 			}
 		}
 

@@ -200,7 +200,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     ExceptionData exceptionData = new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.UnexpectedApplicationCondition
+                        exceptionCode = ExceptionCode.EXCEPTION_SUSPEND_DRAWING_RECOVERED
                     };
                     ExceptionHandler.ReportSoftException(exceptionData);
 
@@ -213,7 +213,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     ExceptionData exceptionData = new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.SuspendDrawingException,
+                        exceptionCode = ExceptionCode.EXCEPTION_SUSPENDING_DRAWING,
                         associatedException = exception
                     };
                     ExceptionHandler.ReportSoftException(exceptionData);
@@ -270,7 +270,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     ExceptionData exceptionData = new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.ResumeDrawingRecovered,
+                        exceptionCode = ExceptionCode.EXCEPTION_RESUME_DRAWING_RECOVERED,
                     };
                     ExceptionHandler.ReportSoftException(exceptionData);
 
@@ -283,7 +283,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     ExceptionData exceptionData = new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.ResumeDrawingException,
+                        exceptionCode = ExceptionCode.EXCEPTION_RESUMING_DRAWING,
                         associatedException = exception
                     };
                     ExceptionHandler.ReportSoftException(exceptionData);
@@ -852,17 +852,17 @@ namespace Alnevio.Platform.WinUI
         /// </summary>
         public static AtomicObject.E_FilterHitState CollectiveFilterState(this List<AtomicObject.E_FilterHitState> filterStateList)
         {
-            AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.Ignored;
+            AtomicObject.E_FilterHitState filterState = AtomicObject.E_FilterHitState.notFiltered;
 
             foreach (AtomicObject.E_FilterHitState currentFilterState in filterStateList)
             {
-                if (currentFilterState == AtomicObject.E_FilterHitState.FullHit)
+                if (currentFilterState == AtomicObject.E_FilterHitState.passFilter)
                 {
-                    filterState = AtomicObject.E_FilterHitState.FullHit;
+                    filterState = AtomicObject.E_FilterHitState.passFilter;
                 }
-                else if (currentFilterState == AtomicObject.E_FilterHitState.PartialHit && filterState != AtomicObject.E_FilterHitState.FullHit)
+                else if (currentFilterState == AtomicObject.E_FilterHitState.partialFilter && filterState != AtomicObject.E_FilterHitState.passFilter)
                 {
-                    filterState = AtomicObject.E_FilterHitState.PartialHit;
+                    filterState = AtomicObject.E_FilterHitState.partialFilter;
                 }
             }
 

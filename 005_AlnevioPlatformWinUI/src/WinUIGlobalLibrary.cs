@@ -281,7 +281,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.FailedToSearchForControls, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GLOBAL_HELP_CONTROL_CACHE, associatedException = ex });
             }
 
             return controlToReturn;
@@ -377,7 +377,7 @@ namespace Alnevio.Platform.WinUI
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.BrowserFailedToInvoke, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_URL, associatedException = ex });
             }
         }
 
