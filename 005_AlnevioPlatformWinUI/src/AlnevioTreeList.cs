@@ -320,15 +320,15 @@ namespace Alnevio.Platform.WinUI
         }
 
         /// <summary>
-        /// With fillLastColumn the last shown column takes the width the others leave.
+        /// With fillLastColumn the last shown column that is not an image column takes the width
+        /// the others leave.
         /// </summary>
         private void FitLastColumn()
         {
-            List<NTreeListColumn> shownColumns = Columns.Where(x => x.Visible).ToList();
-            if (fillLastColumn && shownColumns.Count > 0)
+            NTreeListColumn fillColumn = Columns.LastOrDefault(x => x.Visible && !(x is AlnevioNTreeListImageColumn));
+            if (fillLastColumn && fillColumn != null)
             {
-                int otherWidths = shownColumns.Take(shownColumns.Count - 1).Sum(x => x.Width);
-                shownColumns.Last().Width = ClientSize.Width - otherWidths - SystemInformation.VerticalScrollBarWidth;
+                fillColumn.Width = ClientSize.Width - Columns.Where(x => x.Visible && x != fillColumn).Sum(x => x.Width) - SystemInformation.VerticalScrollBarWidth;
             }
         }
 
