@@ -185,7 +185,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     control.MouseHover += mouseHoverEventHandler;
                 }
-                if (initialFocusedControl == null && control.Enabled && control.CanSelect && !(control is TextBoxBase && ((TextBoxBase)control).ReadOnly))
+                if (initialFocusedControl == null && SupportsControl(rendition.attributeName) && control.Enabled && !(control is TextBoxBase && ((TextBoxBase)control).ReadOnly))
                 {
                     initialFocusedControl = control;
                 }
