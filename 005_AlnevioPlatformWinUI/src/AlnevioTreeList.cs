@@ -297,6 +297,8 @@ namespace Alnevio.Platform.WinUI
             {
                 column.Cleanup();
             }
+            // Search boxes of columns cleared without Cleanup (Columns.Clear()) go too.
+            Controls.OfType<AlnevioTreeListTextFilter>().ToList().ForEach(x => Controls.Remove(x));
             Columns.Clear();
             columnRenditions.Clear();
             PinnedColumn = null;
