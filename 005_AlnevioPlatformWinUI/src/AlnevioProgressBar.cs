@@ -79,7 +79,6 @@ namespace Alnevio.Platform.WinUI
             DrawFlatBorder(g);
 
             b.Dispose();
-            g.Dispose();
         }
 
         /// <summary>
