@@ -43,6 +43,7 @@ namespace Alnevio.Platform.WinUI
 
         private readonly Action periodicUpdateCallback;
         private Timer periodicUpdateTimer;
+        private bool ownerUpdated;
 
         #endregion
         #region Construction
@@ -76,10 +77,17 @@ namespace Alnevio.Platform.WinUI
         }
 
         /// <summary>
-        /// Draws the visible controls inside canvasArea, the cell's bounds.
+        /// Draws the visible controls inside canvasArea, the cell's bounds. The first paint fills
+        /// the controls from the owner's data; later changes arrive through OwnerUpdate.
         /// </summary>
         public void RenderDynamicControl(Graphics graphics, Rectangle canvasArea)
         {
+            if (!ownerUpdated)
+            {
+                ownerUpdated = true;
+                OwnerUpdate(canvasArea);
+            }
+
             bool selectedColours = !blockForeColourChangeOnSelection && ownerSubItem != null && ownerSubItem.Owner != null && ownerSubItem.Owner.Selected;
 
             GraphicsState graphicsState = graphics.Save();
