@@ -253,7 +253,7 @@ namespace Alnevio.Platform.WinUI
 
     /// <summary>
     /// Horizontal bar showing BarValue as a percentage (0 to 100), with optional extra text after
-    /// the figure.
+    /// the figure. The only colour mode is none: one bar colour.
     /// </summary>
     public class AlnevioDynamicProgressBar : AlnevioDynamicControl
     {
@@ -272,14 +272,12 @@ namespace Alnevio.Platform.WinUI
         }
         private double barValue;
 
-        private readonly E_ColourMode colourMode;
         private readonly Font font = new Font("Tahoma", 8.25F);
 
         public AlnevioDynamicProgressBar(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback, E_ColourMode initColourMode)
             : base(initOwner, initMouseEventCallback)
         {
             itemRectangle = initItemRectangle;
-            colourMode = initColourMode;
         }
 
         internal override Rectangle Bounds
