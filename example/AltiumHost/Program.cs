@@ -1,0 +1,321 @@
+// The start: the host's part of loading the plug-in, as Altium Designer does it, on the Altium stand-in.
+// Usage: AltiumHost <design file> [--run Name[=parameters]]... [--exit[=seconds]]
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Altium.StandIn;
+using DXP;
+
+namespace Alnevio.Example
+{
+    /// <summary>
+    /// Loads the design into the stand-in workspace, calls the plug-in factory, and shows the main window:
+    /// the registered panels, the open documents' views, a menu per server module (built from the module's
+    /// menu resource "&lt;module&gt;.Menu.xml" beside the plug-in, then any other registered command) and the
+    /// options pages. "--run" runs commands in order once the window shows, each when it is enabled (or after
+    /// a minute), with confirmations answered OK/Yes; "--exit" closes the window after the runs (after the
+    /// seconds given). On exit the host sends "altium.dxp.system" / 1023.
+    /// </summary>
+    public class HostForm : Form
+    {
+        readonly HostClient client;
+        readonly List<Tuple<string, string>> runs;
+        readonly int? exitSeconds;
+        readonly MenuStrip menu = new MenuStrip();
+        readonly TabControl documentTabs = new TabControl { Dock = DockStyle.Fill };
+        readonly TabControl panelTabs = new TabControl { Dock = DockStyle.Fill };
+        readonly TreeView projects = new TreeView { Dock = DockStyle.Fill };
+        readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill }, left = new SplitContainer { Dock = DockStyle.Fill };
+        int messagesShown;
+
+        [STAThread]
+        static int Main(string[] args)
+        {
+            if (args.Length == 0 || !File.Exists(args[0]))
+            {
+                Console.Error.WriteLine("Usage: AltiumHost <design file> [--run Name[=parameters]]... [--exit[=seconds]]");
+                return 1;
+            }
+            List<Tuple<string, string>> runs = new List<Tuple<string, string>>();
+            int? exitSeconds = null;
+            for (int index = 1; index < args.Length; index++)
+            {
+                if (args[index] == "--run" && index + 1 < args.Length)
+                {
+                    string run = args[++index];
+                    runs.Add(Tuple.Create(run.Split('=')[0], run.Contains('=') ? run.Substring(run.IndexOf('=') + 1) : null));
+                }
+                else if (args[index].StartsWith("--exit"))
+                {
+                    exitSeconds = args[index].Contains('=') ? int.Parse(args[index].Substring(7)) : 0;
+                }
+            }
+            Application.EnableVisualStyles();
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (sender, e) => Console.Error.WriteLine("AltiumHost: unhandled " + e.Exception);
+            HostClient client = new HostClient(args[0]);
+            new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
+            Application.Run(new HostForm(client, runs, exitSeconds));
+            return 0;
+        }
+
+        public HostForm(HostClient client, List<Tuple<string, string>> runs, int? exitSeconds)
+        {
+            this.client = client;
+            this.runs = runs;
+            this.exitSeconds = exitSeconds;
+            Text = "Altium Designer (stand-in) - " + Path.GetFileName(client.Workspace.FileName);
+            StartPosition = FormStartPosition.Manual;
+            Bounds = Screen.PrimaryScreen.Bounds;
+            left.Panel1.Controls.Add(projects);
+            left.Panel2.Controls.Add(documentTabs);
+            split.Panel1.Controls.Add(left);
+            split.Panel2.Controls.Add(panelTabs);
+            Controls.Add(split);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+            BuildMenu();
+            foreach (EDP.IProject project in client.Workspace.Projects)
+            {
+                TreeNode node = projects.Nodes.Add(project.DM_ProjectFileName());
+                for (int index = 0; index < project.DM_LogicalDocumentCount(); index++)
+                {
+                    node.Nodes.Add(project.DM_LogicalDocuments(index).DM_FullPath(), Path.GetFileName(project.DM_LogicalDocuments(index).DM_FullPath())).Tag = project.DM_LogicalDocuments(index).DM_DocumentKind();
+                }
+            }
+            projects.ExpandAll();
+            projects.NodeMouseDoubleClick += (sender, e) => Open(e.Node.Tag as string, e.Node.Name);
+            documentTabs.SelectedIndexChanged += (sender, e) =>
+            {
+                ServerDocument document = documentTabs.SelectedTab?.Tag as ServerDocument;
+                if (document != null && document != client.FocusedDocument)
+                {
+                    client.ShowDocument(document);
+                }
+            };
+            client.Changed += (sender, e) => ShowViews();
+            ShowViews();
+            // The host reopens the project's documents of the plug-in's kinds (as it restores open documents).
+            foreach (TreeNode node in projects.Nodes.Cast<TreeNode>().SelectMany(x => x.Nodes.Cast<TreeNode>()).Where(x => !new[] { "SCH", "PCB" }.Contains(x.Tag as string)))
+            {
+                Open(node.Tag as string, node.Name);
+            }
+            Shown += async (sender, e) => await RunAll();
+            FormClosed += (sender, e) =>
+            {
+                client.SendNotification("altium.dxp.system", 1023);
+                PrintMessages();
+            };
+        }
+
+        #region Menu
+
+        /// <summary>
+        /// A menu per server module with its commands, and an Options menu with every options page.
+        /// </summary>
+        void BuildMenu()
+        {
+            ToolStripMenuItem options = new ToolStripMenuItem("Options");
+            foreach (ServerModule module in client.Modules)
+            {
+                string menuFile = Path.Combine(Path.GetDirectoryName(module.GetType().Assembly.Location), module.ModuleName + ".Menu.xml");
+                XElement resource = File.Exists(menuFile) ? XDocument.Load(menuFile).Root : new XElement("Menu");
+                ToolStripMenuItem moduleMenu = new ToolStripMenuItem((string)resource.Attribute("Caption") ?? module.ModuleName);
+                List<XElement> entries = resource.Elements().Where(x => x.Name == "Separator" || module.CommandLauncher.HasCommand((string)x.Attribute("Name"))).ToList();
+                entries.AddRange(module.CommandLauncher.CommandNames.Where(x => !entries.Any(y => (string)y.Attribute("Name") == x)).Select(x => new XElement("Command", new XAttribute("Name", x))));
+                foreach (XElement entry in entries)
+                {
+                    if (entry.Name == "Separator")
+                    {
+                        moduleMenu.DropDownItems.Add(new ToolStripSeparator());
+                        continue;
+                    }
+                    string name = (string)entry.Attribute("Name"), caption = (string)entry.Attribute("Caption") ?? name, parameters = (string)entry.Attribute("Parameters") ?? string.Empty;
+                    ToolStripMenuItem item = new ToolStripMenuItem(caption) { Tag = Tuple.Create(module, name, caption, parameters) };
+                    item.Click += (sender, e) => Run(module.ModuleName + ":" + name, parameters);
+                    moduleMenu.DropDownItems.Add(item);
+                }
+                moduleMenu.DropDownOpening += (sender, e) => moduleMenu.DropDownItems.OfType<ToolStripMenuItem>().ToList().ForEach(x => UpdateState(x));
+                menu.Items.Add(moduleMenu);
+                foreach (string page in module.OptionsPageCreators.Keys)
+                {
+                    options.DropDownItems.Add(module.ModuleName + " - " + page, null, (sender, e) => ShowOptionsPage(module, page));
+                }
+            }
+            menu.Items.Add(options);
+        }
+
+        /// <summary>
+        /// Enabled, checked, visible and caption of a command's menu item from its GetState.
+        /// </summary>
+        void UpdateState(ToolStripMenuItem item)
+        {
+            Tuple<ServerModule, string, string, string> command = (Tuple<ServerModule, string, string, string>)item.Tag;
+            try
+            {
+                CommandState state = command.Item1.CommandLauncher.GetCommandState(command.Item2, client.FocusedDocument?.View, command.Item4);
+                item.Enabled = state.Enabled;
+                item.Checked = state.Checked;
+                item.Visible = state.Visible;
+                item.Text = state.Caption == command.Item2 ? command.Item3 : state.Caption;
+            }
+            catch (Exception e)
+            {
+                item.Enabled = false;
+                Console.Error.WriteLine("AltiumHost: GetState of " + command.Item2 + " failed: " + e);
+            }
+        }
+
+        /// <summary>
+        /// Shows an options page in a dialog: SetStateControls before; on OK GetStateControls, then the
+        /// page's notification to the modules.
+        /// </summary>
+        void ShowOptionsPage(ServerModule module, string page)
+        {
+            OptionsForm form = module.OptionsPageCreators[page]().Form;
+            using (Form dialog = new Form { Text = "Preferences - " + module.ModuleName + " - " + page, Size = new Size(Math.Max(form.Width, 640) + 20, Math.Max(form.Height, 480) + 80), StartPosition = FormStartPosition.CenterParent })
+            {
+                FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel }, ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                buttons.Controls.AddRange(new Control[] { cancel, ok });
+                form.TopLevel = false;
+                form.FormBorderStyle = FormBorderStyle.None;
+                form.Dock = DockStyle.Fill;
+                dialog.Controls.Add(form);
+                dialog.Controls.Add(buttons);
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                form.SetStateControls();
+                form.Show();
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    form.GetStateControls();
+                    client.SendNotification("altium.dxp.system", form.GetNotificationCode());
+                }
+            }
+        }
+
+        #endregion
+
+        #region Views and documents
+
+        /// <summary>
+        /// A tab per panel (its form embedded) and per open document with a view; the focused document's tab selected.
+        /// </summary>
+        void ShowViews()
+        {
+            foreach (ServerPanelView view in client.ServerViews.Where(x => !panelTabs.TabPages.Cast<TabPage>().Any(y => y.Tag == x)))
+            {
+                TabPage page = new TabPage(view.Caption) { Tag = view };
+                view.Form.TopLevel = false;
+                view.Form.FormBorderStyle = FormBorderStyle.None;
+                view.Form.Dock = DockStyle.Fill;
+                page.Controls.Add(view.Form);
+                view.Form.Show();
+                panelTabs.TabPages.Add(page);
+            }
+            List<ServerDocument> documents = client.Documents.Where(x => x.View != null).ToList();
+            foreach (TabPage page in documentTabs.TabPages.Cast<TabPage>().Where(x => !documents.Contains(x.Tag)).ToList())
+            {
+                documentTabs.TabPages.Remove(page);
+            }
+            foreach (ServerDocument document in documents.Where(x => !documentTabs.TabPages.Cast<TabPage>().Any(y => y.Tag == x)))
+            {
+                TabPage page = new TabPage(Path.GetFileName(document.FileName)) { Tag = document };
+                document.View.Dock = DockStyle.Fill;
+                page.Controls.Add(document.View);
+                documentTabs.TabPages.Add(page);
+            }
+            TabPage focused = documentTabs.TabPages.Cast<TabPage>().FirstOrDefault(x => x.Tag == client.FocusedDocument);
+            if (focused != null && documentTabs.SelectedTab != focused)
+            {
+                documentTabs.SelectedTab = focused;
+            }
+        }
+
+        /// <summary>
+        /// Opens a project document and focuses it.
+        /// </summary>
+        void Open(string kind, string fileName)
+        {
+            IServerDocument document = client.OpenDocument(kind, fileName);
+            if (document != null)
+            {
+                client.ShowDocument(document);
+            }
+        }
+
+        #endregion
+
+        #region Runs
+
+        /// <summary>
+        /// Runs a command as a menu click does; a failure is shown, not thrown.
+        /// </summary>
+        void Run(string name, string parameters)
+        {
+            try
+            {
+                Utils.RunCommand(name, parameters);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("AltiumHost: " + name + " failed: " + e);
+                Utils.ShowError(e.Message, name);
+            }
+        }
+
+        /// <summary>
+        /// The "--run" commands in order, each once enabled (parameters from the menu when none given), then "--exit".
+        /// </summary>
+        async Task RunAll()
+        {
+            split.SplitterDistance = Width * 11 / 20;
+            left.SplitterDistance = 180;
+            bool? answer = HostSettings.ConfirmAnswer;
+            HostSettings.ConfirmAnswer = runs.Count > 0 ? answer ?? true : answer;
+            foreach (Tuple<string, string> run in runs)
+            {
+                ServerModule module = client.Modules.FirstOrDefault(x => x.CommandLauncher.HasCommand(run.Item1.Split(':').Last()));
+                ToolStripMenuItem item = menu.Items.OfType<ToolStripMenuItem>().SelectMany(x => x.DropDownItems.OfType<ToolStripMenuItem>())
+                    .FirstOrDefault(x => x.Tag is Tuple<ServerModule, string, string, string> && ((Tuple<ServerModule, string, string, string>)x.Tag).Item2 == run.Item1.Split(':').Last());
+                string parameters = run.Item2 ?? (item == null ? string.Empty : ((Tuple<ServerModule, string, string, string>)item.Tag).Item4);
+                for (DateTime start = DateTime.Now; module != null && DateTime.Now - start < TimeSpan.FromMinutes(1); await Task.Delay(200))
+                {
+                    if (module.CommandLauncher.GetCommandState(run.Item1.Split(':').Last(), client.FocusedDocument?.View, parameters).Enabled)
+                    {
+                        break;
+                    }
+                }
+                Console.WriteLine("AltiumHost: run " + run.Item1 + (parameters == string.Empty ? string.Empty : " (" + parameters + ")"));
+                Run(run.Item1, parameters);
+                PrintMessages();
+                await Task.Delay(200);
+            }
+            HostSettings.ConfirmAnswer = exitSeconds.HasValue ? HostSettings.ConfirmAnswer : answer;
+            await Task.Delay(500);
+            Console.WriteLine("AltiumHost: ready");
+            if (exitSeconds.HasValue)
+            {
+                await Task.Delay(exitSeconds.Value * 1000);
+                Close();
+            }
+        }
+
+        void PrintMessages()
+        {
+            lock (HostSettings.Messages)
+            {
+                HostSettings.Messages.Skip(messagesShown).ToList().ForEach(x => Console.WriteLine("AltiumHost: message " + x));
+                messagesShown = HostSettings.Messages.Count;
+            }
+        }
+
+        #endregion
+    }
+}
