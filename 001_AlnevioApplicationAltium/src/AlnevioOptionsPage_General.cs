@@ -76,7 +76,7 @@ namespace Alnevio.Application.Altium
             {
                 // Constructor failures are reported and swallowed, so the page can open with some
                 // events or lists left unset.
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_1, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_PANEL_INIT, associatedException = specific });
             }
         }
 
@@ -167,7 +167,7 @@ namespace Alnevio.Application.Altium
                 }
                 catch (Exception specific)
                 {
-                    ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_2, associatedException = specific });
+                    ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_PANEL_LOADING_CURRENCIES, associatedException = specific });
                 }
             }
         }
@@ -231,7 +231,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_7, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_PANEL_LOADING_SUBSCRIPTIONS, associatedException = specific });
             }
         }
 
@@ -304,7 +304,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_3, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_GET_STATE_CTRL_IMPL, associatedException = specific });
             }
         }
 
@@ -338,7 +338,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_5, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_SET_STATE_CTRL_IMPL, associatedException = specific });
             }
         }
 
@@ -371,7 +371,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_6, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_OPTIONS_GET_MODIFIED_IMPL, associatedException = specific });
             }
             return returnValue;
         }
@@ -399,11 +399,11 @@ namespace Alnevio.Application.Altium
             // just logged in.
             LoadSubscriptionData();
             var serviceState = ConnectionManager.GetAlnevioServicesConnectionState();
-            if (serviceState == ServiceConnectionObject.E_ConnectionState.Connected)
+            if (serviceState == ServiceConnectionObject.E_ConnectionState.connected)
             {
                 AlnevioMessageBox.Show("Login successful. You are connected to Alnevio services.", "Login Successful", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
-            else if (serviceState == ServiceConnectionObject.E_ConnectionState.Rejected)
+            else if (serviceState == ServiceConnectionObject.E_ConnectionState.error_credentials)
             {
                 AlnevioMessageBox.Show("Invalid username/password combination. Please re-check and try again.", "Unable To Login", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -422,7 +422,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_8, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_ERROR_OPENING_VAULT_CONFIGURATION, associatedException = specific });
             }
         }
 
@@ -435,7 +435,7 @@ namespace Alnevio.Application.Altium
             AlnevioPreferences.NetworkVaultUserPassword = networkVaultPasswordTextBox.Text.Trim();
             VaultGlobal.PrivateNetworkVaultConnector.DisconnectVault();
             // Only success shows a message here; a failed attempt shows nothing from this method.
-            if (VaultGlobal.PrivateNetworkVaultConnector.IsVaultConnectedAttemptConnect(forceConnection: true, reportSuccess: true))
+            if (VaultGlobal.PrivateNetworkVaultConnector.IsVaultConnectedAttemptConnect(forceConnectAttempt: true, reportConnectionError: true))
             {
                 AlnevioMessageBox.Show("Login successful. You are connected to the Network Vault.", "Network Vault Connected", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -454,7 +454,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_12, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_FORCING_VAULT_REINDEX, associatedException = specific });
             }
         }
 
@@ -471,7 +471,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception specific)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AlnevioOptionsPage_General_30, associatedException = specific });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_CONFIGURING_ON_WEB, associatedException = specific });
             }
         }
 

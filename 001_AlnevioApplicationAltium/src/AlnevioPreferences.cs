@@ -227,6 +227,26 @@ namespace Alnevio.Application.Altium
             set { useProxyServer = value; }
         }
 
+        static string apiAddress = null;
+        /// <summary>
+        /// Address of the Alnevio API server; empty means no sign-in is attempted.
+        /// </summary>
+        public static string APIAddress
+        {
+            get { return apiAddress.ToStringEx(); }
+            set { apiAddress = value; }
+        }
+
+        static string bomAnalyserAddress = null;
+        /// <summary>
+        /// Address of the BOM analyser; empty keeps the analyser's built-in address.
+        /// </summary>
+        public static string BOMAnalyserAddress
+        {
+            get { return bomAnalyserAddress.ToStringEx(); }
+            set { bomAnalyserAddress = value; }
+        }
+
         /// <summary>
         /// Reads every setting, and any setting missing from the store takes the default given in
         /// its ReadXxx call. An exception is reported as a soft exception and is not rethrown.
@@ -278,7 +298,7 @@ namespace Alnevio.Application.Altium
                 // Reading UserGUID here, not the field, means an empty stored GUID is replaced by
                 // a fresh one before decryption. A password saved under an earlier GUID then
                 // cannot be decrypted with it.
-                alnevioUserPassword = CryptoLibrary.DecryptData(optionsReader.ReadString(section, "Alnevio User Password", ""), UserGUID, CryptoLibrary.KeyType.KEY_TYPE_ENCRYPTIONBYTES);
+                alnevioUserPassword = CryptoLibrary.DecryptData(optionsReader.ReadString(section, "Alnevio User Password", ""), UserGUID, CryptoLibrary.KeyType.UserKey);
 
                 useCategoryTaxonomyPartAcquisition = optionsReader.ReadBoolean(section, "Use Category Taxonomy Part Acquisition", true);
     
@@ -287,17 +307,20 @@ namespace Alnevio.Application.Altium
                 networkVaultAddress = optionsReader.ReadString(section, "Network Vault Address", "http://127.0.0.1:9780");
                 networkVaultUserName = optionsReader.ReadString(section, "Network Vault User Name", "");
                 // Decrypted with the same UserGUID key as the catalogue password.
-                networkVaultUserPassword = CryptoLibrary.DecryptData(optionsReader.ReadString(section, "Network Vault User Password", ""), UserGUID, CryptoLibrary.KeyType.KEY_TYPE_ENCRYPTIONBYTES);
+                networkVaultUserPassword = CryptoLibrary.DecryptData(optionsReader.ReadString(section, "Network Vault User Password", ""), UserGUID, CryptoLibrary.KeyType.UserKey);
 
                 syncAnalysisStatusOnOpen = optionsReader.ReadBoolean(section, "Sync Analysis Status On Open", false);
 
                 subscriptionIdentifier = optionsReader.ReadString(section, "Subscription Identifier", "");
 
                 useProxyServer = optionsReader.ReadBoolean(section, "Use Proxy Server", true);
+
+                apiAddress = optionsReader.ReadString(section, "API Address", "");
+                bomAnalyserAddress = optionsReader.ReadString(section, "BOM Analyser Address", "");
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.LOAD_PREFERENCES_EEXCEPTION, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_LOADING_PREFERENCES, associatedException = e });
             }
         }
      
@@ -351,7 +374,7 @@ namespace Alnevio.Application.Altium
 
                 // Encrypted with UserGUID as the key, matching the DecryptData call in Load. Both
                 // sides must use the same key type.
-                optionsWriter.WriteString(section, "Alnevio User Password", CryptoLibrary.EncryptData(alnevioUserPassword, UserGUID, CryptoLibrary.KeyType.KEY_TYPE_ENCRYPTIONBYTES));
+                optionsWriter.WriteString(section, "Alnevio User Password", CryptoLibrary.EncryptData(alnevioUserPassword, UserGUID, CryptoLibrary.KeyType.UserKey));
 
                 optionsWriter.WriteBoolean(section, "Use Category Taxonomy Part Acquisition", useCategoryTaxonomyPartAcquisition);
 
@@ -360,17 +383,20 @@ namespace Alnevio.Application.Altium
                 optionsWriter.WriteString(section, "Network Vault Address", networkVaultAddress);
                 optionsWriter.WriteString(section, "Network Vault User Name", networkVaultUserName);
 
-                optionsWriter.WriteString(section, "Network Vault User Password", CryptoLibrary.EncryptData(networkVaultUserPassword, UserGUID, CryptoLibrary.KeyType.KEY_TYPE_ENCRYPTIONBYTES));
+                optionsWriter.WriteString(section, "Network Vault User Password", CryptoLibrary.EncryptData(networkVaultUserPassword, UserGUID, CryptoLibrary.KeyType.UserKey));
 
                 optionsWriter.WriteBoolean(section, "Sync Analysis Status On Open", syncAnalysisStatusOnOpen);
 
                 optionsWriter.WriteString(section, "Subscription Identifier", subscriptionIdentifier);
 
                 optionsWriter.WriteBoolean(section, "Use Proxy Server", useProxyServer);
+
+                optionsWriter.WriteString(section, "API Address", apiAddress);
+                optionsWriter.WriteString(section, "BOM Analyser Address", bomAnalyserAddress);
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.SAVE_PREFERENCES_EXCEPTION, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_SAVING_PREFERENCES, associatedException = e });
             }
        }
        }

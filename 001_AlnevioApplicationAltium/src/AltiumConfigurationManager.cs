@@ -50,6 +50,10 @@ namespace Alnevio.Application.Altium
             WebHostedImageCache.ConfigureDependencies(GetUseProxyServer);
             WebClientProxy.ConfigureDependencies(GetUseProxyServer);
 
+            //  Server addresses from the preferences.
+            BaseCloudConnector.APIAddress = AlnevioPreferences.APIAddress;
+            Alnevio.Platform.Analyser.AnalyserAPILibrary.BOMAnalyserAddress = AlnevioPreferences.BOMAnalyserAddress;
+
             //  Configure cloud services.
             CloudGlobal.Initialise();
 
@@ -70,7 +74,7 @@ namespace Alnevio.Application.Altium
             ConnectionManager.ConnectAlnevioServices();
 
             //  If login is required then put up a login prompt.
-            if (ConnectionManager.GetAlnevioServicesConnectionState() == ServiceConnectionObject.E_ConnectionState.LOGIN_REQUIRED)
+            if (ConnectionManager.GetAlnevioServicesConnectionState() == ServiceConnectionObject.E_ConnectionState.error_credentials)
             {
                 // Only sets a flag here; the login prompt itself is raised elsewhere.
                 requestUserLogin = true;

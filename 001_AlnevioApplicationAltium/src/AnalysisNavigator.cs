@@ -47,7 +47,7 @@ namespace Alnevio.Application.Altium
         int? resultLimit;
 
         string lastSearchTerm = string.Empty;
-        CloudManufacturerComponentAnalysisObject.E_View lastView = CloudManufacturerComponentAnalysisObject.E_View.PartSearch;
+        CloudManufacturerComponentAnalysisObject.E_View lastView = CloudManufacturerComponentAnalysisObject.E_View.supply_chain;
         public bool ShowMoreNotLessDetails { get; private set; }
         BaseCloudConnector CloudConnector { get { return CloudGlobal.CloudConnector; } }
         #endregion
@@ -150,10 +150,10 @@ namespace Alnevio.Application.Altium
                     // Update [BatchSizeControlEnabled] form control
                     designProjectModelObject.AssociatedAnalysisSummaryObject.SuspendExternalUpdateEvents();
                     // The batch size control is enabled only in the PartSearch view.
-                    designProjectModelObject.AssociatedAnalysisSummaryObject.batchSizeControlEnabled = currentView == CloudManufacturerComponentAnalysisObject.E_View.PartSearch;
+                    designProjectModelObject.AssociatedAnalysisSummaryObject.batchSizeControlEnabled = currentView == CloudManufacturerComponentAnalysisObject.E_View.supply_chain;
 
                     // Update Supply Chain Information
-                    if (currentView == CloudManufacturerComponentAnalysisObject.E_View.PartSearch)
+                    if (currentView == CloudManufacturerComponentAnalysisObject.E_View.supply_chain)
                     {
                         // Supply chain data is refreshed only in PartSearch view and skipped for
                         // rows with no selected component.
@@ -255,7 +255,7 @@ namespace Alnevio.Application.Altium
         /// lastView starts equal to this, so setting PartSearch first causes no repopulate; only a
         /// real change of view rebuilds the list.
         /// </summary>
-        CloudManufacturerComponentAnalysisObject.E_View currentView = CloudManufacturerComponentAnalysisObject.E_View.PartSearch;
+        CloudManufacturerComponentAnalysisObject.E_View currentView = CloudManufacturerComponentAnalysisObject.E_View.supply_chain;
 
         public CloudManufacturerComponentAnalysisObject.E_View CurrentView
         {
@@ -443,7 +443,7 @@ namespace Alnevio.Application.Altium
             {
                 AlnevioMessageBox.Show("An unexpected error occurred. If you continue to experience this error, please contact support@helpdesk.example.\n\nError details:\n\n" + err.Message, "Error Executing Menu Action", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 // The command text is attached so the report shows which menu action failed.
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.AutomationError, associatedException = err, associatedValue = e.Command.Properties.Text });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_ANALYSIS_NAVIGATOR_CONTEXT_MENU, associatedException = err, associatedValue = e.Command.Properties.Text });
             }
         }
 

@@ -6,7 +6,6 @@ using Alnevio.Platform.Analyser;
 using Alnevio.Platform.Core;
 using System.Windows.Forms;
 using global::Altium.Sdk.DxpAppServer;
-using Alnevio.Application.Properties;
 
 namespace Alnevio.Application.Altium
 {

@@ -41,7 +41,7 @@ namespace Alnevio.Application.Altium
         {
             vaultClient = null;
             if (vaultServiceConnectionObject != null)
-                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.Disconnected;
+                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.disconnected;
         }
 
         #region vault communications
@@ -60,7 +60,7 @@ namespace Alnevio.Application.Altium
                         {
                             vaultClient = new global::Altium.Sdk.DxpAppServer.VaultClient(vaultURL);
                             vaultClient.Login(sessionID);
-                            vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.Connected;
+                            vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.connected;
                             connectStatus = true;
                         }
                         else
@@ -71,7 +71,7 @@ namespace Alnevio.Application.Altium
                             {
                                 vaultClient = new global::Altium.Sdk.DxpAppServer.VaultClient(vaultURL);
                                 vaultClient.Login(idsLogin.SessionId);
-                                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.Connected;
+                                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.connected;
                                 connectStatus = true;
                             }
                         }
@@ -83,9 +83,9 @@ namespace Alnevio.Application.Altium
                 }
                 catch (Exception ex)
                 {
-                    vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.ConnectionFailed;
+                    vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.error_unknown;
                     connectionErrorMessage = ex.Message;
-                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.UNABLE_TO_CONNECT_BUT_DATA_MAY_BE_CACHED, associatedException = ex });
+                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ATTEMPTING_VAULT_CONNECTION, associatedException = ex });
                     vaultClient = null;
                 }
             }

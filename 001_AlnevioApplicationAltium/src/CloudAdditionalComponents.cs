@@ -130,7 +130,7 @@ namespace Alnevio.Application.Altium
                         case E_SearchType.related_components:
 
                             noResultsMessage = "No related components found";
-                            rootCloudManufacturerComponentsRelationshipObject = apiLibrary.GetRelatedManufacturerComponentsById((long)cloudManufacturerComponentObject.ComponentID, defaultConfigureDataSources: CloudManufacturerComponentParametricsObject.ConfigureDataSources);
+                            rootCloudManufacturerComponentsRelationshipObject = apiLibrary.GetRelatedManufacturerComponentsById((long)cloudManufacturerComponentObject.ComponentID, configureDataSourcesHandler: CloudManufacturerComponentParametricsObject.ConfigureDataSources);
 
                             // With a null PrefixId the component list stays null, so nothing is
                             // added to the tree and the no-results message is shown.
@@ -204,7 +204,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.generalException_170, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SEARCHING_ADDITIONAL_COMPONENTS, associatedException = e });
             }
 
             WinUIGlobalLibrary.AlnevioIdle();
@@ -418,7 +418,7 @@ namespace Alnevio.Application.Altium
             catch (Exception exception)
             {
                 AlnevioMessageBox.Show("An unexpected error occurred. If you continue to experience this error, please contact support@partsvendor.example.\n\nError details:\n\n" + exception.Message, "Error Executing Menu Action", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.menuActionWithValue_136, associatedException = exception, associatedValue = e.Command.Properties.Text });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CLOUD_SEARCH_MENU, associatedException = exception, associatedValue = e.Command.Properties.Text });
             }
         }
 

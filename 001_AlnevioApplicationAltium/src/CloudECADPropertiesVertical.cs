@@ -10,7 +10,6 @@ using Nevron.GraphicsCore;
 using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
 
-using NH = Alnevio.Application.Altium.NevronHelper;
 
 namespace Alnevio.Application.Altium
 {

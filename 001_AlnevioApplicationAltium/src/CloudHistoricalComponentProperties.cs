@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Alnevio.Platform.Cloud;
 using Alnevio.Platform.WinUI;
 
-using NH = Alnevio.Application.Altium.NevronHelper;
 
 namespace Alnevio.Application.Altium
 {

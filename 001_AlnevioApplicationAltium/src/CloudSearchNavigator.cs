@@ -571,7 +571,7 @@ namespace Alnevio.Application.Altium
                     WinUIGlobalLibrary.ShowAlnevioServicesUnavailableMessage();
                 }
             }
-            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.cloud_component_match_by_desc, associatedException = exception }); }
+            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SEARCHING_CLOUD_BY_DESCRIPTION, associatedException = exception }); }
 
             WinUIGlobalLibrary.AlnevioIdle();
         }
@@ -746,7 +746,7 @@ namespace Alnevio.Application.Altium
                 // showNoResults depends only on the cache count, not on what the lookup returned.
                 ManagePanelVisibility(favouritesTreeList, !success, cachedFavouritesList.Count == 0);
             }
-            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.cloud_components_from_favourites, associatedException = exception }); }
+            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_POPULATING_FAVOURITES, associatedException = exception }); }
 
             WinUIGlobalLibrary.AlnevioIdle();
         }
@@ -796,7 +796,7 @@ namespace Alnevio.Application.Altium
 
                 ManagePanelVisibility(suggestionsTreeList, !success, cloudManufacturerComponentParametricsObjects == null || cloudManufacturerComponentParametricsObjects.Count == 0);
             }
-            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.cloud_suggestions_retrieval, associatedException = exception }); }
+            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_POPULATING_SUGGESTIONS, associatedException = exception }); }
 
             WinUIGlobalLibrary.AlnevioIdle();
         }
@@ -843,7 +843,7 @@ namespace Alnevio.Application.Altium
                     ManagePanelVisibility(genericsTreeList, vaultGenericObjects.Count == 0);
                 }
             }
-            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.vault_content_generics_retrieval, associatedException = exception }); }
+            catch (Exception exception) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_POPULATING_GENERIC_COMPONENTS, associatedException = exception }); }
 
             WinUIGlobalLibrary.AlnevioIdle();
         }
@@ -1028,7 +1028,7 @@ namespace Alnevio.Application.Altium
                                     // Both prompt flags are false, so building the menu never
                                     // opens a file prompt. If the private vault cannot connect, no
                                     // place command is offered for this component.
-                                    if (PrivateVaultConenctor.IsVaultConnectedAttemptConnect(attemptReconnectWithFilePromptBeforeAttempt: false, attemptReconnectWithFilePrompt: false))
+                                    if (PrivateVaultConenctor.IsVaultConnectedAttemptConnect(forceConnectAttempt: false, reportConnectionError: false))
                                     {
                                         searchNavigatorContextMenu.Commands.Add(placePrivateVaultComponentCommand);
                                     }
@@ -1037,11 +1037,11 @@ namespace Alnevio.Application.Altium
                                 else if (((CloudManufacturerComponentObject)selectedAtomicObject).associatedAltiumVaultComponents.Count > 0)
                                 {
                                     // Handle opened/closed logic (attempt connect for private vault closed case).
-                                    if (PrivateVaultConenctor.IsVaultConnectedAttemptConnect(attemptReconnectWithFilePromptBeforeAttempt: false, attemptReconnectWithFilePrompt: false))
+                                    if (PrivateVaultConenctor.IsVaultConnectedAttemptConnect(forceConnectAttempt: false, reportConnectionError: false))
                                     {
                                         searchNavigatorContextMenu.Commands.Add(acquireAndPlaceComponentCommand);
                                     }
-                                    else if (ContentVaultConnector.IsVaultConnectedAttemptConnect(attemptReconnectWithFilePromptBeforeAttempt: false, attemptReconnectWithFilePrompt: false))
+                                    else if (ContentVaultConnector.IsVaultConnectedAttemptConnect(forceConnectAttempt: false, reportConnectionError: false))
                                     {
                                         searchNavigatorContextMenu.Commands.Add(placeContentVaultComponentCommand);
                                     }
@@ -1066,7 +1066,7 @@ namespace Alnevio.Application.Altium
                             }
 
                             // Generic vault component objects are special since they don't derive from cloud component objects.
-                            if (selectedAtomicObject.GetType().IsTypeDerivedFromType(typeof(GenericVaultComponentObject)) && ContentVaultConnector.IsVaultConnectedAttemptConnect(attemptReconnectWithFilePromptBeforeAttempt : false, attemptReconnectWithFilePrompt: false))
+                            if (selectedAtomicObject.GetType().IsTypeDerivedFromType(typeof(GenericVaultComponentObject)) && ContentVaultConnector.IsVaultConnectedAttemptConnect(forceConnectAttempt : false, reportConnectionError: false))
                             {
                                 searchNavigatorContextMenu.Commands.Add(placeContentVaultComponentCommand);
                                 searchNavigatorContextMenu.Show(Control.MousePosition);
@@ -1141,7 +1141,7 @@ namespace Alnevio.Application.Altium
                 AlnevioMessageBox.Show("An unexpected error occurred. If you continue to experience this error, please contact support@vendor.example.\n\nError details:\n\n" + exception.Message, "Error Executing Menu Action", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // The command's caption is recorded with the report so it shows which menu action
                 // failed.
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.generic_context_menu_error, associatedException = exception, associatedValue = e.Command.Properties.Text });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CLOUD_SEARCH_MENU, associatedException = exception, associatedValue = e.Command.Properties.Text });
             }
         }
         #endregion

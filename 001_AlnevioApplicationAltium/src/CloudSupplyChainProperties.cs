@@ -197,7 +197,7 @@ namespace Alnevio.Application.Altium
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData()
                 {
-                    exceptionCode = ExceptionCode.FAILED_CLOUD_SUPPLIER_COMPONENT_LOAD_AND_POPULATE,
+                    exceptionCode = ExceptionCode.EXCEPTION_POPULATE_SUPPLY_CHAIN_INFO,
                     associatedException = except
                 });
             }
@@ -249,7 +249,7 @@ namespace Alnevio.Application.Altium
                 {
                     ExceptionHandler.ReportSoftException(new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.FAILED_SUPPLIER_PRICING_LOAD_AND_POPULATE,
+                        exceptionCode = ExceptionCode.EXCEPTION_POPULATE_HISTORICAL_INFO,
                         associatedException = except
                     });
                 }
@@ -273,7 +273,7 @@ namespace Alnevio.Application.Altium
                 {
                     ExceptionHandler.ReportSoftException(new ExceptionData()
                     {
-                        exceptionCode = ExceptionCode.FAILED_SUPPLIER_PRICING_LOAD_AND_POPULATE,
+                        exceptionCode = ExceptionCode.EXCEPTION_POPULATE_HISTORICAL_INFO,
                         associatedException = except
                     });
                 }
@@ -391,7 +391,7 @@ namespace Alnevio.Application.Altium
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData()
                 {
-                    exceptionCode = ExceptionCode.FAILED_INVOKE_WEB_BROWSER,
+                    exceptionCode = ExceptionCode.EXCEPTION_SUPPLY_CHAIN_OPEN_SUPPLIER_WEBPAGE,
                     associatedException = except,
                 });
             }

@@ -6,7 +6,7 @@ namespace Alnevio.Application.Altium
         public const string CONTENT_VAULT_IDS_URL = "http://ids.altium.com/?cls=soap";
         public const string CONTENT_VAULT_URL = "http://vault.live.altium.com/vault/?cls=soap";
 
-        public ContentVaultConnector() : base(CONTENT_VAULT_SERVICE_GUID, "Altium Content Vault", Alnevio.Platform.Core.ServiceConnectionObject.E_ServiceType.MixedIO)
+        public ContentVaultConnector() : base(CONTENT_VAULT_SERVICE_GUID, "Altium Content Vault", Alnevio.Platform.Core.ServiceConnectionObject.E_ServiceType.independent_service)
         {
         }
 

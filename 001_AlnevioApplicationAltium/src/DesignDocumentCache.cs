@@ -50,7 +50,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 failed = true;
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.UNABLE_TO_LOCATE_DXP_OR_PCB_SERVER, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ERROR_OPENING_ALL_SCHEMATIC_DOCS, associatedException = e });
             }
             return !failed;
         }
@@ -88,7 +88,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.RETRIEVE_SCHEMATIC_FROM_CLOUD_FAILED, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ERROR_CLOSING_ALL_SCHEMATIC_DOCS, associatedException = e });
             }
         }
 
@@ -132,7 +132,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 failed = true;
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.UNABLE_TO_LOCATE_DXP_OR_PCB_SERVER, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ERROR_OPENING_ALL_SCHEMATIC_DOCS, associatedException = e });
             }
             return !failed;
         }
@@ -170,7 +170,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.RETRIEVE_SCHEMATIC_FROM_CLOUD_FAILED, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ERROR_CLOSING_ALL_SCHEMATIC_DOCS, associatedException = e });
             }
         }
     }

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using EDP = Altium.Sdk.DXP.EDP;
-using SCH = Altium.Sdk.DXP.SCH;
-using PCB = Altium.Sdk.DXP.PCB;
 using Altium.Sdk.DxpAppServer;
-using DXP = Altium.Sdk.DxpAppServer;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.Analyser;
 using Alnevio.Platform.Cloud;
@@ -55,7 +51,7 @@ namespace Alnevio.Application.Altium
 			get { return VaultGlobal.PrivateVaultConnector; }
 		}
 
-		DXP.VaultClient PrivateVaultClient
+		VaultClient PrivateVaultClient
 		{
 			get { return PrivateVaultConenctor.ActiveVaultClient; }
 		}
@@ -247,7 +243,7 @@ namespace Alnevio.Application.Altium
 			}
             catch(Exception ex)
             {
-				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.DESIGN_PROJECT_LIBRARY_ERROR, associatedException = ex });
+				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_DESIGN_PROJECT_OBJECT_MODEL, associatedException = ex });
 			}
 
 			// This runs even when the server, project or schematics were unavailable or an
@@ -315,7 +311,7 @@ namespace Alnevio.Application.Altium
 				}
                 catch(Exception ex) 
 				{
-					ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.DESIGN_PROJECT_LIBRARY_COMPONENTNULL_ERROR, associatedException = ex });
+					ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_SCHEMATIC_COMPONENTS, associatedException = ex });
 				}
 				finally 
                 {
@@ -401,7 +397,7 @@ namespace Alnevio.Application.Altium
 			}
 			catch(Exception ex)
 			{
-				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VAULT_MARKUP_ERROR, associatedException = ex });
+				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_MARKUP_MODEL_WITH_VAULT, associatedException = ex });
 			}
 		}
 
@@ -420,12 +416,12 @@ namespace Alnevio.Application.Altium
 			vaultObject.AssociatedVaultFolder = null;
 			VaultItem associatedVaultItem = null;
 
-			vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.NONE;
+			vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.no_match;
 			
 			if (vaultModelObject.AllVaultItems.Any(x => x.GUID == vaultObject.ItemGUID))
             {
                 associatedVaultItem = vaultModelObject.AllVaultItems.First(x => x.GUID == vaultObject.ItemGUID);
-				vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.GUID;
+				vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.matched_on_guid;
 			}
             else
             {
@@ -433,7 +429,7 @@ namespace Alnevio.Application.Altium
 				{
 					if (!((ComponentObject)vaultObject).NumericalAlnevioID.HasValue)
 					{
-                        vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.NOT_ASSOCIATED;
+                        vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.invalid_alnevio_id;
 						hasHitCloudComponent = true;
 					}
 				}
@@ -443,12 +439,12 @@ namespace Alnevio.Application.Altium
 					associatedVaultItem = MatchOnParameter(vaultModelObject, vaultObject.VaultKeyName(), vaultObject.VaultKeyValue());
                     if (associatedVaultItem != null)
                     {
-                        vaultObject.MatchType = vaultObject.GetType().IsTypeDerivedFromType(typeof(ComponentObject)) ? AlnevioVaultObject.E_VaultItemMatchType.NUMERICAL_ID : AlnevioVaultObject.E_VaultItemMatchType.PARAMETER;
+                        vaultObject.MatchType = vaultObject.GetType().IsTypeDerivedFromType(typeof(ComponentObject)) ? AlnevioVaultObject.E_VaultItemMatchType.matched_on_alnevio_id : AlnevioVaultObject.E_VaultItemMatchType.matched_on_hash;
                     }
                     else if (considerHRID && associatedVaultItem == null && vaultModelObject.AllVaultItems.Any(x => x.HRID == vaultObject.ItemHRID))
                     {
                             associatedVaultItem = vaultModelObject.AllVaultItems.First(x => x.HRID == vaultObject.ItemHRID);
-                            vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.HUMAN_READABLE_ID;
+                            vaultObject.MatchType = AlnevioVaultObject.E_VaultItemMatchType.matched_on_hrid;
                     }
 				}
 			}
@@ -576,7 +572,7 @@ namespace Alnevio.Application.Altium
 			}
             catch(Exception ex)
             {
-				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.SYNCHRONISE_MODEL_TO_DESIGN_ERROR, associatedException = ex });
+				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SYNCING_MODEL_WITH_DESIGN, associatedException = ex });
 			}
 
 			// Also returns true when the server or project was missing or an exception occurred.
@@ -737,7 +733,7 @@ namespace Alnevio.Application.Altium
 			}
             catch(Exception ex)              
             {
-				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.SYNCHRONISE_MODEL_TO_DESIGN_ERROR, associatedException = ex });
+				ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SYNCING_MODEL_WITH_DESIGN, associatedException = ex });
 			}
 
 			return !noPCBAccess;

@@ -148,7 +148,7 @@ namespace Alnevio.Application.Altium
 					//---------------------------------
 
 					dataSourceObjectToRenditionMapping.Clear();
-					var manufacturerComponentListRenditions = CloudManufacturerComponentAnalysisObject.CreateDataSourceRenditionForView(CloudManufacturerComponentAnalysisObject.E_View.FullIndex, this.designProjectModelObject);
+					var manufacturerComponentListRenditions = CloudManufacturerComponentAnalysisObject.CreateDataSourceRenditionForView(CloudManufacturerComponentAnalysisObject.E_View.design_update, this.designProjectModelObject);
 					dataSourceObjectToRenditionMapping.Add(typeof(CloudManufacturerComponentAnalysisObject), manufacturerComponentListRenditions);
 
 					componentTreeList.CreateListColumns(dataSourceObjectToRenditionMapping, false, GetType(), false, false, "", true);
@@ -184,7 +184,7 @@ namespace Alnevio.Application.Altium
 			}
 			catch(Exception e)
 			{
-				e.ReportException();
+				CoreGlobalLibrary.ReportException(e);
 			}
 
 			WinUIGlobalLibrary.AlnevioIdle();

@@ -227,7 +227,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception e)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.ECC_EXTRACT_LIBRARY_FROMPROJECT_FAIL, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_EXTRACTING_LIBRARY_FROM_PROJECT, associatedException = e });
             }
             return librariesExtracted;
         }
@@ -384,7 +384,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 hasErrors = true;
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.ECC_EXTRACT_SYMBOLS_FAIL, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_EXTRACTING_SYMBOLS, associatedException = e });
             }
             return !hasErrors;
         }
@@ -589,7 +589,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 hasErrors = true;
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.ECC_EXTRACT_FOOTPRINTS_FAIL, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_EXTRACTING_FOOTPRINTS, associatedException = e });
             }
             return !hasErrors;
         }

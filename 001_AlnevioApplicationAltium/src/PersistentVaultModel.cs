@@ -53,7 +53,7 @@ namespace Alnevio.Application.Altium
                 // task body does not reach this handler.
                 ExceptionHandler.ReportSoftException(new ExceptionData()
                 {
-                    exceptionCode = ExceptionCode.ExpandTableNodeFail,
+                    exceptionCode = ExceptionCode.EXCEPTION_REFRESHING_PERSISTENT_VAULT_OBJECT_MODEL,
                     associatedException = ex,
                 });
             }

@@ -18,7 +18,7 @@ namespace Alnevio.Application.Altium
     {
         private const string PRIVATE_HOSTED_VAULT_SERVICE_GUID = "6a025b3d-93fe-4f1f-b613-3bfc272c8d26";
 
-        public PrivateHostedVaultConnector() : base(PRIVATE_HOSTED_VAULT_SERVICE_GUID, "Hosted Private Vault", ServiceConnectionObject.E_ServiceType.REMOTE_HOSTED_VAULT )
+        public PrivateHostedVaultConnector() : base(PRIVATE_HOSTED_VAULT_SERVICE_GUID, "Hosted Private Vault", ServiceConnectionObject.E_ServiceType.alnevio_dependent_service )
         {
         }
 
@@ -42,7 +42,7 @@ namespace Alnevio.Application.Altium
 
                     // Checks run in order: service supported, subscription not expired, vault
                     // assigned. Each failure leaves connected false.
-                    if (CloudConfigurationManager.GetSupportedServices().Contains(CloudConfigurationManager.E_SupportedServices.REMOTE_SUPPORTED))
+                    if (CloudConfigurationManager.GetSupportedServices().Contains(CloudConfigurationManager.E_SupportedServices.alnevio_data_management))
                     {
                         if (!CloudConfigurationManager.HasSubscriptionExpired())
                         {
@@ -117,7 +117,7 @@ namespace Alnevio.Application.Altium
                 // Switching to the network vault drops the hosted client, so a later switch back
                 // must reconnect.
                 vaultClient = null;
-                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.NOT_APPLICABLE;
+                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.disabled;
             }
 
             return connected;

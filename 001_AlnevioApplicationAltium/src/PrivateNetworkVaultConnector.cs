@@ -19,7 +19,7 @@ namespace Alnevio.Application.Altium
         private const string PRIVATE_NETWORK_VAULT_SERVICE_GUID = "cf584213-7e32-4001-8fb7-143ecc64a28c";
         private bool lastUseNetworkVault;
 
-        public PrivateNetworkVaultConnector() : base(PRIVATE_NETWORK_VAULT_SERVICE_GUID, "Network Private Vault", ServiceConnectionObject.E_ServiceType.LOCAL_NETWORK_VAULT )
+        public PrivateNetworkVaultConnector() : base(PRIVATE_NETWORK_VAULT_SERVICE_GUID, "Network Private Vault", ServiceConnectionObject.E_ServiceType.independent_service )
         {
             // Captures the preference at construction, but this connector method reads the live
             // preference instead.
@@ -67,7 +67,7 @@ namespace Alnevio.Application.Altium
                 // Selecting the hosted vault clears this client and marks the connection not
                 // applicable.
                 vaultClient = null;
-                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.NOT_APPLICABLE;
+                vaultServiceConnectionObject.ConnectionState = ServiceConnectionObject.E_ConnectionState.disabled;
             }
 
             return connected;

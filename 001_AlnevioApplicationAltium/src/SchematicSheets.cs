@@ -60,7 +60,7 @@ namespace Alnevio.Application.Altium
             {
                 // Failures are reported as soft errors and never rethrown, so the cache may be
                 // left partly written.
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.SCHEMATIC_BOM_CACHE_SERIALISE_FAILED, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_SCHEMATIC_OBJECT, associatedException = ex });
             }
         }
 
@@ -84,7 +84,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.SCHEMATIC_BOM_CACHE_DESERIALISE_FAILED, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_SCHEMATIC_OBJECT_FROM_XML, associatedException = ex });
             }
 
             return schematicSheets;

@@ -187,7 +187,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception ex)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.Altium_VaultAcquisition_UnableToOpenDxpClient, associatedException = ex });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_PLACING_VAULT_COMPONENT, associatedException = ex });
                 // Only the content vault handle is cleared, so the next call looks it up again.
                 // The private vault handle stays cached.
                 installedContentVaultClient = null;
@@ -207,7 +207,7 @@ namespace Alnevio.Application.Altium
                 }
                 else
                 {
-                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.Altium_VaultAcquisition_UnableToLoadSchematicServer });
+                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_STARTING_DXP_SCHEMATIC_SERVER });
                 }
             }
             if (schServer != null)
@@ -430,7 +430,7 @@ namespace Alnevio.Application.Altium
                 {
                     // Any failure is reported softly and the partial result is returned. If it is
                     // empty, placement does nothing.
-                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.Altium_VaultAcquisition_FailedToVaultAcquirePart, associatedException = ex });
+                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_ACQUIRING_PARTS_FROM_CONTENT_VAULT, associatedException = ex });
                 }
             }
 
@@ -496,7 +496,7 @@ namespace Alnevio.Application.Altium
                 }
                 catch (Exception ex)
                 {
-                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.Altium_VaultAcquisition_FailedToCreateFolderInVault, associatedException = ex });
+                    ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_EXECUTING_VAULT_SCRIPT_CREATE_CATEGORY_FOLDERS, associatedException = ex });
                 }
             }
             else if (vaultFolder != null)

@@ -8,6 +8,7 @@ using System.Net;
 using Altium.Sdk.DxpAppServer;
 
 using Alnevio.Platform.Core;
+using Alnevio.Platform.Cloud;
 using Alnevio.Platform.WinUI;
 using Alnevio.Platform.Resources;
 using Alnevio.Platform.Analyser;
@@ -98,7 +99,7 @@ namespace Alnevio.Application.Altium
                 // callers never receive a half-populated object.
                 ecadDataObject = null;
                 AlnevioMessageBox.Show("The following error occurred trying to get ECAD data:" + "\n\n" + err.Message, "Error Getting ECAD Data", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VaultContent_GetComponentECADData, associatedException = err });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_ECAD_DATA, associatedException = err });
             }
             return ecadDataObject;
         }
@@ -188,7 +189,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception err)
             {
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VaultContent_GetContentVaultGenerics, associatedException = err });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CRAWLING_VAULT_FOR_GENERICS, associatedException = err });
             }
             return genericVaultComponentObjects;
         }

@@ -137,7 +137,7 @@ namespace Alnevio.Application.Altium
                     return "B7D15EC3-160A-466F-A46C-7801FE6295A7"; //if we dont have a connected content vault then we assume its the global GUID
                 }
             }
-            catch (Exception e) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VaultGlobal_GetContentVaultGUID, associatedException = e }); }
+            catch (Exception e) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_CONTENT_VAULT_GUID, associatedException = e }); }
             return "B7D15EC3-160A-466F-A46C-7801FE6295A7";
         }
 
@@ -156,7 +156,7 @@ namespace Alnevio.Application.Altium
                     return PrivateVaultConnector.ActiveVaultClient.Guid;
                 }
             }
-            catch (Exception e) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VaultGlobal_GetPrivateVaultGUID, associatedException = e }); }
+            catch (Exception e) { ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_GETTING_PRIVATE_VAULT_GUID, associatedException = e }); }
             // Null means no connected private vault or a failure; unlike the content vault, there
             // is no fallback GUID.
             return null;

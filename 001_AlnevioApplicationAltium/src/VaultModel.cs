@@ -67,7 +67,7 @@ namespace Alnevio.Application.Altium
                         }
                         catch (Exception err)
                         {
-                            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.VaultModel_CreateVaultObjectModel, associatedException = err });
+                            ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_CREATING_VAULT_MODEL, associatedException = err });
                         }
                         return vaultModelObject;
                     }

@@ -115,13 +115,13 @@ namespace Alnevio.Application.Altium
                 }
 
                 // Retrieve all the platform Altium ID to Alnevio ID mappings in chunks
-                var retrievedAltiumIDToAlnevioIDMappings = new List<AltiumAlnevioMappingItem>();
+                var retrievedAltiumIDToAlnevioIDMappings = new List<MelnotroAlnevioMappingItem>();
                 bool bLastQueryPage = false;
                 int iCurrentQueryIndex = 0;
                 while (!bLastQueryPage)
                 {
                     // ReSharper disable once SuggestUseVarKeywordEvident
-                    List<AltiumAlnevioMappingItem> retrievedMappingsChunk = cloudAPILibrary.GetAltiumVaultAltiumIDToAlnevioIDMappings(PrivateVaultClient.Guid, iCurrentQueryIndex, QUERY_CHUNK_SIZE);
+                    List<MelnotroAlnevioMappingItem> retrievedMappingsChunk = cloudAPILibrary.GetAltiumVaultAltiumIDToAlnevioIDMappings(PrivateVaultClient.Guid, iCurrentQueryIndex, QUERY_CHUNK_SIZE);
                     iCurrentQueryIndex += QUERY_CHUNK_SIZE;
                     if (retrievedMappingsChunk.Count > 0)
                     {
@@ -135,13 +135,13 @@ namespace Alnevio.Application.Altium
 
                 // Create lists to store mappings to create/update and rationalise lists
                 var vaultAltiumIDToAlnevioIDMappingsToAdd = new List<Tuple<string, string>>();
-                var vaultAltiumIDToAlnevioIDMappingsToUpdate = new List<AltiumAlnevioMappingItem>();
+                var vaultAltiumIDToAlnevioIDMappingsToUpdate = new List<MelnotroAlnevioMappingItem>();
                 foreach (Tuple<string, string> alnevioIDToAltiumIDMappingElement in vaultAltiumIDToAlnevioIDMappings)
                 {
                     // A cloud mapping counts as current only when both the Alnevio ID text and the
                     // vault item GUID match; a changed ID on the same item yields one add for the
                     // new pair and one removal for the old.
-                    List<AltiumAlnevioMappingItem> alnevioIDToAltiumIDMappingToSearch = retrievedAltiumIDToAlnevioIDMappings.Where(x => x.AlnevioId.ToString() == alnevioIDToAltiumIDMappingElement.Item1 && x.AltiumId == alnevioIDToAltiumIDMappingElement.Item2).ToList();
+                    List<MelnotroAlnevioMappingItem> alnevioIDToAltiumIDMappingToSearch = retrievedAltiumIDToAlnevioIDMappings.Where(x => x.AlnevioId.ToString() == alnevioIDToAltiumIDMappingElement.Item1 && x.MelnotroId == alnevioIDToAltiumIDMappingElement.Item2).ToList();
                     if (alnevioIDToAltiumIDMappingToSearch.Count == 0)
                     {
                         // If we can't find anything, add a new mapping
@@ -167,10 +167,10 @@ namespace Alnevio.Application.Altium
                 }
 
                 // Remove mappings that no longer exist
-                List<AltiumAlnevioMappingItem> lMappingsToRemove = retrievedAltiumIDToAlnevioIDMappings.Except(vaultAltiumIDToAlnevioIDMappingsToUpdate).ToList();
+                List<MelnotroAlnevioMappingItem> lMappingsToRemove = retrievedAltiumIDToAlnevioIDMappings.Except(vaultAltiumIDToAlnevioIDMappingsToUpdate).ToList();
                 foreach (var mappingToRemove in lMappingsToRemove)
                 {
-                    cloudAPILibrary.ClearAltiumPrivateVaultAltiumIdToAlnevioId(mappingToRemove.AltiumId, mappingToRemove.AlnevioId);
+                    cloudAPILibrary.ClearAltiumPrivateVaultAltiumIdToAlnevioId(mappingToRemove.MelnotroId, mappingToRemove.AlnevioId);
                 }
             }
         }
@@ -262,7 +262,7 @@ namespace Alnevio.Application.Altium
 
                 // This check runs even when the user already cancelled above, so the user may see
                 // a second prompt whose answer no longer matters.
-                if (designProjectModelObject.VaultUpdateComponentObjects.Any(x => x.DetermineVaultAction() == AlnevioVaultObject.E_VaultItemActionType.ERROR_CREATION || x.DetermineVaultAction() == AlnevioVaultObject.E_VaultItemActionType.ERROR_UPDATE))
+                if (designProjectModelObject.VaultUpdateComponentObjects.Any(x => x.DetermineVaultAction() == AlnevioVaultObject.E_VaultItemActionType.error_invalid_ecad || x.DetermineVaultAction() == AlnevioVaultObject.E_VaultItemActionType.failed_to_determine))
                 {
                     if (AlnevioMessageBox.Show("There are components which cannot be processed due to errors. These components will not be synchronized with the Vault.\n\nDo you want to continue and process components without errors?", "Component Errors Detected", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     {
@@ -298,7 +298,7 @@ namespace Alnevio.Application.Altium
                         AlnevioVaultObject.E_VaultItemActionType vaultItemActionType = groupedComponentObject.DetermineVaultAction();
 
                         // This is a new component that doesn't exist in the vault...just add
-                        if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.ADD)
+                        if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.create_new_item)
                         {
                             // Only create the item if it has an HRID
                             if (groupedComponentObject.ItemHRID != string.Empty)
@@ -319,7 +319,7 @@ namespace Alnevio.Application.Altium
                                 iItemsCreated++;
                             }
                         }
-                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.UPDATE)
+                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.create_new_revision)
                         {
                             // We are releasing a new revision of an existing component
 
@@ -421,7 +421,7 @@ namespace Alnevio.Application.Altium
                             catch (Exception e)
                             {
                                 AlnevioMessageBox.Show("Vault script execution failed:\n\n" + e.Message, "Vault Script Execution Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.ALTIUM_VAULT_SYNC_SCRIPT_SAVE_FAILURE, associatedException = e });
+                                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_EXECUTING_VAULT_SCRIPT, associatedException = e });
                             }
                         }
                     }
@@ -439,7 +439,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 AlnevioMessageBox.Show("The following error occurred trying to update the hosted vault content:\n\n" + e.Message, "Error Updating Hosted Vault", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.ALTIUM_VAULT_SYNC, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_SYNCING_DESIGN_TO_PRIVATE_VAULT, associatedException = e });
             }
 
             return bDesignUpdateRequired;
@@ -480,12 +480,12 @@ namespace Alnevio.Application.Altium
 
                         // Determine the vault action for the item to determine what children we link
                         AlnevioVaultObject.E_VaultItemActionType vaultItemActionType = vaultObject.DetermineVaultAction();
-                        if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.RELINK)
+                        if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.no_action)
                         {
                             // The item already exists, link to the existing item revision
                             vaultObjectItemRevisionLink = vaultModel.CreateItemRevisionLink(vaultObject.AssociatedVaultItem.HRID, PrivateVaultClient.Guid, vaultObject.AssociatedVaultItem.EffectiveRevision().GUID, PrivateVaultClient.Guid, parentVaultItemRevision.GUID);
                         }
-                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.ADD)
+                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.create_new_item)
                         {
                             // If we have two revisions with the same HRID e.g. two footprints with the same name, we need to defer the
                             // creation of the second item with the same HRID until the script has committed (this way we link to the footprint revision)
@@ -527,7 +527,7 @@ namespace Alnevio.Application.Altium
                                 vaultObjectItemRevisionLink = vaultModel.CreateItemRevisionLink(vaultFootprintRevision.ItemHRID, PrivateVaultClient.Guid, vaultFootprintRevision.GUID, PrivateVaultClient.Guid, parentVaultItemRevision.GUID);
                             }
                         }
-                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.UPDATE)
+                        else if (vaultItemActionType == AlnevioVaultObject.E_VaultItemActionType.create_new_revision)
                         {
                             // We are SubReleasing a new revision of an existing item
                             vaultObjectItem = vaultObject.AssociatedVaultItem;
@@ -659,7 +659,7 @@ namespace Alnevio.Application.Altium
             catch (Exception e)
             {
                 AlnevioMessageBox.Show("The following error occurred trying to update the hosted vault content:\n\n" + e.Message, "Error Updating Hosted Vault", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.ALTIUM_VAULT_SYNC, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_SYNCING_DESIGN_TO_PRIVATE_VAULT, associatedException = e });
             }
 
             return bResult;

@@ -1,7 +1,6 @@
 using Alnevio.Application.Altium;
 using Alnevio.Platform.Cloud;
 using Alnevio.Platform.Core;
-using Alnevio.Platform.Resources.REN;
 using Alnevio.Platform.WinUI;
 using Nevron;
 using Nevron.Collections;
@@ -45,7 +44,7 @@ namespace CSharpPlugin
             try
             {
                 // Configure the deployment target
-                CoreGlobalLibrary.ConfigureDeploymentTarget(CoreGlobalLibrary.E_DeploymentTarget.alnevio);                
+                CoreGlobalLibrary.ConfigureDeploymentTarget(CoreGlobalLibrary.E_DeploymentTarget.WINDOWS_UI);                
 
                 // Completely disable the display of message boxes. Any errors relating to plugin
                 // activation will be reported as soft exceptions, but any other issues will be silent.
@@ -104,7 +103,7 @@ namespace CSharpPlugin
             catch (Exception e)
             {              
                 // Report the failure without interrupting the host application
-                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.PluginInitialisationFailed, associatedException = e });
+                ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_STARTING_PLUGIN_SERVER_MODULE, associatedException = e });
             }            
         }
 
