@@ -3,6 +3,7 @@ namespace Alnevio.Platform.Core
     #region Using Directives
 
     using System;
+    using System.Security.Cryptography;
 
     using System.Linq;
     using System.Runtime.InteropServices;
@@ -113,6 +114,12 @@ namespace Alnevio.Platform.Core
                         return BitConverter.ToString(encryptedBytes, 0, encryptedBytes.Length);
                     }
                 }
+                catch (DllNotFoundException)
+                {
+                    // No crypt32.dll (Mono): the runtime's own data protection for the same scope and entropy
+                    Byte[] encryptedBytes = ProtectedData.Protect(sourceDataBytes, entropyBytes, keyType == KeyType.MachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser);
+                    return BitConverter.ToString(encryptedBytes, 0, encryptedBytes.Length);
+                }
                 catch (Exception e)
                 {
                     // Report any errors
@@ -193,6 +200,18 @@ namespace Alnevio.Platform.Core
                         Marshal.Copy(plainTextBlob.pbData, decryptedBytes, 0, plainTextBlob.cbData);
                         // Decoded as UTF-16, matching Encoding.Unicode in EncryptData.
                         return Encoding.Unicode.GetString(decryptedBytes);
+                    }
+                }
+                catch (DllNotFoundException)
+                {
+                    // No crypt32.dll (Mono): the runtime's own data protection, as in EncryptData
+                    try
+                    {
+                        return Encoding.Unicode.GetString(ProtectedData.Unprotect(protectedBytes, entropyBytes, keyType == KeyType.MachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser));
+                    }
+                    catch (Exception e)
+                    {
+                        ExceptionHandler.ReportSoftException(new ExceptionData() { exceptionCode = ExceptionCode.EXCEPTION_DECRYPTING_PROTECTED_DATA, associatedException = e });
                     }
                 }
                 catch (Exception e)
