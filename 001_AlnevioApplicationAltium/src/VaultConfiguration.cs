@@ -33,8 +33,8 @@ namespace Alnevio.Application.Altium
             InitializeComponent();
 
             List<string> attributeNames = designProjectModelObject.DynamicDataSourceRenditionCO.Select(x => x.friendlyAttributeName).Except(AlnevioVaultObject.dataSourceRendition.Select(x => x.friendlyAttributeName)).ToList();
-            helpLabel.Text = "Text outside braces is copied. Tags: {autoinc:s<start>:n<digits>}, {autodec:s<start>:n<digits>}, {<text attribute>:uc|lc:f<first>|l<last>}, {<number attribute>:n<digits>}."
-                + Environment.NewLine + "Attributes: " + (attributeNames.Count > 0 ? string.Join(", ", attributeNames) : "none (no project components)");
+            helpLabel.Text = string.Join(Environment.NewLine, "Text outside braces is copied; each tag in braces gives a value:", "{autoinc:s<start>:n<digits>} or {autodec:s<start>:n<digits>}: a counter, zero-padded to the digits",
+                "{<text attribute>:uc|lc:f<first>|l<last>}: the attribute's text, upper/lower case, its first/last characters", "{<number attribute>:n<digits>}: the attribute's number, zero-padded") + Environment.NewLine + "Attributes: " + (attributeNames.Count > 0 ? string.Join(", ", attributeNames) : "none (no project components)");
 
             formulaTextBox.TextChanged += (sender, e) => ProcessFormula();
             formulaTextBox.Text = AlnevioPreferences.VaultComponentHRIDFormula;
@@ -104,6 +104,7 @@ namespace Alnevio.Application.Altium
         {
             formulaGrouper = new NGrouper() { Dock = DockStyle.Fill, BackColor = Color.White, Padding = new Padding(10) };
             formulaGrouper.HeaderItem.Text = "Component Part Number (HRID) Formula";
+            formulaGrouper.FooterItem.Visible = false;
             formulaGrouper.HeaderItem.Style.FontInfo = new Nevron.UI.NThemeFontInfo("Tahoma", 8.25F, Nevron.GraphicsCore.FontStyleEx.Bold);
 
             TableLayoutPanel layoutPanel = new TableLayoutPanel() { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 4 };
