@@ -906,6 +906,7 @@ namespace Alnevio.Platform.Cloud
                     {
                         MemoryStream memoryStream = new MemoryStream();
                         response.GetResponseStream().CopyTo(memoryStream);
+                        response.Close();
                         result.attributeData[(int)CloudManufacturerComponentObject.index.image].current = memoryStream.ToArray();
                     }
                 }
@@ -1009,6 +1010,7 @@ namespace Alnevio.Platform.Cloud
                         WebResponse response = WebRequest.Create(manufacturerComponent.ManufacturerPartImageURL).GetResponse();
                         MemoryStream memoryStream = new MemoryStream();
                         response.GetResponseStream().CopyTo(memoryStream);
+                        response.Close();
                         resultObject.attributeData[(int)CloudManufacturerComponentObject.index.image].current = memoryStream.ToArray();
                     }
                 }

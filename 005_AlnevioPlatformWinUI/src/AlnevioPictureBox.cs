@@ -65,6 +65,7 @@ namespace Alnevio.Platform.WinUI
                 {
                     webResponse.GetResponseStream().CopyTo(fileStream);
                 }
+                webResponse.Close();
 
                 AddImageLocation(locImageLocation);
             }
