@@ -100,13 +100,12 @@ namespace Alnevio.Application.Altium
             DXP.ServerDocumentView view = new DXP.ServerDocumentView(this);
             try
             {
-                SplitContainer splitContainer = new SplitContainer() { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2 };
-                view.Controls.Add(splitContainer);
                 analysisNavigator.Dock = DockStyle.Fill;
-                analysisProperties.Dock = DockStyle.Fill;
-                splitContainer.Panel1.Controls.Add(analysisNavigator);
-                splitContainer.Panel2.Controls.Add(analysisProperties);
-                splitContainer.SplitterDistance = Math.Max(splitContainer.Width - 320, 0);
+                analysisProperties.Dock = DockStyle.Right;
+                analysisProperties.Width = 340;
+                view.Controls.Add(analysisNavigator);
+                view.Controls.Add(new Splitter() { Dock = DockStyle.Right });
+                view.Controls.Add(analysisProperties);
 
                 if (designProjectModelObject == null || AlnevioPreferences.SyncAnalysisStatusOnOpen)
                     ExecuteIncrementalAnalysis();

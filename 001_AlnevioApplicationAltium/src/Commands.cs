@@ -9,7 +9,7 @@ using System.Linq;
 public class Commands
 {
     /// <summary>
-    /// The check for an existing "PartsDoc" document means a project can hold at most one parts
+    /// The check for an existing "SmartParts" document means a project can hold at most one parts
     /// list document, so the command turns off once one exists.
     /// </summary>
     public void GetState_NewAlnevioBOM(DXP.IServerDocumentView argContext, ref string argParameters, ref bool argEnabled, ref bool argChecked, ref bool argVisible, ref string argCaption, ref string argImageFile)
@@ -35,7 +35,7 @@ public class Commands
          
         // Exit if we don't have space for a new smart parts document
         for (int i = 0; i < focusedProject.DM_LogicalDocumentCount(); i++)
-            if ("PartsDoc" == focusedProject.DM_LogicalDocuments(i).DM_DocumentKind())
+            if ("SmartParts" == focusedProject.DM_LogicalDocuments(i).DM_DocumentKind())
                 return; 
 
         // We now know that the context is valid
