@@ -9,12 +9,15 @@ set -e
 cd "$(dirname "$0")/.."
 WORK=${ALNEVIO_WORK:-/tmp/alnevio-start}
 PORT=${ALNEVIO_PORT:-9700}
-dotnet build -v q -nologo example/AltiumHost/AltiumHost.csproj
-dotnet build -v q -nologo stubs/ApiServer/ApiServer.csproj
+dotnet build -nologo -v q "-clp:ErrorsOnly;NoSummary" example/AltiumHost/AltiumHost.csproj
+dotnet build -nologo -v q "-clp:ErrorsOnly;NoSummary" stubs/ApiServer/ApiServer.csproj
 if [ ! -d "$WORK" ]; then
     mkdir -p "$WORK"
     cp -r stubs/Altium/samples/. "$WORK/"
-    printf '[Alnevio]\nAPI Address=http://127.0.0.1:%s\nBOM Analyser Address=http://127.0.0.1:%s\nAlnevio User Name=designer\n' "$PORT" "$PORT" > "$WORK/DXP.ini"
+    # The password is stored as the plug-in stores it: encrypted for this user with the user GUID as entropy.
+    GUID=$(cat /proc/sys/kernel/random/uuid)
+    PASSWORD=$(csharp -r:example/AltiumHost/bin/Debug/net48/Alnevio.Platform.Core.dll -e "print(Alnevio.Platform.Core.CryptoLibrary.EncryptData(\"designer\", \"$GUID\", Alnevio.Platform.Core.CryptoLibrary.KeyType.UserKey))")
+    printf '[Alnevio]\nAPI Address=http://127.0.0.1:%s\nBOM Analyser Address=http://127.0.0.1:%s\nUser GUID=%s\nAlnevio User Name=designer\nAlnevio User Password=%s\n' "$PORT" "$PORT" "$GUID" "$PASSWORD" > "$WORK/DXP.ini"
 fi
 mono stubs/ApiServer/bin/Debug/net48/ApiServer.exe "$PORT" stubs/ApiServer/catalogue.json "$WORK/store.json" > "$WORK/apiserver.log" 2>&1 &
 SERVER=$!

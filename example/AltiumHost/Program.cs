@@ -11,7 +11,7 @@ using System.Xml.Linq;
 using Altium.StandIn;
 using DXP;
 
-namespace Alnevio.Example
+namespace AltiumHost
 {
     /// <summary>
     /// Loads the design into the stand-in workspace, calls the plug-in factory, and shows the main window:
@@ -106,6 +106,7 @@ namespace Alnevio.Example
                 Open(node.Tag as string, node.Name);
             }
             Shown += async (sender, e) => await RunAll();
+            FormClosing += (sender, e) => client.Documents.Where(x => x.GetModified() && Utils.ConfirmNoYes("Save changes to " + Path.GetFileName(x.FileName) + "?")).ToList().ForEach(x => client.SaveDocument(x));
             FormClosed += (sender, e) =>
             {
                 client.SendNotification("altium.dxp.system", 1023);
@@ -120,7 +121,10 @@ namespace Alnevio.Example
         /// </summary>
         void BuildMenu()
         {
-            ToolStripMenuItem options = new ToolStripMenuItem("Options");
+            ToolStripMenuItem options = new ToolStripMenuItem("Options"), file = new ToolStripMenuItem("File");
+            file.DropDownItems.Add("Save All", null, (sender, e) => client.Documents.Where(x => x.GetModified()).ToList().ForEach(x => client.SaveDocument(x)));
+            file.DropDownItems.Add("Exit", null, (sender, e) => Close());
+            menu.Items.Add(file);
             foreach (ServerModule module in client.Modules)
             {
                 string menuFile = Path.Combine(Path.GetDirectoryName(module.GetType().Assembly.Location), module.ModuleName + ".Menu.xml");
@@ -272,13 +276,38 @@ namespace Alnevio.Example
 
         /// <summary>
         /// The "--run" commands in order, each once enabled (parameters from the menu when none given), then "--exit".
+        /// While they run, a dialog the plug-in shows is answered after a second as the preset answer says: its
+        /// Update/OK button (or Enter) for yes, closed for no.
         /// </summary>
         async Task RunAll()
         {
+            HashSet<Form> answered = new HashSet<Form>();
+            Timer answer = new Timer { Interval = 1000 };
+            answer.Tick += (sender, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible && answered.Add(x)).ToList())
+                {
+                    Button button = dialog.AcceptButton as Button ?? AllControls(dialog).OfType<Button>().FirstOrDefault(x => x.Visible && x.Enabled && new[] { "Update", "OK", "Yes" }.Contains(x.Text));
+                    Console.WriteLine("AltiumHost: answering dialog " + dialog.Text + " with " + (HostSettings.ConfirmAnswer == true ? button?.Text ?? "Enter" : "Close"));
+                    if (HostSettings.ConfirmAnswer != true)
+                    {
+                        dialog.Close();
+                    }
+                    else if (button != null)
+                    {
+                        button.PerformClick();
+                    }
+                    else
+                    {
+                        SendKeys.Send("{ENTER}");
+                    }
+                }
+            };
+            answer.Enabled = runs.Count > 0;
             split.SplitterDistance = Width * 11 / 20;
             left.SplitterDistance = 180;
-            bool? answer = HostSettings.ConfirmAnswer;
-            HostSettings.ConfirmAnswer = runs.Count > 0 ? answer ?? true : answer;
+            bool? preset = HostSettings.ConfirmAnswer;
+            HostSettings.ConfirmAnswer = runs.Count > 0 ? preset ?? true : preset;
             foreach (Tuple<string, string> run in runs)
             {
                 ServerModule module = client.Modules.FirstOrDefault(x => x.CommandLauncher.HasCommand(run.Item1.Split(':').Last()));
@@ -297,7 +326,8 @@ namespace Alnevio.Example
                 PrintMessages();
                 await Task.Delay(200);
             }
-            HostSettings.ConfirmAnswer = exitSeconds.HasValue ? HostSettings.ConfirmAnswer : answer;
+            answer.Enabled = exitSeconds.HasValue && runs.Count > 0;
+            HostSettings.ConfirmAnswer = exitSeconds.HasValue ? HostSettings.ConfirmAnswer : preset;
             await Task.Delay(500);
             Console.WriteLine("AltiumHost: ready");
             if (exitSeconds.HasValue)
@@ -306,6 +336,8 @@ namespace Alnevio.Example
                 Close();
             }
         }
+
+        static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
 
         void PrintMessages()
         {
