@@ -182,7 +182,7 @@ namespace AltiumHost
         void ShowOptionsPage(ServerModule module, string page)
         {
             OptionsForm form = module.OptionsPageCreators[page]().Form;
-            using (Form dialog = new Form { Text = "Preferences - " + module.ModuleName + " - " + page, Size = new Size(Math.Max(form.Width, 640) + 20, Math.Max(form.Height, 480) + 80), StartPosition = FormStartPosition.CenterParent })
+            using (Form dialog = new Form { Text = "Preferences - " + module.ModuleName + " - " + page, Size = new Size(Math.Min(Math.Max(form.Width, 640) + 40, Width), Math.Min(Math.Max(form.Height, 480) + 80, Height)), StartPosition = FormStartPosition.CenterParent })
             {
                 FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel }, ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
