@@ -80,15 +80,6 @@ namespace AltiumHost
             Controls.Add(menu);
             MainMenuStrip = menu;
             BuildMenu();
-            foreach (EDP.IProject project in client.Workspace.Projects)
-            {
-                TreeNode node = projects.Nodes.Add(project.DM_ProjectFileName());
-                for (int index = 0; index < project.DM_LogicalDocumentCount(); index++)
-                {
-                    node.Nodes.Add(project.DM_LogicalDocuments(index).DM_FullPath(), Path.GetFileName(project.DM_LogicalDocuments(index).DM_FullPath())).Tag = project.DM_LogicalDocuments(index).DM_DocumentKind();
-                }
-            }
-            projects.ExpandAll();
             projects.NodeMouseDoubleClick += (sender, e) => Open(e.Node.Tag as string, e.Node.Name);
             documentTabs.SelectedIndexChanged += (sender, e) =>
             {
@@ -101,7 +92,7 @@ namespace AltiumHost
             client.Changed += (sender, e) => ShowViews();
             ShowViews();
             // The host reopens the project's documents of the plug-in's kinds (as it restores open documents).
-            foreach (TreeNode node in projects.Nodes.Cast<TreeNode>().SelectMany(x => x.Nodes.Cast<TreeNode>()).Where(x => !new[] { "SCH", "PCB" }.Contains(x.Tag as string)))
+            foreach (TreeNode node in projects.Nodes.Cast<TreeNode>().SelectMany(x => x.Nodes.Cast<TreeNode>()).Where(x => !new[] { "SCH", "PCB" }.Contains(x.Tag as string)).ToList())
             {
                 Open(node.Tag as string, node.Name);
             }
@@ -209,10 +200,21 @@ namespace AltiumHost
         #region Views and documents
 
         /// <summary>
-        /// A tab per panel (its form embedded) and per open document with a view; the focused document's tab selected.
+        /// The project tree, a tab per panel (its form embedded) and per open document with a view; the focused
+        /// document's tab selected.
         /// </summary>
         void ShowViews()
         {
+            projects.Nodes.Clear();
+            foreach (EDP.IProject project in client.Workspace.Projects)
+            {
+                TreeNode node = projects.Nodes.Add(project.DM_ProjectFileName());
+                for (int index = 0; index < project.DM_LogicalDocumentCount(); index++)
+                {
+                    node.Nodes.Add(project.DM_LogicalDocuments(index).DM_FullPath(), Path.GetFileName(project.DM_LogicalDocuments(index).DM_FullPath())).Tag = project.DM_LogicalDocuments(index).DM_DocumentKind();
+                }
+            }
+            projects.ExpandAll();
             foreach (ServerPanelView view in client.ServerViews.Where(x => !panelTabs.TabPages.Cast<TabPage>().Any(y => y.Tag == x)))
             {
                 TabPage page = new TabPage(view.Caption) { Tag = view };
@@ -304,7 +306,7 @@ namespace AltiumHost
                 }
             };
             answer.Enabled = runs.Count > 0;
-            split.SplitterDistance = Width * 11 / 20;
+            split.SplitterDistance = Width * 3 / 5;
             left.SplitterDistance = 180;
             bool? preset = HostSettings.ConfirmAnswer;
             HostSettings.ConfirmAnswer = runs.Count > 0 ? preset ?? true : preset;
