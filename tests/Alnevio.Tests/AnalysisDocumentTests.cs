@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Alnevio.Application.Altium;
+using Alnevio.Platform.Analyser;
+using Alnevio.Platform.Core;
+using Alnevio.Platform.WinUI;
+using Altium.StandIn;
+using Nevron.UI.WinForm.Controls;
+using Xunit;
+
+namespace Alnevio.Tests
+{
+    /// <summary>
+    /// The parts list document through the commands as the plug-in registers them, on a copy of the sample design
+    /// with the API server stand-in: created and analysed, filtered, saved and read back, brought up to date with
+    /// design changes, and written back to the schematics.
+    /// </summary>
+    [Collection("Cloud")]
+    public class AnalysisDocumentTests
+    {
+        [Fact]
+        public void NewPartsListIsAnalysedFilteredSavedAndImportsDesignChanges()
+        {
+            WithPlugin((client, module) =>
+            {
+                Run("NewAlnevioBOM");
+                AlnevioAnalysisDocument document = client.Documents.OfType<AlnevioAnalysisDocument>().Single();
+                Assert.False(State(client, module, "NewAlnevioBOM").Enabled);
+                Assert.Equal("Import Changes from alnevio_demo.prjpcb", State(client, module, "ImportChanges").Caption);
+                DesignProjectModelObject model = Saved(client, document);
+                Assert.Equal("GRM21BR61E106KA73L", Row(model, "C1, C2").SelectedCloudManufacturerComponentObject.ManufacturerPartNumber);
+                Assert.Equal(2, Row(model, "C1, C2").Quantity);
+                Assert.Null(Row(model, "TP1").SelectedCloudManufacturerComponentObject);
+
+                Run("NoSolution", "nosolution");
+                Assert.True(State(client, module, "NoSolution", "nosolution").Checked);
+                Assert.False(State(client, module, "ShowAll", "showall").Checked);
+
+                // A resistor like R1 added, the test point removed, U3's part number changed.
+                List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
+                XElement copy = new XElement(Part(parts, "R1"));
+                copy.SetAttributeValue("UniqueId", "NEWRESAA");
+                copy.Element("Designator").SetAttributeValue("Text", "R99");
+                Part(parts, "R1").Parent.Add(copy);
+                Part(parts, "TP1").Remove();
+                Part(parts, "U3").Elements("Parameter").Single(x => (string)x.Attribute("Name") == "Manufacturer Part Number").SetAttributeValue("Text", "LM1117MPX-5.0/NOPB");
+                Run("ImportChanges");
+
+                model = Saved(client, document);
+                Assert.Equal(2, Row(model, "R1, R99").Quantity);
+                Assert.DoesNotContain(model.CloudManufacturerComponentAnalysisObjects, x => x.AssociatedICommonPartData.Designators == "TP1");
+                Assert.Equal("LM1117MPX-5.0/NOPB", Row(model, "U3").SelectedCloudManufacturerComponentObject.ManufacturerPartNumber);
+                Assert.Equal("GRM21BR61E106KA73L", Row(model, "C1, C2").SelectedCloudManufacturerComponentObject.ManufacturerPartNumber);
+            });
+        }
+
+        [Fact]
+        public void DesignUpdateWritesTickedGroupsToEachOfTheirComponentsAndNothingUnticked()
+        {
+            WithPlugin((client, module) =>
+            {
+                Run("NewAlnevioBOM");
+                // In the dialog: the C1, C2 row and "Add Alnevio Category" unticked, then Update.
+                Timer answer = new Timer { Interval = 500 };
+                answer.Tick += (sender, e) =>
+                {
+                    DesignUpdateDialog dialog = System.Windows.Forms.Application.OpenForms.OfType<DesignUpdateDialog>().FirstOrDefault(x => x.Visible);
+                    if (dialog == null)
+                    {
+                        return;
+                    }
+                    answer.Stop();
+                    List<AlnevioTreeList> lists = Controls(dialog).OfType<AlnevioTreeList>().ToList();
+                    lists.SelectMany(x => x.GetAllObjects<CloudManufacturerComponentAnalysisObject>()).Single(x => x.AssociatedICommonPartData.Designators == "C1, C2").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
+                    lists.SelectMany(x => x.GetAllObjects<GenericObject>()).Single(x => x.Description == "Add Alnevio Category").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
+                    Controls(dialog).OfType<Button>().Single(x => x.Text == "Update").PerformClick();
+                };
+                answer.Start();
+                Run("UpdateSchematics");
+
+                List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
+                Func<string, string, string> parameter = (designator, name) => (string)Part(parts, designator).Elements("Parameter").SingleOrDefault(x => (string)x.Attribute("Name") == name)?.Attribute("Text");
+                Assert.Equal(new[] { "1009", "1009" }, new[] { parameter("C3", "AlnevioID"), parameter("C4", "AlnevioID") });
+                Assert.Equal(new string[] { null, null }, new[] { parameter("C1", "AlnevioID"), parameter("C2", "AlnevioID") });
+                Assert.Empty(parts.Where(x => parameter(x.Element("Designator").Attribute("Text").Value, "AlnevioCategory") != null));
+            });
+        }
+
+        #region Helpers
+
+        static void Run(string command, string parameters = "")
+        {
+            DXP.Utils.RunCommand("Alnevio:" + command, parameters);
+        }
+
+        static DXP.CommandState State(HostClient client, DXP.ServerModule module, string command, string parameters = "")
+        {
+            return module.CommandLauncher.GetCommandState(command, client.FocusedDocument?.View, parameters);
+        }
+
+        /// <summary>
+        /// The document saved as the host saves it, and read back from its file.
+        /// </summary>
+        static DesignProjectModelObject Saved(HostClient client, AlnevioAnalysisDocument document)
+        {
+            Assert.True(client.SaveDocument(document));
+            return DesignProjectModelObject.LoadFromXML(document.FileName);
+        }
+
+        static CloudManufacturerComponentAnalysisObject Row(DesignProjectModelObject model, string designators)
+        {
+            return model.CloudManufacturerComponentAnalysisObjects.Single(x => x.AssociatedICommonPartData.Designators == designators);
+        }
+
+        static XElement Part(List<XElement> parts, string designator)
+        {
+            return parts.Single(x => (string)x.Element("Designator").Attribute("Text") == designator);
+        }
+
+        static IEnumerable<Control> Controls(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+        }
+
+        /// <summary>
+        /// The API server stand-in on a free port, the host on a copy of the samples with options pointing at it and
+        /// the user's password stored as the plug-in stores it, then the plug-in factory called with the client.
+        /// </summary>
+        static void WithPlugin(Action<HostClient, DXP.ServerModule> test)
+        {
+            string work = Path.Combine(Path.GetTempPath(), "alnevio-analysis-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string bin = Path.GetDirectoryName(new Uri(typeof(AnalysisDocumentTests).Assembly.CodeBase).LocalPath);
+            string samples = bin;
+            while (!Directory.Exists(Path.Combine(samples, "stubs", "Altium", "samples")))
+            {
+                samples = Path.GetDirectoryName(samples);
+            }
+            Directory.CreateDirectory(work);
+            Directory.GetFiles(Path.Combine(samples, "stubs", "Altium", "samples")).ToList().ForEach(x => File.Copy(x, Path.Combine(work, Path.GetFileName(x))));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Process server = Process.Start(new ProcessStartInfo("mono", "ApiServer.exe " + port + " catalogue.json " + Path.Combine(work, "store.json")) { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                server.StandardOutput.ReadLine();
+                // The plug-in's own files (filters, views, caches) go to the work folder too.
+                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", work);
+                HostSettings.OptionsFile = Path.Combine(work, "DXP.ini");
+                HostSettings.ConfirmAnswer = true;
+                string userGuid = Guid.NewGuid().ToString();
+                File.WriteAllText(HostSettings.OptionsFile, "[Alnevio]\nAPI Address=http://127.0.0.1:" + port + "\nBOM Analyser Address=http://127.0.0.1:" + port + "\nUser GUID=" + userGuid
+                    + "\nAlnevio User Name=designer\nAlnevio User Password=" + CryptoLibrary.EncryptData("designer", userGuid, CryptoLibrary.KeyType.UserKey) + "\n");
+                HostClient client = new HostClient(Path.Combine(work, "alnevio_demo.design.xml"));
+                new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
+                test(client, client.Modules.Single());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", null);
+                server.Kill();
+                server.WaitForExit();
+                Directory.Delete(work, true);
+            }
+        }
+
+        #endregion
+    }
+}
