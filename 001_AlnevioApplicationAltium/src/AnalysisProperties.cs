@@ -13,8 +13,8 @@ using Alnevio.Platform.WinUI;
 namespace Alnevio.Application.Altium
 {
     /// <summary>
-    /// Summary panel of a parts list analysis: the grid's view, the currency, batch size and
-    /// suppliers the costs are worked out for, and the model's AnalysisSummaryObject (unit and
+    /// Summary panel of a parts list analysis: the grid's view, the currency and batch size the
+    /// costs are worked out for, and the model's AnalysisSummaryObject (unit and
     /// total cost, coverage, component counts, unit cost against quantity, lifecycle and supplier
     /// source charts). The user's changes go to the model through the associated
     /// AnalysisNavigator, which populates this panel again.
@@ -42,7 +42,6 @@ namespace Alnevio.Application.Altium
         readonly Label totalCostLabel = new Label() { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
         readonly Label coverageLabel = new Label() { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
         readonly Label componentsLabel = new Label() { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
-        readonly FlowLayoutPanel suppliersPanel = new FlowLayoutPanel() { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill };
         // The summary's charts; its cost, coverage and count fields are hidden from property views
         // and shown in the labels above.
         readonly AtomicObjectProperties<AtomicObject> analysisSummaryPropertiesUI = new AtomicObjectProperties<AtomicObject>(AnalysisSummaryObject.dataSourceRendition, AnalysisSummaryObject.dataSourceValidator);
@@ -58,7 +57,7 @@ namespace Alnevio.Application.Altium
             settingsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 80));
             settingsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             foreach (KeyValuePair<string, Control> setting in new Dictionary<string, Control> { { "View", viewComboBox }, { "Currency", currencyComboBox }, { "Batch Size", batchSizeUpDown },
-                { "Unit Cost", unitCostLabel }, { "Total Cost", totalCostLabel }, { "Coverage", coverageLabel }, { "Components", componentsLabel }, { "Suppliers", suppliersPanel } })
+                { "Unit Cost", unitCostLabel }, { "Total Cost", totalCostLabel }, { "Coverage", coverageLabel }, { "Components", componentsLabel } })
             {
                 settingsPanel.Controls.Add(new Label() { Text = setting.Key, TextAlign = ContentAlignment.MiddleLeft, Dock = DockStyle.Fill });
                 settingsPanel.Controls.Add(setting.Value);
@@ -108,33 +107,12 @@ namespace Alnevio.Application.Altium
                 totalCostLabel.Text = currencySymbol + analysisSummaryObject.TotalCost.GetValueOrDefault().ToString("N2");
                 coverageLabel.Text = analysisSummaryObject.Coverage.GetValueOrDefault().ToString("N1") + " %";
                 componentsLabel.Text = analysisSummaryObject.UniqueComponents + " unique, " + analysisSummaryObject.TotalComponents + " in total";
-                PopulateSuppliers();
                 analysisSummaryPropertiesUI.PopulateControlsThreadSafe(new List<AnalysisSummaryObject> { analysisSummaryObject });
             }
             finally
             {
                 populating = false;
             }
-        }
-
-        /// <summary>
-        /// A check box per supplier the model knows, ticked for those whose prices and stock are
-        /// used.
-        /// </summary>
-        void PopulateSuppliers()
-        {
-            List<string> supplierNames = designProjectModelObject.SupportedSuppliersNames;
-            if (!suppliersPanel.Controls.Cast<CheckBox>().Select(x => x.Text).SequenceEqual(supplierNames))
-            {
-                suppliersPanel.Controls.Clear();
-                foreach (string supplierName in supplierNames)
-                {
-                    CheckBox supplierCheckBox = new CheckBox() { Text = supplierName, AutoSize = true };
-                    supplierCheckBox.CheckedChanged += supplierCheckBox_CheckedChanged;
-                    suppliersPanel.Controls.Add(supplierCheckBox);
-                }
-            }
-            suppliersPanel.Controls.Cast<CheckBox>().ToList().ForEach(x => x.Checked = designProjectModelObject.EnabledSuppliers.Contains(x.Text));
         }
 
         /// <summary>
@@ -165,19 +143,6 @@ namespace Alnevio.Application.Altium
         {
             if (!populating && associatedAnalysisNavigator != null && currencyComboBox.SelectedItem != null)
                 associatedAnalysisNavigator.SetPreferredCurrency((AlnevioExchangeRate)currencyComboBox.SelectedItem);
-        }
-
-        /// <summary>
-        /// The rows are populated again, as the prices, stock and the price filter depend on the
-        /// suppliers used.
-        /// </summary>
-        void supplierCheckBox_CheckedChanged(object sender, EventArgs e)
-        {
-            if (!populating && associatedAnalysisNavigator != null && designProjectModelObject != null)
-            {
-                designProjectModelObject.UpdateEnabledSuppliers(suppliersPanel.Controls.Cast<CheckBox>().Where(x => x.Checked).Select(x => x.Text).ToList());
-                associatedAnalysisNavigator.PopulateAnalysisResults();
-            }
         }
 
         void batchSizeUpDown_ValueChanged(object sender, EventArgs e)
