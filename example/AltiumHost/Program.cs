@@ -279,16 +279,26 @@ namespace AltiumHost
         /// <summary>
         /// The "--run" commands in order, each once enabled (parameters from the menu when none given), then "--exit".
         /// While they run, a dialog the plug-in shows is answered after a second as the preset answer says: its
-        /// Update/OK button (or Enter) for yes, closed for no.
+        /// Update/OK button (or Enter) for yes, closed for no; one still open five seconds later is closed.
         /// </summary>
         async Task RunAll()
         {
-            HashSet<Form> answered = new HashSet<Form>();
+            Dictionary<Form, int> answered = new Dictionary<Form, int>();
             Timer answer = new Timer { Interval = 1000 };
             answer.Tick += (sender, e) =>
             {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible && answered.Add(x)).ToList())
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToList())
                 {
+                    answered[dialog] = answered.ContainsKey(dialog) ? answered[dialog] + 1 : 0;
+                    if (answered[dialog] == 5)
+                    {
+                        Console.WriteLine("AltiumHost: dialog " + dialog.Text + " stayed open, closing it");
+                        dialog.Close();
+                    }
+                    if (answered[dialog] != 0)
+                    {
+                        continue;
+                    }
                     Button button = dialog.AcceptButton as Button ?? AllControls(dialog).OfType<Button>().FirstOrDefault(x => x.Visible && x.Enabled && new[] { "Update", "OK", "Yes" }.Contains(x.Text));
                     Console.WriteLine("AltiumHost: answering dialog " + dialog.Text + " with " + (HostSettings.ConfirmAnswer == true ? button?.Text ?? "Enter" : "Close"));
                     if (HostSettings.ConfirmAnswer != true)
