@@ -273,8 +273,11 @@ namespace Alnevio.Application.Altium
                     if (vaultSynchronisation.SynchroniseDesignToPrivateVault(designProjectModelObject, vaultModelObject))
                     {
                         // The items just released are found by their AlnevioID and library file
-                        // hash parameters, so the design can be linked to them.
-                        designProjectLibrary.MarkupWithVaultModel(designProjectModelObject, vaultModel.CreateVaultObjectModel(), false, true);
+                        // hash parameters, so the design can be linked to them; their AlnevioID
+                        // mappings go to the API server (the search indexes).
+                        vaultModelObject = vaultModel.CreateVaultObjectModel();
+                        vaultSynchronisation.SynchronisePrivateVaultToAlnevioIDMappings(vaultModelObject);
+                        designProjectLibrary.MarkupWithVaultModel(designProjectModelObject, vaultModelObject, false, true);
                         designProjectLibrary.SynchroniseModelToDesign(designProjectModelObject, FileName, DesignProjectLibrary.E_SyncAction.sync_vault);
                     }
                     analysisNavigator.PopulateAnalysisResults(designProjectModelObject);

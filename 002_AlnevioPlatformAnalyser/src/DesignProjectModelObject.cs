@@ -109,7 +109,7 @@ namespace Alnevio.Platform.Analyser
                 List<SymbolObject> allSymbolObjects = new List<SymbolObject>();
                 // This list is rebuilt on every get and may hold the same symbol more than once.
                 // DistinctSymbolObjects holds the de-duplicated set.
-                this.UniqueComponentObjects.ForEach(x => allSymbolObjects.AddRange(x.Symbols));
+                this.componentObjects.ForEach(x => allSymbolObjects.AddRange(x.Symbols));
                 return allSymbolObjects;
             }
         }
@@ -128,7 +128,7 @@ namespace Alnevio.Platform.Analyser
                 List<FootprintObject> allFootprintObjects = new List<FootprintObject>();
                 // This list is rebuilt on every get and may hold duplicates.
                 // DistinctFootprintObjects holds the de-duplicated set.
-                this.UniqueComponentObjects.ForEach(x => allFootprintObjects.AddRange(x.Footprints));
+                this.componentObjects.ForEach(x => allFootprintObjects.AddRange(x.Footprints));
                 return allFootprintObjects;
             }
         }

@@ -234,7 +234,7 @@ namespace EDP
     public class IIntegratedLibraryManager
     {
         /// <summary>
-        /// Writes the source libraries of an integrated library (Name.SchLib and Name.PcbLib) into
+        /// Writes the source libraries of an integrated library (Name.schlib and Name.pcblib) into
         /// the folder.
         /// </summary>
         public void ExtractSourcesToPath(string integratedLibrary, string folder)
@@ -242,8 +242,8 @@ namespace EDP
             XElement root = XDocument.Load(integratedLibrary).Root;
             string name = Path.GetFileNameWithoutExtension(integratedLibrary);
             Directory.CreateDirectory(folder);
-            HostClient.WriteXml(new XDocument(new XElement(root.Element("SchLib"))), Path.Combine(folder, name + ".SchLib"));
-            HostClient.WriteXml(new XDocument(new XElement(root.Element("PcbLib"))), Path.Combine(folder, name + ".PcbLib"));
+            HostClient.WriteXml(new XDocument(new XElement(root.Element("SchLib"))), Path.Combine(folder, name + ".schlib"));
+            HostClient.WriteXml(new XDocument(new XElement(root.Element("PcbLib"))), Path.Combine(folder, name + ".pcblib"));
         }
     }
 

@@ -68,7 +68,7 @@ namespace Altium.StandIn
 
         /// <summary>
         /// Compiles the project's symbols (one per library reference) and footprints (one per
-        /// pattern) into "ProjectName.IntLib" beside the project.
+        /// pattern) into "ProjectName.intlib" beside the project.
         /// </summary>
         internal static void CreateIntegratedLibrary(EDP.IProject project)
         {
@@ -81,7 +81,7 @@ namespace Altium.StandIn
                 .GroupBy(x => (string)x.Attribute("LibReference")).Select(x => new XElement(x.First())));
             XElement footprints = new XElement("PcbLib", documents.Where(x => (string)x.Attribute("Kind") == "PCB").Elements("Component")
                 .GroupBy(x => (string)x.Attribute("Pattern")).Select(x => new XElement("Footprint", new XAttribute("Pattern", x.Key), x.First().Elements())));
-            string fileName = Path.Combine(Path.GetDirectoryName(project.DM_ProjectFullPath()), Path.GetFileNameWithoutExtension(project.DM_ProjectFullPath()) + ".IntLib");
+            string fileName = Path.Combine(Path.GetDirectoryName(project.DM_ProjectFullPath()), Path.GetFileNameWithoutExtension(project.DM_ProjectFullPath()) + ".intlib");
             HostClient.WriteXml(new XDocument(new XElement("IntLib", symbols, footprints)), fileName);
         }
     }

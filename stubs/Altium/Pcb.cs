@@ -409,14 +409,14 @@ namespace PCB
         }
 
         /// <summary>
-        /// Writes each footprint to its own library file "Pattern.PcbLib" in the folder.
+        /// Writes each footprint to its own library file "Pattern.pcblib" in the folder.
         /// </summary>
         public void SplitIntoComponents(string folder, bool overwrite, bool includeModels)
         {
             Directory.CreateDirectory(folder);
             foreach (IPCB_LibComponent footprint in Footprints)
             {
-                string fileName = Path.Combine(folder, (string)footprint.Element.Attribute("Pattern") + ".PcbLib");
+                string fileName = Path.Combine(folder, (string)footprint.Element.Attribute("Pattern") + ".pcblib");
                 if (overwrite || !File.Exists(fileName))
                 {
                     HostClient.WriteXml(new XDocument(new XElement("PcbLib", new XElement(footprint.Element))), fileName);

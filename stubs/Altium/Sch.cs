@@ -421,14 +421,14 @@ namespace SCH
         }
 
         /// <summary>
-        /// Writes each component to its own library file "LibReference.SchLib" in the folder.
+        /// Writes each component to its own library file "LibReference.schlib" in the folder.
         /// </summary>
         public void SplitIntoComponents(string folder, bool overwrite, bool includeModels, bool addToProject, bool unused)
         {
             Directory.CreateDirectory(folder);
             foreach (ISch_Component component in Children("Component").Cast<ISch_Component>())
             {
-                string fileName = Path.Combine(folder, component.GetState_SymbolReference() + ".SchLib");
+                string fileName = Path.Combine(folder, component.GetState_SymbolReference() + ".schlib");
                 if (overwrite || !File.Exists(fileName))
                 {
                     HostClient.WriteXml(new XDocument(new XElement("SchLib", new XElement(component.Element))), fileName);
