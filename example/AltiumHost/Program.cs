@@ -168,7 +168,8 @@ namespace AltiumHost
 
         /// <summary>
         /// Shows an options page in a dialog: SetStateControls before; on OK GetStateControls, then the
-        /// page's notification to the modules.
+        /// page's notification to the modules. The page is shown once the dialog shows: Mono's modal loop
+        /// disables every form already shown, embedded ones too.
         /// </summary>
         void ShowOptionsPage(ServerModule module, string page)
         {
@@ -186,7 +187,7 @@ namespace AltiumHost
                 dialog.AcceptButton = ok;
                 dialog.CancelButton = cancel;
                 form.SetStateControls();
-                form.Show();
+                dialog.Shown += (sender, e) => form.Show();
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     form.GetStateControls();
