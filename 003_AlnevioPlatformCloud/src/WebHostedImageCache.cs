@@ -23,6 +23,11 @@ namespace Alnevio.Platform.Cloud
         static readonly Dictionary<string, Image> cachedImages = new Dictionary<string, Image>();
         static readonly HashSet<string> loadingURLs = new HashSet<string>();
         static readonly Dictionary<string, List<AtomicObject>> awaitingAtomicObjects = new Dictionary<string, List<AtomicObject>>();
+        /// <summary>
+        /// The UI thread's context (taken from the first registration): the arrived image is handed to the objects
+        /// there, as their handlers update controls.
+        /// </summary>
+        static System.Threading.SynchronizationContext uiContext;
         #endregion
 
         public static void ConfigureDependencies(Func<bool> getUseProxyServerMethod)
@@ -53,6 +58,7 @@ namespace Alnevio.Platform.Cloud
         {
             lock (cacheLock)
             {
+                uiContext = uiContext ?? System.Threading.SynchronizationContext.Current;
                 if (url != null && !cachedImages.ContainsKey(url))
                 {
                     if (!awaitingAtomicObjects.ContainsKey(url))
@@ -112,11 +118,8 @@ namespace Alnevio.Platform.Cloud
 
             if (loadedImage != null && atomicObjectsToUpdate != null)
             {
-                foreach (AtomicObject atomicObject in atomicObjectsToUpdate)
-                {
-                    atomicObject.UpdateImage();
-                    atomicObject.OnExternalUpdate();
-                }
+                System.Threading.SendOrPostCallback update = state => atomicObjectsToUpdate.ForEach(x => { x.UpdateImage(); x.OnExternalUpdate(); });
+                if (uiContext != null) { uiContext.Post(update, null); } else { update(null); }
             }
         }
     }
