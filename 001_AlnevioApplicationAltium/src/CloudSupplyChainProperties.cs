@@ -327,6 +327,7 @@ namespace Alnevio.Application.Altium
         
         private void priceAndAvailabilityTreeList_selectedNodeChangedEvent()
         {
+            PopulateHistoricalSupplyInformation(priceAndAvailabilityTreeList.GetSelectedObject<CloudPriceAvailabilityObject>());
         }
 
         #region context mentu treelist event handlers and tree list methods

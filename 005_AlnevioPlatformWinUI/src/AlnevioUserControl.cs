@@ -399,6 +399,19 @@ namespace Alnevio.Platform.WinUI
             else if (comboBoxArray.ContainsKey(attributeName))
             {
                 AlnevioComboBox comboBox = comboBoxArray[attributeName];
+                // A dated history (the lifecycle status by date) lists "date: value" per entry, named by the
+                // enumeration where it has the value; the latest is selected.
+                if (value is IDictionary)
+                {
+                    EnumerationDefinition names = rendition.extendedControlData as EnumerationDefinition;
+                    comboBox.Items.Clear();
+                    foreach (DictionaryEntry entry in (IDictionary)value)
+                    {
+                        long key = Convert.ToInt64(entry.Value);
+                        comboBox.Items.Add(string.Format("{0:d}: {1}", entry.Key, names != null && names.enumerationObjectList.ContainsKey(key) ? names.enumerationObjectList[key].enumValue : entry.Value));
+                    }
+                    displayValue = comboBox.Items.Count > 0 ? comboBox.Items[comboBox.Items.Count - 1].ToString() : string.Empty;
+                }
                 // A value the list does not offer, such as a historic entry, is added so it shows.
                 if (displayValue != string.Empty && !comboBox.Items.Contains(displayValue))
                 {
