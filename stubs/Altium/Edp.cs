@@ -35,6 +35,26 @@ namespace EDP
                 compiled.Clear();
                 Save();
             };
+            read = File.GetLastWriteTimeUtc(FileName);
+        }
+
+        DateTime read;
+
+        /// <summary>
+        /// Reads the design file again when it changed on disk since it was last read or written (as the
+        /// host reloads documents edited outside it): each document's content is replaced in place, so the
+        /// open documents and the focus stay.
+        /// </summary>
+        XDocument ReloadWhenChanged()
+        {
+            if (File.GetLastWriteTimeUtc(FileName) != read)
+            {
+                read = File.GetLastWriteTimeUtc(FileName);
+                Func<XElement, string> key = x => x.Parent.Attribute("Path") + "|" + x.Attribute("Path");
+                foreach (XElement document in XDocument.Load(FileName).Root.Descendants("Document"))
+                    Design.Root.Descendants("Document").FirstOrDefault(x => key(x) == key(document))?.ReplaceNodes(document.Nodes());
+            }
+            return Design;
         }
 
         /// <summary>
@@ -44,16 +64,24 @@ namespace EDP
 
         public XDocument Design { get; }
 
-        public IEnumerable<IProject> Projects => Design.Root.Elements("Project").Select(x => new IProject(this, x));
+        public IEnumerable<IProject> Projects => ReloadWhenChanged().Root.Elements("Project").Select(x => new IProject(this, x));
 
-        public IProject DM_FocusedProject() => focusedProject == null ? null : new IProject(this, focusedProject);
+        public IProject DM_FocusedProject()
+        {
+            ReloadWhenChanged();
+            return focusedProject == null ? null : new IProject(this, focusedProject);
+        }
 
         public IDocument DM_FocusedDocument() => focusedDocument == null ? null : new IDocument(new IProject(this, focusedDocument.Parent), focusedDocument);
 
         /// <summary>
         /// Writes the design file.
         /// </summary>
-        public void Save() => HostClient.WriteXml(Design, FileName);
+        public void Save()
+        {
+            HostClient.WriteXml(Design, FileName);
+            read = File.GetLastWriteTimeUtc(FileName);
+        }
 
         /// <summary>
         /// Focuses the workspace document with the path (and its project).
