@@ -442,7 +442,7 @@ namespace Alnevio.Platform.Analyser
                 supplierNamesWithKeys,
                 supplierNames,
                 180,
-                AlnevioUIElements.E_UIType.AlnevioUIComboBox,
+                AlnevioUIElements.E_UIType.AlnevioUIPurchaseDetailsEntity,
                 // The supplier dropdown will contain the rest of the information required to be encapsulaed in a CloudManufactureComponentObject
                 typeof(List<SupplyChainInfoObject>)
                );
