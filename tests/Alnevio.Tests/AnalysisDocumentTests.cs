@@ -1,17 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Alnevio.Application.Altium;
 using Alnevio.Platform.Analyser;
+using Alnevio.Platform.Cloud;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.WinUI;
 using Altium.StandIn;
+using Nevron.GraphicsCore;
 using Nevron.UI.WinForm.Controls;
 using Xunit;
 
@@ -43,14 +47,16 @@ namespace Alnevio.Tests
                 Assert.True(State(client, module, "NoSolution", "nosolution").Checked);
                 Assert.False(State(client, module, "ShowAll", "showall").Checked);
 
-                // A resistor like R1 added, the test point removed, U3's part number changed.
-                List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
+                // In the design file: a resistor like R1 added, the test point removed, U3's part number changed.
+                XDocument design = XDocument.Load(client.Workspace.FileName);
+                List<XElement> parts = design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
                 XElement copy = new XElement(Part(parts, "R1"));
                 copy.SetAttributeValue("UniqueId", "NEWRESAA");
                 copy.Element("Designator").SetAttributeValue("Text", "R99");
                 Part(parts, "R1").Parent.Add(copy);
                 Part(parts, "TP1").Remove();
                 Part(parts, "U3").Elements("Parameter").Single(x => (string)x.Attribute("Name") == "Manufacturer Part Number").SetAttributeValue("Text", "LM1117MPX-5.0/NOPB");
+                design.Save(client.Workspace.FileName);
                 Run("ImportChanges");
 
                 model = Saved(client, document);
@@ -68,6 +74,7 @@ namespace Alnevio.Tests
             {
                 Run("NewAlnevioBOM");
                 // In the dialog: the C1, C2 row and "Add Alnevio Category" unticked, then Update.
+                bool importEnabledWhileUpdating = true;
                 Timer answer = new Timer { Interval = 500 };
                 answer.Tick += (sender, e) =>
                 {
@@ -77,6 +84,7 @@ namespace Alnevio.Tests
                         return;
                     }
                     answer.Stop();
+                    importEnabledWhileUpdating = State(client, module, "ImportChanges").Enabled;
                     List<AlnevioTreeList> lists = Controls(dialog).OfType<AlnevioTreeList>().ToList();
                     lists.SelectMany(x => x.GetAllObjects<CloudManufacturerComponentAnalysisObject>()).Single(x => x.AssociatedICommonPartData.Designators == "C1, C2").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
                     lists.SelectMany(x => x.GetAllObjects<GenericObject>()).Single(x => x.Description == "Add Alnevio Category").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
@@ -84,12 +92,102 @@ namespace Alnevio.Tests
                 };
                 answer.Start();
                 Run("UpdateSchematics");
+                Assert.False(importEnabledWhileUpdating);
 
                 List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
                 Func<string, string, string> parameter = (designator, name) => (string)Part(parts, designator).Elements("Parameter").SingleOrDefault(x => (string)x.Attribute("Name") == name)?.Attribute("Text");
                 Assert.Equal(new[] { "1009", "1009" }, new[] { parameter("C3", "AlnevioID"), parameter("C4", "AlnevioID") });
                 Assert.Equal(new string[] { null, null }, new[] { parameter("C1", "AlnevioID"), parameter("C2", "AlnevioID") });
                 Assert.Empty(parts.Where(x => parameter(x.Element("Designator").Attribute("Text").Value, "AlnevioCategory") != null));
+            });
+        }
+
+        [Fact]
+        public void FilterCommandsOfTheMenuAndTheRowSizeToggleActOnAPricedAnalysis()
+        {
+            WithPlugin((client, module) =>
+            {
+                string bin = Path.GetDirectoryName(new Uri(typeof(AnalysisDocumentTests).Assembly.CodeBase).LocalPath);
+                Dictionary<string, string> filters = XDocument.Load(Path.Combine(bin, "Alnevio.Menu.xml")).Descendants("Command").Where(x => x.Attribute("Parameters") != null)
+                    .ToDictionary(x => (string)x.Attribute("Name"), x => (string)x.Attribute("Parameters"));
+                Assert.DoesNotContain(filters.Concat(new[] { new KeyValuePair<string, string>("ShowDetailedInfo", "") }), x => State(client, module, x.Key, x.Value).Enabled);
+                Run("NewAlnevioBOM");
+                AlnevioAnalysisDocument document = Reopened(client, client.Documents.OfType<AlnevioAnalysisDocument>().Single(), x => x.UpdateEnabledSuppliers(x.SupportedSuppliersNames));
+                AlnevioTreeList grid = Controls(document.View).OfType<AnalysisNavigator>().Single().baseTreeList;
+                Func<string[]> shown = () => grid.GetAllObjects<CloudManufacturerComponentAnalysisObject>().Select(x => x.AssociatedICommonPartData.Designators).ToArray();
+
+                // Each supplier column shows the offer (price, stock) of its supplier, not the list it holds.
+                NTreeListNode u2 = Row(grid, "U2").associatedTreeListNode();
+                Assert.Equal(4, u2.SubItems.Cast<NTreeListNodeSubItem>().Count(x => x.GetType().Name == "AlnevioNTreeListNodePurchaseDetailsSubItem"));
+                Assert.DoesNotContain(u2.SubItems.Cast<NTreeListNodeSubItem>(), x => Convert.ToString(x.GetValue()).Contains("System.Collections"));
+
+                // The command run is the one checked, with the parameters of the plug-in's menu.
+                foreach (KeyValuePair<string, string> filter in filters)
+                {
+                    Run(filter.Key, filter.Value);
+                    Assert.Equal(new[] { filter.Key }, filters.Keys.Where(x => State(client, module, x, filters[x]).Checked));
+                    switch (filter.Key)
+                    {
+                        case "Top5":
+                            // The five dearest of the seven priced rows, dearest first.
+                            Assert.Equal(new[] { "U2", "U1", "J1", "C1, C2", "C3, C4" }, shown());
+                            break;
+                        case "Top10":
+                        case "Top20":
+                            Assert.Equal(7, shown().Length);
+                            break;
+                        case "NoSolution":
+                            Assert.Equal(new[] { "D1", "LED1", "TP1", "U3", "Y1" }, shown().OrderBy(x => x));
+                            break;
+                        default:
+                            Assert.Equal(12, shown().Length);
+                            break;
+                    }
+                }
+
+                // Large rows by default; the toggle makes them small, unchecks the command and keeps the choice.
+                Assert.True(State(client, module, "ShowDetailedInfo").Checked);
+                Assert.Equal(128, Row(grid, "D1").associatedTreeListNode().PreferredHeight);
+                Run("ShowDetailedInfo");
+                Assert.False(State(client, module, "ShowDetailedInfo").Checked);
+                Assert.Equal(64, Row(grid, "D1").associatedTreeListNode().PreferredHeight);
+                Assert.Contains("Use Large Rows=False", File.ReadAllLines(HostSettings.OptionsFile));
+            });
+        }
+
+        [Fact]
+        public void ChangeManufacturerComponentFromTheGridReplacesTheRowsPartAndTheSummary()
+        {
+            WithPlugin((client, module) =>
+            {
+                Run("NewAlnevioBOM");
+                AlnevioAnalysisDocument document = Reopened(client, client.Documents.OfType<AlnevioAnalysisDocument>().Single(), x => x.UpdateEnabledSuppliers(x.SupportedSuppliersNames));
+                Func<string> unitCost = () => Controls(document.View).OfType<Label>().SkipWhile(x => x.Text != "Unit Cost").ElementAt(1).Text;
+                string unitCostBefore = unitCost();
+                // In the dialog: the other suggestion, then Update.
+                List<string> suggested = null;
+                Timer answer = new Timer { Interval = 500 };
+                answer.Tick += (sender, e) =>
+                {
+                    ChangeManufacturerComponentDialog dialog = System.Windows.Forms.Application.OpenForms.OfType<ChangeManufacturerComponentDialog>().FirstOrDefault(x => x.Visible);
+                    if (dialog == null)
+                    {
+                        return;
+                    }
+                    answer.Stop();
+                    List<CloudManufacturerComponentObject> suggestions = dialog.cloudSearchNavigator.suggestionsTreeList.GetAllObjects<CloudManufacturerComponentObject>();
+                    suggested = suggestions.Select(x => x.ManufacturerPartNumber).ToList();
+                    suggestions.Single(x => x.ManufacturerPartNumber == "CL21A106KAYNNNE").associatedTreeListNode().Selected = true;
+                    Controls(dialog).OfType<Button>().Single(x => x.Text == "Update").PerformClick();
+                };
+                answer.Start();
+                ContextMenu(document, "C1, C2", "Change Manufacturer Component");
+
+                Assert.Equal(new[] { "GRM21BR61E106KA73L", "CL21A106KAYNNNE" }, suggested);
+                Assert.Equal("CL21A106KAYNNNE", Row(Saved(client, document), "C1, C2").SelectedCloudManufacturerComponentObject.ManufacturerPartNumber);
+                Assert.NotEqual(unitCostBefore, unitCost());
+                ContextMenu(document, "C1, C2", "View On Web");
+                Assert.Equal(new[] { "/part/1015" }, client.NavigatedUrls.Select(x => new Uri(x).AbsolutePath).Distinct());
             });
         }
 
@@ -119,12 +217,48 @@ namespace Alnevio.Tests
             return model.CloudManufacturerComponentAnalysisObjects.Single(x => x.AssociatedICommonPartData.Designators == designators);
         }
 
+        static CloudManufacturerComponentAnalysisObject Row(AlnevioTreeList grid, string designators)
+        {
+            return grid.GetAllObjects<CloudManufacturerComponentAnalysisObject>().Single(x => x.AssociatedICommonPartData.Designators == designators);
+        }
+
+        /// <summary>
+        /// The document closed and opened again from its file, as the host reopens it, once the saved model was changed
+        /// through its own API.
+        /// </summary>
+        static AlnevioAnalysisDocument Reopened(HostClient client, AlnevioAnalysisDocument document, Action<DesignProjectModelObject> change)
+        {
+            DesignProjectModelObject model = Saved(client, document);
+            change(model);
+            model.Serialise(document.FileName, FileMode.Create);
+            client.CloseDocument(document);
+            AlnevioAnalysisDocument reopened = (AlnevioAnalysisDocument)client.OpenDocument("SmartParts", document.FileName);
+            client.ShowDocument(reopened);
+            return reopened;
+        }
+
+        /// <summary>
+        /// A right click on the row in the analysis grid, then the entry of the context menu the plug-in shows.
+        /// </summary>
+        static void ContextMenu(AlnevioAnalysisDocument document, string designators, string entry)
+        {
+            AnalysisNavigator navigator = Controls(document.View).OfType<AnalysisNavigator>().Single();
+            // The header hit test lays the rows out.
+            navigator.baseTreeList.HeaderHitTest(new NPoint());
+            Rectangle bounds = Row(navigator.baseTreeList, designators).associatedTreeListNode().ViewBounds.ToRectangle();
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(navigator.baseTreeList, new object[] { new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 5, bounds.Y + bounds.Height / 2, 0) });
+            NContextMenu menu = (NContextMenu)typeof(AnalysisNavigator).GetField("analysisNavigatorContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(navigator);
+            ContextMenuStrip strip = (ContextMenuStrip)typeof(NContextMenu).GetField("menuStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+            strip.Close();
+            strip.Items.OfType<ToolStripMenuItem>().Single(x => x.Text == entry).PerformClick();
+        }
+
         static XElement Part(List<XElement> parts, string designator)
         {
             return parts.Single(x => (string)x.Element("Designator").Attribute("Text") == designator);
         }
 
-        static IEnumerable<Control> Controls(Control control)
+        internal static IEnumerable<Control> Controls(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
         }
@@ -133,7 +267,7 @@ namespace Alnevio.Tests
         /// The API server stand-in on a free port, the host on a copy of the samples with options pointing at it and
         /// the user's password stored as the plug-in stores it, then the plug-in factory called with the client.
         /// </summary>
-        static void WithPlugin(Action<HostClient, DXP.ServerModule> test)
+        internal static void WithPlugin(Action<HostClient, DXP.ServerModule> test)
         {
             string work = Path.Combine(Path.GetTempPath(), "alnevio-analysis-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             string bin = Path.GetDirectoryName(new Uri(typeof(AnalysisDocumentTests).Assembly.CodeBase).LocalPath);

@@ -10,6 +10,7 @@ namespace Alnevio.Tests
     /// <summary>
     /// 004 filters applied to AtomicObjects, and the filter and view settings files written and read back.
     /// </summary>
+    [Collection("Cloud")]
     public class CoreFilterViewTests
     {
         /// <summary>
@@ -97,6 +98,8 @@ namespace Alnevio.Tests
         [Fact]
         public void FilterAndViewSettingsAreSavedAndLoadedBack()
         {
+            // The process keeps the first data folder it was given; a test that started the plug-in may have deleted it since.
+            Directory.CreateDirectory(CoreGlobalLibrary.LocalUserDataFolder);
             // Filters: saved, dropped from memory, loaded back with their conditions.
             FilterConfigurationObject filter = NewFilter("Saved");
             Assert.True(FilterConfigurator.SaveAllFilters());

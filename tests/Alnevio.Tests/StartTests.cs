@@ -38,6 +38,8 @@ namespace Alnevio.Tests
             try
             {
                 server.StandardOutput.ReadLine();
+                // The plug-in's own files (filters, views, caches) go to the work folder, not the user's.
+                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", work);
                 HostSettings.OptionsFile = Path.Combine(work, "DXP.ini");
                 HostSettings.VaultFolder = Path.Combine(work, "vaults");
                 HostSettings.ConfirmAnswer = true;
@@ -61,6 +63,7 @@ namespace Alnevio.Tests
             }
             finally
             {
+                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", null);
                 server.Kill();
                 server.WaitForExit();
                 Directory.Delete(work, true);

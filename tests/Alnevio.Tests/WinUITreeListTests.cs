@@ -18,6 +18,7 @@ namespace Alnevio.Tests
     /// 005 tree list of AtomicObjects: header search operators, column filters, the natural-order
     /// comparer, and a saved filter chosen in an AlnevioNavigator.
     /// </summary>
+    [Collection("Cloud")]
     public class WinUITreeListTests
     {
         private static readonly List<DataSourceRendition> renditions = new List<DataSourceRendition>
