@@ -66,6 +66,10 @@ namespace Alnevio.ApiServer
         /// </summary>
         private static readonly HashSet<Type> open = new HashSet<Type> { typeof(Auth), typeof(AuthenticationRequest), typeof(ReportClientErrorRequest) };
         private static readonly ConcurrentDictionary<string, string> sessions = new ConcurrentDictionary<string, string>();
+        /// <summary>
+        /// Pictures are drawn one at a time: libgdiplus draws text through pango, which is not thread-safe.
+        /// </summary>
+        private static readonly object drawing = new object();
         #endregion
 
         public static int Main(string[] args)
@@ -300,7 +304,12 @@ namespace Alnevio.ApiServer
                 Write(context.Response, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(html));
                 return true;
             }
-            Write(context.Response, 200, "image/png", Picture(part, kind));
+            byte[] picture;
+            lock (drawing)
+            {
+                picture = Picture(part, kind);
+            }
+            Write(context.Response, 200, "image/png", picture);
             return true;
         }
 
