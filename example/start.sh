@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # The start, as a new user runs it: builds, starts the API server stand-in with its catalogue in the background,
 # copies the sample design to a work folder (lowercase path; kept between starts, delete it to start over) with
-# an options file pointing the plug-in at that server, then runs the host under Xvfb.
+# an options file pointing the plug-in at that server, then runs the host under Xvfb, signed in to the portal as
+# designer (a user the content vault store lists).
 # Arguments go to the host, e.g.: example/start.sh --run NewAlnevioBOM --run Top5 --exit
 # ALNEVIO_WORK (default /tmp/alnevio-start), ALNEVIO_PORT (default 9700); ALNEVIO_SCREENSHOT=file.png saves the
 # screen once the host has done its runs.
@@ -24,7 +25,7 @@ SERVER=$!
 trap 'kill $SERVER' EXIT
 until (echo > "/dev/tcp/127.0.0.1/$PORT") 2>/dev/null; do sleep 0.2; done
 export ALTIUM_STANDIN_DATA="$WORK" ALTIUM_OPTIONS_FILE="$WORK/DXP.ini" ALTIUM_VAULT_FOLDER="$WORK/vaults" MONO_IOMAP=all
-export HOST="mono example/AltiumHost/bin/Debug/net48/AltiumHost.exe $WORK/alnevio_demo.design.xml" SHOT="${ALNEVIO_SCREENSHOT:+$(realpath -m "$ALNEVIO_SCREENSHOT")}"
+export HOST="mono example/AltiumHost/bin/Debug/net48/AltiumHost.exe $WORK/alnevio_demo.design.xml --portal=designer:designer" SHOT="${ALNEVIO_SCREENSHOT:+$(realpath -m "$ALNEVIO_SCREENSHOT")}"
 xvfb-run -a -s "-screen 0 1600x1000x24" bash -c '
     if [ -z "$SHOT" ]; then exec $HOST "$@"; fi
     $HOST "$@" > "$ALTIUM_STANDIN_DATA/host.log" 2>&1 & pid=$!

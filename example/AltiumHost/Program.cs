@@ -1,5 +1,5 @@
 // The start: the host's part of loading the plug-in, as Altium Designer does it, on the Altium stand-in.
-// Usage: AltiumHost <design file> [--run Name[=parameters]]... [--exit[=seconds]]
+// Usage: AltiumHost <design file> [--portal=user:password] [--run Name[=parameters]]... [--exit[=seconds]]
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -19,7 +19,9 @@ namespace AltiumHost
     /// menu resource "&lt;module&gt;.Menu.xml" beside the plug-in, then any other registered command) and the
     /// options pages. "--run" runs commands in order once the window shows, each when it is enabled (or after
     /// a minute), with confirmations answered OK/Yes; "--exit" closes the window after the runs (after the
-    /// seconds given). On exit the host sends "altium.dxp.system" / 1023.
+    /// seconds given). On exit the host sends "altium.dxp.system" / 1023. "--portal=user:password" signs in to
+    /// the portal before the plug-in loads (File > Sign In... later); URLs handed to the host (Client:Navigate)
+    /// show in the status line and print as "AltiumHost: navigate &lt;url&gt;", where Altium opens its browser.
     /// </summary>
     public class HostForm : Form
     {
@@ -31,18 +33,21 @@ namespace AltiumHost
         readonly TabControl panelTabs = new TabControl { Dock = DockStyle.Fill };
         readonly TreeView projects = new TreeView { Dock = DockStyle.Fill };
         readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill }, left = new SplitContainer { Dock = DockStyle.Fill };
-        int messagesShown;
+        readonly ToolStripStatusLabel status = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft }, portal = new ToolStripStatusLabel();
+        int messagesShown, navigationsShown;
+        static string portalUser;
 
         [STAThread]
         static int Main(string[] args)
         {
             if (args.Length == 0 || !File.Exists(args[0]))
             {
-                Console.Error.WriteLine("Usage: AltiumHost <design file> [--run Name[=parameters]]... [--exit[=seconds]]");
+                Console.Error.WriteLine("Usage: AltiumHost <design file> [--portal=user:password] [--run Name[=parameters]]... [--exit[=seconds]]");
                 return 1;
             }
             List<Tuple<string, string>> runs = new List<Tuple<string, string>>();
             int? exitSeconds = null;
+            string signIn = null;
             for (int index = 1; index < args.Length; index++)
             {
                 if (args[index] == "--run" && index + 1 < args.Length)
@@ -54,11 +59,19 @@ namespace AltiumHost
                 {
                     exitSeconds = args[index].Contains('=') ? int.Parse(args[index].Substring(7)) : 0;
                 }
+                else if (args[index].StartsWith("--portal=") && args[index].Contains(':'))
+                {
+                    signIn = args[index].Substring(9);
+                }
             }
             Application.EnableVisualStyles();
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.ThreadException += (sender, e) => Console.Error.WriteLine("AltiumHost: unhandled " + e.Exception);
             HostClient client = new HostClient(args[0]);
+            if (signIn != null)
+            {
+                SignIn(client, signIn.Substring(0, signIn.IndexOf(':')), signIn.Substring(signIn.IndexOf(':') + 1));
+            }
             new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
             Application.Run(new HostForm(client, runs, exitSeconds));
             return 0;
@@ -78,6 +91,8 @@ namespace AltiumHost
             split.Panel2.Controls.Add(panelTabs);
             Controls.Add(split);
             Controls.Add(menu);
+            Controls.Add(new StatusStrip { Items = { status, portal } });
+            portal.Text = portalUser == null ? "Portal: not signed in" : "Portal: " + portalUser;
             MainMenuStrip = menu;
             BuildMenu();
             projects.NodeMouseDoubleClick += (sender, e) => Open(e.Node.Tag as string, e.Node.Name);
@@ -90,6 +105,8 @@ namespace AltiumHost
                 }
             };
             client.Changed += (sender, e) => ShowViews();
+            Timer navigations = new Timer { Interval = 300, Enabled = true };
+            navigations.Tick += (sender, e) => ShowNavigations();
             ShowViews();
             // The host reopens the project's documents of the plug-in's kinds (as it restores open documents).
             foreach (TreeNode node in projects.Nodes.Cast<TreeNode>().SelectMany(x => x.Nodes.Cast<TreeNode>()).Where(x => !new[] { "SCH", "PCB" }.Contains(x.Tag as string)).ToList())
@@ -113,6 +130,7 @@ namespace AltiumHost
         void BuildMenu()
         {
             ToolStripMenuItem options = new ToolStripMenuItem("Options"), file = new ToolStripMenuItem("File");
+            file.DropDownItems.Add("Sign In...", null, (sender, e) => ShowSignIn());
             file.DropDownItems.Add("Save All", null, (sender, e) => client.Documents.Where(x => x.GetModified()).ToList().ForEach(x => client.SaveDocument(x)));
             file.DropDownItems.Add("Exit", null, (sender, e) => Close());
             menu.Items.Add(file);
@@ -198,6 +216,50 @@ namespace AltiumHost
 
         #endregion
 
+        #region Portal
+
+        /// <summary>
+        /// Signs in to the portal (the content vault's identity service); null when signed in, else why not.
+        /// </summary>
+        static string SignIn(HostClient client, string user, string password)
+        {
+            try
+            {
+                client.Portal.Login(user, password);
+                portalUser = user;
+                Console.WriteLine("AltiumHost: signed in to the portal as " + user);
+                return null;
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("AltiumHost: portal sign-in as " + user + " refused: " + e.Message);
+                return e.Message;
+            }
+        }
+
+        /// <summary>
+        /// File > Sign In...: user name and password asked as Altium's sign-in window does.
+        /// </summary>
+        void ShowSignIn()
+        {
+            using (Form dialog = new Form { Text = "Sign In", ClientSize = new Size(300, 110), FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, StartPosition = FormStartPosition.CenterParent })
+            {
+                TextBox user = new TextBox { Location = new Point(90, 12), Width = 195, Text = portalUser ?? string.Empty }, password = new TextBox { Location = new Point(90, 42), Width = 195, UseSystemPasswordChar = true };
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(129, 76) }, cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(210, 76) };
+                dialog.Controls.AddRange(new Control[] { new Label { Text = "User name", Location = new Point(10, 15), AutoSize = true }, user, new Label { Text = "Password", Location = new Point(10, 45), AutoSize = true }, password, ok, cancel });
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                string refused = dialog.ShowDialog(this) == DialogResult.OK ? SignIn(client, user.Text, password.Text) : null;
+                if (refused != null)
+                {
+                    Utils.ShowError(refused, "Sign In");
+                }
+                portal.Text = portalUser == null ? "Portal: not signed in" : "Portal: " + portalUser;
+            }
+        }
+
+        #endregion
+
         #region Views and documents
 
         /// <summary>
@@ -223,8 +285,10 @@ namespace AltiumHost
                 view.Form.FormBorderStyle = FormBorderStyle.None;
                 view.Form.Dock = DockStyle.Fill;
                 page.Controls.Add(view.Form);
-                view.Form.Show();
                 panelTabs.TabPages.Add(page);
+                // Sized before the panel's Load lays it out: a tab page gets its size only once the tabs have a handle.
+                page.Size = panelTabs.DisplayRectangle.Size;
+                view.Form.Show();
             }
             List<ServerDocument> documents = client.Documents.Where(x => x.View != null).ToList();
             foreach (TabPage page in documentTabs.TabPages.Cast<TabPage>().Where(x => !documents.Contains(x.Tag)).ToList())
@@ -348,6 +412,19 @@ namespace AltiumHost
                 await Task.Delay(exitSeconds.Value * 1000);
                 Close();
             }
+        }
+
+        /// <summary>
+        /// The URLs handed to the host since the last look, in the status line and on stdout.
+        /// </summary>
+        void ShowNavigations()
+        {
+            foreach (string url in client.NavigatedUrls.Skip(navigationsShown).ToList())
+            {
+                Console.WriteLine("AltiumHost: navigate " + url);
+                status.Text = "Navigate: " + url;
+            }
+            navigationsShown = client.NavigatedUrls.Count;
         }
 
         static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
