@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -32,7 +29,7 @@ namespace Alnevio.Tests
         [Fact]
         public void NewPartsListIsAnalysedFilteredSavedAndImportsDesignChanges()
         {
-            WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 Run("NewAlnevioBOM");
                 AlnevioAnalysisDocument document = client.Documents.OfType<AlnevioAnalysisDocument>().Single();
@@ -70,27 +67,18 @@ namespace Alnevio.Tests
         [Fact]
         public void DesignUpdateWritesTickedGroupsToEachOfTheirComponentsAndNothingUnticked()
         {
-            WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 Run("NewAlnevioBOM");
                 // In the dialog: the C1, C2 row and "Add Alnevio Category" unticked, then Update.
                 bool importEnabledWhileUpdating = true;
-                Timer answer = new Timer { Interval = 500 };
-                answer.Tick += (sender, e) =>
+                AnswerWithUpdate<DesignUpdateDialog>(dialog =>
                 {
-                    DesignUpdateDialog dialog = System.Windows.Forms.Application.OpenForms.OfType<DesignUpdateDialog>().FirstOrDefault(x => x.Visible);
-                    if (dialog == null)
-                    {
-                        return;
-                    }
-                    answer.Stop();
                     importEnabledWhileUpdating = State(client, module, "ImportChanges").Enabled;
-                    List<AlnevioTreeList> lists = Controls(dialog).OfType<AlnevioTreeList>().ToList();
+                    List<AlnevioTreeList> lists = TestHost.Controls(dialog).OfType<AlnevioTreeList>().ToList();
                     lists.SelectMany(x => x.GetAllObjects<CloudManufacturerComponentAnalysisObject>()).Single(x => x.AssociatedICommonPartData.Designators == "C1, C2").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
                     lists.SelectMany(x => x.GetAllObjects<GenericObject>()).Single(x => x.Description == "Add Alnevio Category").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
-                    Controls(dialog).OfType<Button>().Single(x => x.Text == "Update").PerformClick();
-                };
-                answer.Start();
+                });
                 Run("UpdateSchematics");
                 Assert.False(importEnabledWhileUpdating);
 
@@ -105,15 +93,14 @@ namespace Alnevio.Tests
         [Fact]
         public void FilterCommandsOfTheMenuAndTheRowSizeToggleActOnAPricedAnalysis()
         {
-            WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
-                string bin = Path.GetDirectoryName(new Uri(typeof(AnalysisDocumentTests).Assembly.CodeBase).LocalPath);
-                Dictionary<string, string> filters = XDocument.Load(Path.Combine(bin, "Alnevio.Menu.xml")).Descendants("Command").Where(x => x.Attribute("Parameters") != null)
+                Dictionary<string, string> filters = XDocument.Load(Path.Combine(TestHost.Bin, "Alnevio.Menu.xml")).Descendants("Command").Where(x => x.Attribute("Parameters") != null)
                     .ToDictionary(x => (string)x.Attribute("Name"), x => (string)x.Attribute("Parameters"));
                 Assert.DoesNotContain(filters.Concat(new[] { new KeyValuePair<string, string>("ShowDetailedInfo", "") }), x => State(client, module, x.Key, x.Value).Enabled);
                 Run("NewAlnevioBOM");
                 AlnevioAnalysisDocument document = Reopened(client, client.Documents.OfType<AlnevioAnalysisDocument>().Single(), x => x.UpdateEnabledSuppliers(x.SupportedSuppliersNames));
-                AlnevioTreeList grid = Controls(document.View).OfType<AnalysisNavigator>().Single().baseTreeList;
+                AlnevioTreeList grid = TestHost.Controls(document.View).OfType<AnalysisNavigator>().Single().baseTreeList;
                 Func<string[]> shown = () => grid.GetAllObjects<CloudManufacturerComponentAnalysisObject>().Select(x => x.AssociatedICommonPartData.Designators).ToArray();
 
                 // Each supplier column shows the offer (price, stock) of its supplier, not the list it holds.
@@ -158,29 +145,20 @@ namespace Alnevio.Tests
         [Fact]
         public void ChangeManufacturerComponentFromTheGridReplacesTheRowsPartAndTheSummary()
         {
-            WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 Run("NewAlnevioBOM");
                 AlnevioAnalysisDocument document = Reopened(client, client.Documents.OfType<AlnevioAnalysisDocument>().Single(), x => x.UpdateEnabledSuppliers(x.SupportedSuppliersNames));
-                Func<string> unitCost = () => Controls(document.View).OfType<Label>().SkipWhile(x => x.Text != "Unit Cost").ElementAt(1).Text;
+                Func<string> unitCost = () => TestHost.Controls(document.View).OfType<Label>().SkipWhile(x => x.Text != "Unit Cost").ElementAt(1).Text;
                 string unitCostBefore = unitCost();
                 // In the dialog: the other suggestion, then Update.
                 List<string> suggested = null;
-                Timer answer = new Timer { Interval = 500 };
-                answer.Tick += (sender, e) =>
+                AnswerWithUpdate<ChangeManufacturerComponentDialog>(dialog =>
                 {
-                    ChangeManufacturerComponentDialog dialog = System.Windows.Forms.Application.OpenForms.OfType<ChangeManufacturerComponentDialog>().FirstOrDefault(x => x.Visible);
-                    if (dialog == null)
-                    {
-                        return;
-                    }
-                    answer.Stop();
                     List<CloudManufacturerComponentObject> suggestions = dialog.cloudSearchNavigator.suggestionsTreeList.GetAllObjects<CloudManufacturerComponentObject>();
                     suggested = suggestions.Select(x => x.ManufacturerPartNumber).ToList();
                     suggestions.Single(x => x.ManufacturerPartNumber == "CL21A106KAYNNNE").associatedTreeListNode().Selected = true;
-                    Controls(dialog).OfType<Button>().Single(x => x.Text == "Update").PerformClick();
-                };
-                answer.Start();
+                });
                 ContextMenu(document, "C1, C2", "Change Manufacturer Component");
 
                 Assert.Equal(new[] { "GRM21BR61E106KA73L", "CL21A106KAYNNNE" }, suggested);
@@ -242,7 +220,7 @@ namespace Alnevio.Tests
         /// </summary>
         static void ContextMenu(AlnevioAnalysisDocument document, string designators, string entry)
         {
-            AnalysisNavigator navigator = Controls(document.View).OfType<AnalysisNavigator>().Single();
+            AnalysisNavigator navigator = TestHost.Controls(document.View).OfType<AnalysisNavigator>().Single();
             // The header hit test lays the rows out.
             navigator.baseTreeList.HeaderHitTest(new NPoint());
             Rectangle bounds = Row(navigator.baseTreeList, designators).associatedTreeListNode().ViewBounds.ToRectangle();
@@ -258,52 +236,24 @@ namespace Alnevio.Tests
             return parts.Single(x => (string)x.Element("Designator").Attribute("Text") == designator);
         }
 
-        internal static IEnumerable<Control> Controls(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
-        }
-
         /// <summary>
-        /// The API server stand-in on a free port, the host on a copy of the samples with options pointing at it and
-        /// the user's password stored as the plug-in stores it, then the plug-in factory called with the client.
+        /// Once a dialog of the type shows: the answer given to it, then its Update button.
         /// </summary>
-        internal static void WithPlugin(Action<HostClient, DXP.ServerModule> test)
+        static void AnswerWithUpdate<T>(Action<T> answer) where T : Form
         {
-            string work = Path.Combine(Path.GetTempPath(), "alnevio-analysis-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            string bin = Path.GetDirectoryName(new Uri(typeof(AnalysisDocumentTests).Assembly.CodeBase).LocalPath);
-            string samples = bin;
-            while (!Directory.Exists(Path.Combine(samples, "stubs", "Altium", "samples")))
+            Timer timer = new Timer { Interval = 500 };
+            timer.Tick += (sender, e) =>
             {
-                samples = Path.GetDirectoryName(samples);
-            }
-            Directory.CreateDirectory(work);
-            Directory.GetFiles(Path.Combine(samples, "stubs", "Altium", "samples")).ToList().ForEach(x => File.Copy(x, Path.Combine(work, Path.GetFileName(x))));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Process server = Process.Start(new ProcessStartInfo("mono", "ApiServer.exe " + port + " catalogue.json " + Path.Combine(work, "store.json")) { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            try
-            {
-                server.StandardOutput.ReadLine();
-                // The plug-in's own files (filters, views, caches) go to the work folder too.
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", work);
-                HostSettings.OptionsFile = Path.Combine(work, "DXP.ini");
-                HostSettings.ConfirmAnswer = true;
-                string userGuid = Guid.NewGuid().ToString();
-                File.WriteAllText(HostSettings.OptionsFile, "[Alnevio]\nAPI Address=http://127.0.0.1:" + port + "\nBOM Analyser Address=http://127.0.0.1:" + port + "\nUser GUID=" + userGuid
-                    + "\nAlnevio User Name=designer\nAlnevio User Password=" + CryptoLibrary.EncryptData("designer", userGuid, CryptoLibrary.KeyType.UserKey) + "\n");
-                HostClient client = new HostClient(Path.Combine(work, "alnevio_demo.design.xml"));
-                new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
-                test(client, client.Modules.Single());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", null);
-                server.Kill();
-                server.WaitForExit();
-                Directory.Delete(work, true);
-            }
+                T dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                answer(dialog);
+                TestHost.Controls(dialog).OfType<Button>().Single(x => x.Text == "Update").PerformClick();
+            };
+            timer.Start();
         }
 
         #endregion

@@ -38,10 +38,7 @@ namespace Alnevio.Tests
 
         static CoreFilterViewTests()
         {
-            if (CoreGlobalLibrary.getLocalUserDataFolder == null)
-            {
-                CoreGlobalLibrary.getLocalUserDataFolder = () => Path.Combine(Path.GetTempPath(), "AlnevioTests-" + Guid.NewGuid());
-            }
+            TestHost.UseTemporaryUserDataFolder();
         }
 
         private static AtomicObject Part(string manufacturer, object stock, int lifecycle)

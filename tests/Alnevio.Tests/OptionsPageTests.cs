@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Alnevio.Application.Altium;
@@ -31,7 +27,7 @@ namespace Alnevio.Tests
                 ComboBox currency = Find<ComboBox>(page, "preferredCurrencyComboBox");
                 Assert.Equal("designer", Find<TextBox>(page, "textBoxUName").Text);
                 Assert.Equal("USD", ((AlnevioExchangeRate)currency.SelectedItem).Acronym);
-                Assert.Contains(Controls(page).OfType<AlnevioTreeList>().Single().GetAllObjects<ServiceConnectionObject>(), x => x.ServiceName == "Alnevio Cloud Services" && x.ConnectionState == ServiceConnectionObject.E_ConnectionState.connected);
+                Assert.Contains(TestHost.Controls(page).OfType<AlnevioTreeList>().Single().GetAllObjects<ServiceConnectionObject>(), x => x.ServiceName == "Alnevio Cloud Services" && x.ConnectionState == ServiceConnectionObject.E_ConnectionState.connected);
                 // The account has no subscription (the licence check refuses): nothing to choose.
                 Assert.Empty(Find<ComboBox>(page, "subscriptionComboBox").Items);
                 Assert.Equal("Subscription details unavailable", Find<TextBox>(page, "subscriptionDetailsTextBox").Text);
@@ -94,63 +90,24 @@ namespace Alnevio.Tests
 
         static T Find<T>(Control control, string name) where T : Control
         {
-            return Controls(control).OfType<T>().Single(x => x.Name == name);
-        }
-
-        static IEnumerable<Control> Controls(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+            return TestHost.Controls(control).OfType<T>().Single(x => x.Name == name);
         }
 
         /// <summary>
-        /// The API server stand-in on a free port, the host on a copy of the samples (vault stores included) with
-        /// options pointing at it and user designer's password stored as the plug-in stores it, the plug-in started;
-        /// then the page from the plug-in's options page creator, filled and shown as the host shows it.
+        /// The host with the plug-in started (TestHost.WithPlugin), then the page from the plug-in's options page
+        /// creator, filled and shown as the host shows it.
         /// </summary>
         static void WithPage(Action<HostClient, DXP.OptionsForm, string> test)
         {
-            string work = Path.Combine(Path.GetTempPath(), "alnevio-options-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            string bin = Path.GetDirectoryName(new Uri(typeof(OptionsPageTests).Assembly.CodeBase).LocalPath);
-            string samples = bin;
-            while (!Directory.Exists(Path.Combine(samples, "stubs", "Altium", "samples")))
+            TestHost.WithPlugin((client, module) =>
             {
-                samples = Path.GetDirectoryName(samples);
-            }
-            samples = Path.Combine(samples, "stubs", "Altium", "samples");
-            Directory.GetDirectories(samples, "*", SearchOption.AllDirectories).ToList().ForEach(x => Directory.CreateDirectory(x.Replace(samples, work)));
-            Directory.GetFiles(samples, "*", SearchOption.AllDirectories).ToList().ForEach(x => File.Copy(x, x.Replace(samples, work)));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Process server = Process.Start(new ProcessStartInfo("mono", "ApiServer.exe " + port + " catalogue.json " + Path.Combine(work, "store.json")) { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            try
-            {
-                server.StandardOutput.ReadLine();
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", work);
-                HostSettings.OptionsFile = Path.Combine(work, "DXP.ini");
-                HostSettings.VaultFolder = Path.Combine(work, "vaults");
-                HostSettings.ConfirmAnswer = true;
-                string userGuid = Guid.NewGuid().ToString();
-                File.WriteAllText(HostSettings.OptionsFile, "[Alnevio]\nAPI Address=http://127.0.0.1:" + port + "\nBOM Analyser Address=http://127.0.0.1:" + port + "\nUser GUID=" + userGuid
-                    + "\nAlnevio User Name=designer\nAlnevio User Password=" + CryptoLibrary.EncryptData("designer", userGuid, CryptoLibrary.KeyType.UserKey) + "\n");
-                HostClient client = new HostClient(Path.Combine(work, "alnevio_demo.design.xml"));
-                new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
-                using (DXP.OptionsForm page = client.Modules.Single().OptionsPageCreators["General"]().Form)
+                using (DXP.OptionsForm page = module.OptionsPageCreators["General"]().Form)
                 {
                     page.SetStateControls();
                     page.Show();
-                    test(client, page, work);
+                    test(client, page, Path.GetDirectoryName(client.Workspace.FileName));
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", null);
-                HostSettings.VaultFolder = null;
-                server.Kill();
-                server.WaitForExit();
-                Directory.Delete(work, true);
-            }
+            });
         }
 
         #endregion

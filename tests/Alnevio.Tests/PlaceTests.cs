@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -19,17 +18,8 @@ namespace Alnevio.Tests
         [Fact]
         public void AcquireAndPlaceCopiesTheContentVaultPartToTheNetworkVaultAndPlacesItOnTheFocusedSheet()
         {
-            AnalysisDocumentTests.WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
-                string work = Path.GetDirectoryName(client.Workspace.FileName);
-                HostSettings.VaultFolder = Path.Combine(work, "vaults");
-                Directory.CreateDirectory(HostSettings.VaultFolder);
-                string bin = Path.GetDirectoryName(new Uri(typeof(PlaceTests).Assembly.CodeBase).LocalPath);
-                while (!Directory.Exists(Path.Combine(bin, "stubs", "Altium", "samples")))
-                {
-                    bin = Path.GetDirectoryName(bin);
-                }
-                Directory.GetFiles(Path.Combine(bin, "stubs", "Altium", "samples", "vaults")).ToList().ForEach(x => File.Copy(x, Path.Combine(HostSettings.VaultFolder, Path.GetFileName(x))));
                 try
                 {
                     EDP.IProject project = client.Workspace.DM_FocusedProject();
@@ -66,7 +56,6 @@ namespace Alnevio.Tests
                 }
                 finally
                 {
-                    HostSettings.VaultFolder = null;
                     AlnevioPreferences.UseNetworkVault = false;
                 }
             });

@@ -23,7 +23,7 @@ namespace Alnevio.Tests
         [Fact]
         public void AKeywordSearchListsTheCataloguePartsAndSelectsTheFirstForTheDetails()
         {
-            AnalysisDocumentTests.WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 CloudSearchNavigator navigator = Navigator(client);
                 navigator.SearchManufacturerComponentInCloudByDescription("capacitor");
@@ -37,7 +37,7 @@ namespace Alnevio.Tests
         [Fact]
         public void ATermUnderThreeCharactersIsRefusedAndResultsArePagedByStartAndLimit()
         {
-            AnalysisDocumentTests.WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 CloudSearchNavigator navigator = Navigator(client);
                 navigator.SearchManufacturerComponentInCloudByDescription("0603", 0, 5);
@@ -61,7 +61,7 @@ namespace Alnevio.Tests
         [Fact]
         public void TheSupplyChainIsPricedInThePreferredCurrencyWithTheLifecycleAndTheSelectedOffersPriceHistory()
         {
-            AnalysisDocumentTests.WithPlugin((client, module) =>
+            TestHost.WithPlugin((client, module) =>
             {
                 CloudSearchNavigator navigator = Navigator(client);
                 AlnevioPreferences.PreferredCurrency = "GBP";
@@ -70,7 +70,7 @@ namespace Alnevio.Tests
                 navigator.SearchManufacturerComponentInCloudByDescription("C0603C104K5RACTU");
                 navigator.RepopulateSupplyChainInformation();
 
-                CloudSupplyChainProperties supplyChain = AnalysisDocumentTests.Controls(navigator).OfType<CloudSupplyChainProperties>().Single();
+                CloudSupplyChainProperties supplyChain = TestHost.Controls(navigator).OfType<CloudSupplyChainProperties>().Single();
                 List<CloudPriceAvailabilityObject> rows = supplyChain.priceAndAvailabilityTreeList.GetAllObjects<CloudPriceAvailabilityObject>();
                 // The standard filter keeps the authorised offers (VoltMart's is not), by supplier name.
                 Assert.Equal(new[] { "Farnsby", "Northwind Components" }, rows.Select(x => x.SupplierName));
@@ -81,9 +81,9 @@ namespace Alnevio.Tests
                 Assert.Equal(new decimal?[] { 0.0014m, 0.0014m }, new[] { rows[0].PriceBreak1000, rows[0].PriceBreak10000 });
 
                 // The lifecycle history by date, the latest shown; selecting an offer shows its price history by quantity.
-                Assert.Contains(AnalysisDocumentTests.Controls(supplyChain).OfType<AlnevioComboBox>(), x => Convert.ToString(x.SelectedItem).EndsWith(": Volume"));
+                Assert.Contains(TestHost.Controls(supplyChain).OfType<AlnevioComboBox>(), x => Convert.ToString(x.SelectedItem).EndsWith(": Volume"));
                 supplyChain.priceAndAvailabilityTreeList.Nodes[0].Selected = true;
-                Assert.Equal(new[] { "1", "10", "100", "1000", "5000" }, AnalysisDocumentTests.Controls(supplyChain).OfType<System.Windows.Forms.TreeView>().Single().Nodes.Cast<System.Windows.Forms.TreeNode>().Select(x => x.Text));
+                Assert.Equal(new[] { "1", "10", "100", "1000", "5000" }, TestHost.Controls(supplyChain).OfType<System.Windows.Forms.TreeView>().Single().Nodes.Cast<System.Windows.Forms.TreeNode>().Select(x => x.Text));
             });
         }
     }

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Alnevio.Application.Altium;
 using Alnevio.Platform.Cloud;
-using Alnevio.Platform.Core;
 using Altium.StandIn;
 using Xunit;
 
@@ -87,11 +83,6 @@ namespace Alnevio.Tests
             DXP.Utils.RunCommand("Alnevio:" + command, string.Empty);
         }
 
-        static IEnumerable<Control> Controls(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
-        }
-
         /// <summary>
         /// Every file under the folder with its content.
         /// </summary>
@@ -101,59 +92,23 @@ namespace Alnevio.Tests
         }
 
         /// <summary>
-        /// The API server stand-in on a free port, the host on a copy of the samples (vault stores included) with
-        /// options pointing at it, user designer and the network vault (on or off) with the passwords stored as the
-        /// plug-in stores them; the plug-in started, NewAlnevioBOM and UpdateSchematics run, and the plug-in's
-        /// update dialogs answered with their Update button.
+        /// The host with the plug-in started (TestHost.WithPlugin), the network vault (on or off) with user designer's
+        /// password stored as the plug-in stores it; NewAlnevioBOM and UpdateSchematics run, and the plug-in's update
+        /// dialogs answered with their Update button.
         /// </summary>
         static void WithAnalysedDesign(bool useNetworkVault, Action<HostClient, string> test)
         {
-            string work = Path.Combine(Path.GetTempPath(), "alnevio-vault-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            string bin = Path.GetDirectoryName(new Uri(typeof(VaultUpdateTests).Assembly.CodeBase).LocalPath);
-            string samples = bin;
-            while (!Directory.Exists(Path.Combine(samples, "stubs", "Altium", "samples")))
+            using (Timer answer = new Timer { Interval = 500 })
             {
-                samples = Path.GetDirectoryName(samples);
-            }
-            samples = Path.Combine(samples, "stubs", "Altium", "samples");
-            Directory.GetDirectories(samples, "*", SearchOption.AllDirectories).ToList().ForEach(x => Directory.CreateDirectory(x.Replace(samples, work)));
-            Directory.GetFiles(samples, "*", SearchOption.AllDirectories).ToList().ForEach(x => File.Copy(x, x.Replace(samples, work)));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Process server = Process.Start(new ProcessStartInfo("mono", "ApiServer.exe " + port + " catalogue.json " + Path.Combine(work, "store.json")) { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Timer answer = new Timer { Interval = 500 };
-            answer.Tick += (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).SelectMany(Controls).OfType<Button>().Where(x => x.Text == "Update").ToList().ForEach(x => x.PerformClick());
-            try
-            {
-                server.StandardOutput.ReadLine();
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", work);
-                HostSettings.OptionsFile = Path.Combine(work, "DXP.ini");
-                HostSettings.VaultFolder = Path.Combine(work, "vaults");
-                HostSettings.ConfirmAnswer = true;
-                string userGuid = Guid.NewGuid().ToString();
-                string password = CryptoLibrary.EncryptData("designer", userGuid, CryptoLibrary.KeyType.UserKey);
-                File.WriteAllText(HostSettings.OptionsFile, "[Alnevio]\nAPI Address=http://127.0.0.1:" + port + "\nBOM Analyser Address=http://127.0.0.1:" + port + "\nUser GUID=" + userGuid
-                    + "\nAlnevio User Name=designer\nAlnevio User Password=" + password + "\nUse Network Vault=" + useNetworkVault + "\nNetwork Vault Address=http://127.0.0.1:9780"
-                    + "\nNetwork Vault User Name=designer\nNetwork Vault User Password=" + password + "\n");
-                HostClient client = new HostClient(Path.Combine(work, "alnevio_demo.design.xml"));
-                new CSharpPlugin.PluginFactory().InvokePluginFactory(client);
-                answer.Start();
-                Run("NewAlnevioBOM");
-                Run("UpdateSchematics");
-                HostSettings.Messages.Clear();
-                test(client, work);
-            }
-            finally
-            {
-                answer.Dispose();
-                Environment.SetEnvironmentVariable("ALTIUM_STANDIN_DATA", null);
-                HostSettings.VaultFolder = null;
-                HostSettings.ConfirmAnswer = true;
-                server.Kill();
-                server.WaitForExit();
-                Directory.Delete(work, true);
+                answer.Tick += (sender, e) => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).SelectMany(TestHost.Controls).OfType<Button>().Where(x => x.Text == "Update").ToList().ForEach(x => x.PerformClick());
+                TestHost.WithPlugin((client, module) =>
+                {
+                    answer.Start();
+                    Run("NewAlnevioBOM");
+                    Run("UpdateSchematics");
+                    HostSettings.Messages.Clear();
+                    test(client, Path.GetDirectoryName(client.Workspace.FileName));
+                }, password => "Use Network Vault=" + useNetworkVault + "\nNetwork Vault Address=http://127.0.0.1:9780\nNetwork Vault User Name=designer\nNetwork Vault User Password=" + password + "\n");
             }
         }
 

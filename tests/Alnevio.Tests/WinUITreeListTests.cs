@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.WinUI;
@@ -39,10 +38,7 @@ namespace Alnevio.Tests
 
         static WinUITreeListTests()
         {
-            if (CoreGlobalLibrary.getLocalUserDataFolder == null)
-            {
-                CoreGlobalLibrary.getLocalUserDataFolder = () => Path.Combine(Path.GetTempPath(), "AlnevioTests-" + Guid.NewGuid());
-            }
+            TestHost.UseTemporaryUserDataFolder();
         }
 
         private static AtomicObject Part(string part, string stock, string added, string maker = "Texas")
