@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using System.Xml.Linq;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
 using Alnevio.ApiServer.SYMENIA.ClientDto.UserService;
@@ -15,7 +11,6 @@ using Alnevio.Platform.Cloud;
 using Alnevio.WebServer.SYMENIA.Dto;
 using Alnevio.WebServer.SYMENIA.LanteTix;
 using Alnevio.WebServer.SYMENIA.LanteTix.Analyse;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ServiceStack.ServiceHost;
 using Xunit;
@@ -46,8 +41,7 @@ namespace Alnevio.Tests
             { 501, ("SupplierA", 0.10m, 0.05m) }, { 601, ("SupplierA", 0.20m, 0.15m) }, { 777, ("SupplierB", 2.50m, 2.00m) }
         };
 
-        readonly HttpListener listener = new HttpListener();
-        readonly string address = "http://127.0.0.1:" + CloudConnectionTests.WebApi.FreePort();
+        readonly TestWebApi webApi;
         readonly List<Dictionary<string, string>> bomRows = new List<Dictionary<string, string>>();
 
         /// <summary>
@@ -55,42 +49,18 @@ namespace Alnevio.Tests
         /// </summary>
         public AnalyserTests()
         {
-            listener.Prefixes.Add(address + "/");
-            listener.Start();
-            Task.Run(() => Serve());
-            AnalyserAPILibrary.BOMAnalyserAddress = address;
+            webApi = new TestWebApi((context, body) => Answer(context.Request.Url.AbsolutePath, JObject.Parse(body.Length > 0 ? body : "{}"), context.Request.QueryString["BomID"]),
+                new { ResponseStatus = new { ErrorCode = "Unauthorized", Message = "Invalid UserName or Password" } });
+            AnalyserAPILibrary.BOMAnalyserAddress = webApi.Address;
             AnalyserAPILibrary.ConfigureDependencies(() => "ann", () => "secret", () => false);
-            BaseCloudConnector.APIAddress = address;
+            BaseCloudConnector.APIAddress = webApi.Address;
             BaseCloudConnector.ConfigureDependencies(() => "ann", () => "secret", () => false);
             EnumerationLibrary.SupportedCurrencies = AlnevioExchangeRate.CreateFromExchangeRateItem(new List<ExchangeRateItem> { new ExchangeRateItem { CurrencyName = "US Dollar", Acronym = "USD", ExchangeRate = 1.0m } });
         }
 
         public void Dispose()
         {
-            listener.Close();
-        }
-
-        void Serve()
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = listener.GetContext();
-                }
-                catch (HttpListenerException)
-                {
-                    return;
-                }
-                string path = context.Request.Url.AbsolutePath;
-                JObject body = JObject.Parse(new StreamReader(context.Request.InputStream).ReadToEnd() is string text && text.Length > 0 ? text : "{}");
-                object answer = Answer(path, body, context.Request.QueryString["BomID"]);
-                context.Response.StatusCode = answer == null ? 401 : 200;
-                byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer ?? new { ResponseStatus = new { ErrorCode = "Unauthorized", Message = "Invalid UserName or Password" } }));
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
-            }
+            webApi.Dispose();
         }
 
         static bool Is<T>(string path)

@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using Alnevio.ApiServer.SYMENIA.ClientDto;
 using Alnevio.ApiServer.SYMENIA.ClientDto.UserService;
 using Alnevio.ApiServer.SYMENIA.LanteTix;
 using Alnevio.Platform.Cloud;
 using Alnevio.Platform.Core;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ServiceStack.ServiceHost;
 using Xunit;
@@ -34,16 +29,13 @@ namespace Alnevio.Tests
         public sealed class WebApi : IDisposable
         {
             public const string ApiKey = "3f2504e0-4f89-11d3-9a0c-0305e82c3301";
-            readonly HttpListener listener = new HttpListener();
             readonly string session = Guid.NewGuid().ToString("N");
-            public readonly string Address = "http://127.0.0.1:" + FreePort();
+            readonly TestWebApi api;
             public readonly ServiceConnectionObject CloudService;
 
             public WebApi()
             {
-                listener.Prefixes.Add(Address + "/");
-                listener.Start();
-                Task.Run(() => Serve());
+                api = new TestWebApi((context, body) => Answer(context, context.Request.Url.AbsolutePath, body), new object());
 
                 BaseCloudConnector.ConfigureDependencies(() => userName, () => "secret", () => false);
                 CloudGlobal.Initialise();
@@ -51,40 +43,11 @@ namespace Alnevio.Tests
                 ConnectionManager.RegisterServiceConnectionStatusChangedEx(CloudConfigurationManager.ServiceConnectionStatusChanged);
             }
 
-            public static int FreePort()
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                return port;
-            }
+            public string Address => api.Address;
 
             static string PathOf<T>()
             {
                 return typeof(T).GetCustomAttribute<RouteAttribute>().Path;
-            }
-
-            void Serve()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try
-                    {
-                        context = listener.GetContext();
-                    }
-                    catch (HttpListenerException)
-                    {
-                        return;
-                    }
-                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                    object answer = Answer(context, context.Request.Url.AbsolutePath, body);
-                    context.Response.StatusCode = answer == null ? 401 : 200;
-                    byte[] bytes = Encoding.UTF8.GetBytes(answer == null ? "{}" : JsonConvert.SerializeObject(answer));
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
             }
 
             /// <summary>
@@ -139,7 +102,7 @@ namespace Alnevio.Tests
 
             public void Dispose()
             {
-                listener.Close();
+                api.Dispose();
             }
         }
 
@@ -169,7 +132,7 @@ namespace Alnevio.Tests
             Assert.Equal(ServiceConnectionObject.E_ConnectionState.error_credentials, SignInAs("bob", webApi.Address));
             Assert.False(CloudGlobal.CloudConnector.IsCloudConnected());
             Assert.Equal(ServiceConnectionObject.E_ConnectionState.error_credentials, SignInAs(string.Empty, webApi.Address));
-            Assert.Equal(ServiceConnectionObject.E_ConnectionState.error_network, SignInAs("ann", "http://127.0.0.1:" + WebApi.FreePort()));
+            Assert.Equal(ServiceConnectionObject.E_ConnectionState.error_network, SignInAs("ann", "http://127.0.0.1:" + TestHost.FreePort()));
 
             Assert.Equal(ServiceConnectionObject.E_ConnectionState.connected, SignInAs("ann", webApi.Address));
             Assert.True(CloudGlobal.CloudConnector.IsCloudConnected());

@@ -5,9 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Alnevio.Platform.Core;
 using Altium.StandIn;
+using Newtonsoft.Json;
 
 namespace Alnevio.Tests
 {
@@ -90,6 +93,50 @@ namespace Alnevio.Tests
                 server.WaitForExit();
                 Directory.Delete(work, true);
             }
+        }
+    }
+
+    /// <summary>
+    /// A test's own web API on a free port of 127.0.0.1: each request is given the test's answer as JSON, or, where
+    /// the answer is null, the refusal with status 401.
+    /// </summary>
+    internal sealed class TestWebApi : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public readonly string Address = "http://127.0.0.1:" + TestHost.FreePort();
+
+        /// <param name="answer">The answer to a request, given its body.</param>
+        public TestWebApi(Func<HttpListenerContext, string, object> answer, object refusal)
+        {
+            listener.Prefixes.Add(Address + "/");
+            listener.Start();
+            Task.Run(() => Serve(answer, refusal));
+        }
+
+        void Serve(Func<HttpListenerContext, string, object> answer, object refusal)
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (HttpListenerException)
+                {
+                    return;
+                }
+                object result = answer(context, new StreamReader(context.Request.InputStream).ReadToEnd());
+                context.Response.StatusCode = result == null ? 401 : 200;
+                byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(result ?? refusal));
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
         }
     }
 }
