@@ -57,6 +57,25 @@ namespace Alnevio.Platform.WinUI
     }
 
     /// <summary>
+    /// A control drawn in a rectangle of the cell, the area that also takes its mouse events.
+    /// </summary>
+    public abstract class AlnevioDynamicRectangleControl : AlnevioDynamicControl
+    {
+        public Rectangle itemRectangle;
+
+        protected AlnevioDynamicRectangleControl(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback)
+            : base(initOwner, initMouseEventCallback)
+        {
+            itemRectangle = initItemRectangle;
+        }
+
+        internal override Rectangle Bounds
+        {
+            get { return itemRectangle; }
+        }
+    }
+
+    /// <summary>
     /// A line of text at a point.
     /// </summary>
     public class AlnevioDynamicText : AlnevioDynamicControl
@@ -115,22 +134,14 @@ namespace Alnevio.Platform.WinUI
     /// <summary>
     /// An image drawn into a rectangle.
     /// </summary>
-    public class AlnevioDynamicImage : AlnevioDynamicControl
+    public class AlnevioDynamicImage : AlnevioDynamicRectangleControl
     {
         public Image image;
 
-        private Rectangle itemRectangle;
-
         public AlnevioDynamicImage(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback, Image initImage)
-            : base(initOwner, initMouseEventCallback)
+            : base(initOwner, initItemRectangle, initMouseEventCallback)
         {
-            itemRectangle = initItemRectangle;
             image = initImage;
-        }
-
-        internal override Rectangle Bounds
-        {
-            get { return itemRectangle; }
         }
 
         internal override void Render(Graphics graphics, Rectangle canvasArea, bool selectedColours)
@@ -147,25 +158,18 @@ namespace Alnevio.Platform.WinUI
     /// focus. Enter, or leaving the cell, commits the text through the update function; a refused
     /// update, or Escape, restores the previous text.
     /// </summary>
-    public class AlnevioDynamicTextBox : AlnevioDynamicControl
+    public class AlnevioDynamicTextBox : AlnevioDynamicRectangleControl
     {
         public string text = string.Empty;
         public string prevText = string.Empty;
 
-        private Rectangle itemRectangle;
         private readonly Func<bool> userUpdate;
         private readonly Font font = new Font("Tahoma", 8.25F);
 
         public AlnevioDynamicTextBox(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, Func<bool> initUserUpdate, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback)
-            : base(initOwner, initMouseEventCallback)
+            : base(initOwner, initItemRectangle, initMouseEventCallback)
         {
-            itemRectangle = initItemRectangle;
             userUpdate = initUserUpdate;
-        }
-
-        internal override Rectangle Bounds
-        {
-            get { return itemRectangle; }
         }
 
         internal override void OnMouseEvent(MouseEventArgs mouseEventArgs, bool buttonDownNotUp)
@@ -255,14 +259,13 @@ namespace Alnevio.Platform.WinUI
     /// Horizontal bar showing BarValue as a percentage (0 to 100), with optional extra text after
     /// the figure. The only colour mode is none: one bar colour.
     /// </summary>
-    public class AlnevioDynamicProgressBar : AlnevioDynamicControl
+    public class AlnevioDynamicProgressBar : AlnevioDynamicRectangleControl
     {
         public enum E_ColourMode
         {
             none
         }
 
-        public Rectangle itemRectangle;
         public string ExtraText;
 
         public double BarValue
@@ -275,14 +278,8 @@ namespace Alnevio.Platform.WinUI
         private readonly Font font = new Font("Tahoma", 8.25F);
 
         public AlnevioDynamicProgressBar(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback, E_ColourMode initColourMode)
-            : base(initOwner, initMouseEventCallback)
+            : base(initOwner, initItemRectangle, initMouseEventCallback)
         {
-            itemRectangle = initItemRectangle;
-        }
-
-        internal override Rectangle Bounds
-        {
-            get { return itemRectangle; }
         }
 
         internal override void Render(Graphics graphics, Rectangle canvasArea, bool selectedColours)
@@ -310,11 +307,10 @@ namespace Alnevio.Platform.WinUI
     /// <summary>
     /// Radio button glyph with optional text; the rectangle takes the clicks.
     /// </summary>
-    public class AlnevioDynamicRadioButton : AlnevioDynamicControl
+    public class AlnevioDynamicRadioButton : AlnevioDynamicRectangleControl
     {
         public RadioButtonState radioButtonState = RadioButtonState.UncheckedNormal;
 
-        private Rectangle itemRectangle;
         private Point glyphLocation;
         private string text;
         private Point? textLocation;
@@ -322,17 +318,11 @@ namespace Alnevio.Platform.WinUI
 
         public AlnevioDynamicRadioButton(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle, Point initGlyphLocation, AlnevioDynamicUserControl.DynamicMouseEventHandler initMouseEventCallback,
             string initText = null, Point? initTextLocation = null)
-            : base(initOwner, initMouseEventCallback)
+            : base(initOwner, initItemRectangle, initMouseEventCallback)
         {
-            itemRectangle = initItemRectangle;
             glyphLocation = initGlyphLocation;
             text = initText;
             textLocation = initTextLocation;
-        }
-
-        internal override Rectangle Bounds
-        {
-            get { return itemRectangle; }
         }
 
         internal override void Render(Graphics graphics, Rectangle canvasArea, bool selectedColours)
@@ -351,16 +341,14 @@ namespace Alnevio.Platform.WinUI
     /// Compares values as bars, one row per value, each as long as its share of the largest value
     /// and labelled with its name.
     /// </summary>
-    public class AlnevioDynamicValueCompareGauge : AlnevioDynamicControl
+    public class AlnevioDynamicValueCompareGauge : AlnevioDynamicRectangleControl
     {
-        private Rectangle itemRectangle;
         private readonly List<Tuple<string, decimal, Color>> values = new List<Tuple<string, decimal, Color>>();
         private readonly Font font = new Font("Tahoma", 7.5F);
 
         public AlnevioDynamicValueCompareGauge(AlnevioDynamicUserControl initOwner, Rectangle initItemRectangle)
-            : base(initOwner, null)
+            : base(initOwner, initItemRectangle, null)
         {
-            itemRectangle = initItemRectangle;
         }
 
         public void Clear()
@@ -371,11 +359,6 @@ namespace Alnevio.Platform.WinUI
         public void Add(string displayName, decimal value, Color colour)
         {
             values.Add(new Tuple<string, decimal, Color>(displayName, value, colour));
-        }
-
-        internal override Rectangle Bounds
-        {
-            get { return itemRectangle; }
         }
 
         internal override void Render(Graphics graphics, Rectangle canvasArea, bool selectedColours)
