@@ -98,7 +98,7 @@ namespace Alnevio.Application.Altium
 
         /// <summary>
         /// Accepts a certificate when the normal chain validation passes or, failing that, when its
-        /// hash exactly equals the pinned hash. The kind of policy error is not examined.
+        /// hash exactly equals the pinned hash and the only policy error is a chain error.
         /// </summary>
         private static bool ValidateServerCertficate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
         {
@@ -108,10 +108,15 @@ namespace Alnevio.Application.Altium
                 return true;
             }
 
+            // Only a chain error may be overridden by the pinned hash; name mismatch or a missing
+            // certificate is always rejected.
+            if (sslPolicyErrors != System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors || cert == null)
+            {
+                return false;
+            }
+
             bool isValid = false;
 
-            // Assumes cert is non-null. If policy errors were reported with no certificate, this
-            // would throw.
             byte[] certHash = cert.GetCertHash();
 
             // Check valid app cert hash
