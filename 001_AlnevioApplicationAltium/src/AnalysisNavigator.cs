@@ -441,6 +441,7 @@ namespace Alnevio.Application.Altium
             }
             catch (Exception err)
             {
+                WinUIGlobalLibrary.AlnevioIdle();
                 AlnevioMessageBox.Show("An unexpected error occurred. If you continue to experience this error, please contact support@helpdesk.example.\n\nError details:\n\n" + err.Message, "Error Executing Menu Action", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 // The command text is attached so the report shows which menu action failed.
                 ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_ANALYSIS_NAVIGATOR_CONTEXT_MENU, associatedException = err, associatedValue = e.Command.Properties.Text });
