@@ -356,7 +356,7 @@ namespace Alnevio.Application.Altium
                                     activeProcessState = E_ProcessStateDefintions.ERROR;
                                 }
                             }
-                            if (endOfTag)
+                            if (endOfTag && (activeProcessState != E_ProcessStateDefintions.ERROR || activeAutoPartNumberTokenObject == null))
                             {
                                 // Only a tag whose first token set up a token object is kept. The
                                 // modifiers only change that object.
