@@ -113,6 +113,8 @@ namespace Alnevio.Application.Altium
                     ShowComponentLoadingInstruction();
 
                     rootCloudManufacturerComponentsRelationshipObject = null;
+                    queriedPrefixIDs.Clear();
+                    heirarchicalCloudManufacturerComponentsRelationshipObjects.Clear();
                     List<CloudManufacturerComponentObject> cloudManufacturerComponentObjects = null;
 
                     // This is recorded before the catalogue query. If the query throws, a repeat
