@@ -139,6 +139,7 @@ namespace Alnevio.Application.Altium
 			string _extractRoot = Path.GetFullPath(string.IsNullOrEmpty(_extractFolder) ? "." : _extractFolder)
 				.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
+			using (_componentZipFile)
 			foreach (Ionic.Zip.ZipEntry _zipEntry in _componentZipFile)
 			{
 				// Each entry's full path is resolved against the archive's own folder so that ".."
