@@ -159,6 +159,7 @@ namespace Alnevio.Application.Altium
                         // Show a component load instruction until the data is loaded
                         ShowComponentLoadingInstruction();
 
+                        cloudSupplierComponentObjects = null;
                         lastCloudManufacturerComponentObject = cloudManufacturerComponentObject;
                         lastFilterConfigurationObject = filterConfigurationObject;
 
