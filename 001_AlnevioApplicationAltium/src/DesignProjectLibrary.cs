@@ -683,11 +683,9 @@ namespace Alnevio.Application.Altium
 
 				if (pcbServer != null)
 				{
-					EDP.IWorkspace workspace = DXP.GlobalVars.DXPWorkSpace as EDP.IWorkspace;
-					// Unlike the schematic sync, this uses the focused project and overwrites the
-					// cached field. Later GetProject calls will then keep that focused project
-					// whatever fileName they receive.
-					project = EDP.IWorkspaceHelper.DM_FocusedProject(workspace);
+					// Like the schematic sync, this resolves the project from fileName through the
+					// cached field.
+					GetProject(fileName);
 
 					if (project != null) 
 					{
@@ -856,10 +854,10 @@ namespace Alnevio.Application.Altium
 
                         int index = 0;
 						// This holds every existing parameter whose name has Supplier with Name or
-						// Part Number. Anything not rewritten below is deleted, so stale "Supplier
+						// Part Number, or is "Supplier N". Anything not rewritten below is deleted, so stale "Supplier
 						// N" entries and a preferred supplier that is no longer active are
 						// removed.
-						List<string> parametersToRemoveFromModel = existingComponentParameters.Keys.Where(x => x.Contains("Supplier") && x.Contains("Name") || x.Contains("Supplier") && x.Contains("Part Number")).ToList();
+						List<string> parametersToRemoveFromModel = existingComponentParameters.Keys.Where(x => x.Contains("Supplier") && x.Contains("Name") || x.Contains("Supplier") && x.Contains("Part Number") || x.StartsWith("Supplier ") && x.Length > 9 && x.Substring(9).All(char.IsDigit)).ToList();
 
                         foreach (string supplierName in designProjectModelObject.designSyncSuppliers)
 					    {
