@@ -156,6 +156,7 @@ namespace Alnevio.Application.Altium
 
 					// Components without a selected cloud component are left out of the tree, so
 					// they can't be checked or changed.
+					componentTreeList.ClearAllNodes();
 					componentTreeList.AddAtomicObjects(this.designProjectModelObject.CloudManufacturerComponentAnalysisObjects.Where(x => x.SelectedCloudManufacturerComponentObject != null).ToList(), manufacturerComponentListRenditions);
 					// Every listed component starts out checked on each Populate. The stored
 					// enableParameterSyncToDesign flags are not read here.
