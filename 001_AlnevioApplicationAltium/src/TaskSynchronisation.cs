@@ -124,11 +124,16 @@ namespace Alnevio.Application.Altium
                     asyncThreadLockRequest = TaskSynchronisation.RequestWaitAndUpdateLock(true);
                 }
 
-                asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, asyncThreadLockRequest, timeoutSeconds);
-
-                if (asyncThreadLockRequest == true)
+                try
                 {
-                    TaskSynchronisation.ReleaseWaitAndUpdateLock(true);
+                    asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, asyncThreadLockRequest, timeoutSeconds);
+                }
+                finally
+                {
+                    if (asyncThreadLockRequest == true)
+                    {
+                        TaskSynchronisation.ReleaseWaitAndUpdateLock(true);
+                    }
                 }
             }
             catch (Exception ex)

@@ -117,11 +117,17 @@ namespace Alnevio.Platform.Cloud
             while (!waitAndUpdateMutexAcquired && !asyncThreadLock)
                waitAndUpdateMutexAcquired = RequestWaitAndUpdateLock(true);
             // WaitAndUpdate is told whether this call owns the mutex.
-            asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, waitAndUpdateMutexAcquired, timeoutSeconds);
-            // The mutex is released only when this call acquired it, so that a release never
-            // happens on an unowned mutex.
-            if (waitAndUpdateMutexAcquired)
-               ReleaseWaitAndUpdateLock(true);
+            try
+            {
+               asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, waitAndUpdateMutexAcquired, timeoutSeconds);
+            }
+            finally
+            {
+               // The mutex is released only when this call acquired it, so that a release never
+               // happens on an unowned mutex.
+               if (waitAndUpdateMutexAcquired)
+                  ReleaseWaitAndUpdateLock(true);
+            }
          }
          catch (Exception e)
          {

@@ -155,12 +155,17 @@ namespace Alnevio.Platform.WinUI
                     requestedLock = TaskSynchronisation.RequestWaitAndUpdateLock(true);
                 }
 
-                asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, requestedLock, timeoutSeconds);
-
-                // Released only if taken here, on the thread that acquired it.
-                if (requestedLock)
+                try
                 {
-                    ReleaseWaitAndUpdateLock(true);
+                    asyncDelegate.BeginInvoke(null, null).AsyncWaitHandle.WaitAndUpdate(callback, requestedLock, timeoutSeconds);
+                }
+                finally
+                {
+                    // Released only if taken here, on the thread that acquired it.
+                    if (requestedLock)
+                    {
+                        ReleaseWaitAndUpdateLock(true);
+                    }
                 }
             }
             catch (Exception ex)
