@@ -182,11 +182,12 @@ namespace Alnevio.Application.Altium
                     public VaultFolder GetFolder(string folderName, VaultFolder vaultFolder, VaultModelObject vaultModelObject, ref ScriptCommandAddFolder addFolderCommand, AtomicCommandGroup atomicCommandGroup)
                     {
                         //Try to find the vault folder in the collection of vaultFolders in the VaultModelObject
-                        if (vaultModelObject.vaultFolderStructure.Keys.Any(x => x.HRID == folderName))
+                        Func<VaultFolder, bool> matchesFolder = x => x.HRID == folderName && (string.IsNullOrEmpty(vaultFolder.ParentFolderGUID) || x.ParentFolderGUID == vaultFolder.ParentFolderGUID);
+                        if (vaultModelObject.vaultFolderStructure.Keys.Any(matchesFolder))
                         {
-                            // Matched by HRID only, anywhere in the model, not under a particular
-                            // parent. The first folder with that name wins.
-                            vaultFolder = vaultModelObject.vaultFolderStructure.Keys.First(x => x.HRID == folderName);
+                            // Matched by HRID, under the same parent where the supplied folder has one.
+                            // The first folder with that name wins.
+                            vaultFolder = vaultModelObject.vaultFolderStructure.Keys.First(matchesFolder);
                         }
                         else
                         {
@@ -344,8 +345,8 @@ namespace Alnevio.Application.Altium
                                 // under the folder just resolved.
                                 vaultCategoryFolder.ParentFolderGUID = currentCategoryFolder != null ? currentCategoryFolder.GUID : rootFolder.GUID;
 
-                                // This can return an existing folder with the same name found
-                                // anywhere in the model, which then replaces the new folder as the
+                                // This can return an existing folder with the same name under the
+                                // same parent, which then replaces the new folder as the
                                 // parent of the next level.
                                 vaultCategoryFolder = GetFolder(component, vaultCategoryFolder, vaultModelObject, ref addFolderCommand, atomicCommandGroup);
 
