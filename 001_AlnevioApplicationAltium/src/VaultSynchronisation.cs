@@ -376,10 +376,10 @@ namespace Alnevio.Application.Altium
                             }
 
                             ProcessChildVaultObjects(groupedComponentObject.VaultSymbols.Cast<AlnevioVaultObject>().ToList(), "CB22DA24-E317-11DF-B822-12313F0024A2", vaultComponentSymbolFolder, vaultComponentSymbolNamingScheme, vaultComponentSymbolLifeCycleDefinition, atomicAllComponentsCommandGroup, vaultComponentItemAddCommand, vaultComponentItemRevision, vaultComponentItemRevisionLinks, dictSymbolLinkToVaultItemRevision, dictDeferredCreateVaultObjects);
-                            // Footprints get no deferred dictionary, so a repeated footprint HRID
-                            // within one component reaches the deferral branch with a null
-                            // dictionary.
-                            ProcessChildVaultObjects(groupedComponentObject.VaultFootprints.Cast<AlnevioVaultObject>().ToList(), "CB09A478-E317-11DF-B822-12313F0024A2", vaultComponentFootprintFolder, vaultComponentFootprintNamingScheme, vaultComponentFootprintLifeCycleDefinition, atomicAllComponentsCommandGroup, vaultComponentItemAddCommand, vaultComponentItemRevision, vaultComponentItemRevisionLinks, dictFootprintLinkToVaultItemRevision);
+                            // Footprints share the deferred dictionary, so a repeated footprint HRID
+                            // within one component is deferred until the script has been
+                            // committed.
+                            ProcessChildVaultObjects(groupedComponentObject.VaultFootprints.Cast<AlnevioVaultObject>().ToList(), "CB09A478-E317-11DF-B822-12313F0024A2", vaultComponentFootprintFolder, vaultComponentFootprintNamingScheme, vaultComponentFootprintLifeCycleDefinition, atomicAllComponentsCommandGroup, vaultComponentItemAddCommand, vaultComponentItemRevision, vaultComponentItemRevisionLinks, dictFootprintLinkToVaultItemRevision, dictDeferredCreateVaultObjects);
 
                             // Command to release the revision
                             ScriptCommandReleaseItemRevision vaultComponentItemRevisionReleaseCommand = atomicAllComponentsCommandGroup.CreateCommandReleaseItemRevision();
