@@ -181,7 +181,7 @@ namespace Alnevio.Platform.Analyser {
         /// </summary>
         private static object   CalculateMatchedTypes(Core.AtomicObject associatedAtomicObject, bool originalNotCurrent, out bool errorOccurred) {
             errorOccurred                                   = false;
-            AlnevioVaultObject.E_VaultItemMatchType? matchType       = (AlnevioVaultObject.E_VaultItemMatchType?)((associatedAtomicObject as AlnevioVaultObject).attributeData[(int)AlnevioVaultObject.index.match_type].__current);
+            AlnevioVaultObject.E_VaultItemMatchType? matchType       = ((associatedAtomicObject as AlnevioVaultObject).attributeData[(int)AlnevioVaultObject.index.match_type].__current).ConvertOrNull<AlnevioVaultObject.E_VaultItemMatchType>();
             if(matchType != null && matchTypeDescriptors.ContainsKey((int)matchType))
                 return matchTypeDescriptors[(int)matchType];
             return String.Empty;
