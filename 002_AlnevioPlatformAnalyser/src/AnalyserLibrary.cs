@@ -52,9 +52,6 @@ namespace Alnevio.Platform.Analyser
                         aggregatedAnalysisData.PriceBreaks.AddRange(batchedAnalysisData.PriceBreaks);
                         aggregatedAnalysisData.RowResults.AddRange(batchedAnalysisData.RowResults);
                         
-                        // Lifecycles are appended a second time here, so each batch contributes
-                        // its lifecycle entries twice to the aggregate.
-                        aggregatedAnalysisData.Lifecycles.AddRange(batchedAnalysisData.Lifecycles);
                         aggregatedAnalysisData.SupCmps.AddRange(batchedAnalysisData.SupCmps);
                         aggregatedAnalysisData.Sups.AddRange(batchedAnalysisData.Sups);
                         aggregatedAnalysisData.MatchedTypes.AddRangeUnique(batchedAnalysisData.MatchedTypes);
