@@ -452,9 +452,8 @@ namespace Alnevio.Platform.Analyser
                 // First, check to see if there is already a component object with the same Alnevio ID.
                 if (groupedDesComponentObject.AlnevioID != string.Empty && this.vaultUpdateComponentObjects.Any(x => x.AlnevioID == groupedDesComponentObject.AlnevioID))
                 {
-                    // The merge target is looked up by ItemHRID, although the check above is on
-                    // AlnevioID.
-                    GroupedComponentObject vaultUpdateComponentObject = this.vaultUpdateComponentObjects.Find(x => x.ItemHRID == groupedDesComponentObject.ItemHRID);
+                    // The merge target is looked up by AlnevioID, matching the check above.
+                    GroupedComponentObject vaultUpdateComponentObject = this.vaultUpdateComponentObjects.Find(x => x.AlnevioID == groupedDesComponentObject.AlnevioID);
                     vaultUpdateComponentObject.VaultSymbols.AddRange(groupedDesComponentObject.Symbols.Where(x => vaultUpdateComponentObject.VaultSymbols.Any(y => y.LibraryFileHash == x.LibraryFileHash) == false));
                     vaultUpdateComponentObject.VaultFootprints.AddRange(groupedDesComponentObject.Footprints.Where(x => vaultUpdateComponentObject.VaultFootprints.Any(y => y.LibraryFileHash == x.LibraryFileHash) == false));
                 }
