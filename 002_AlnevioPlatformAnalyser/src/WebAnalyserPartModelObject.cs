@@ -186,7 +186,12 @@ namespace Alnevio.Platform.Analyser
                         obj2.ConfigureSupplyChainInfoObjectsEnabledStatus();
                         // Currency falls back to USD when no active rate was saved; suppliers are
                         // left as loaded.
-                        obj2.Initialise(1, (obj2.ActiveExchangeRate != null) ? obj2.ActiveExchangeRate.Acronym : "USD", "", false);
+                        AlnevioExchangeRate savedExchangeRate = obj2.ActiveExchangeRate;
+                        obj2.Initialise(1, (savedExchangeRate != null) ? savedExchangeRate.Acronym : "USD", "", false);
+                        if ((obj2.ActiveExchangeRate == null) && (savedExchangeRate != null))
+                        {
+                            obj2.ActiveExchangeRate = savedExchangeRate;
+                        }
                         // Re-adds the saved active rate if the freshly fetched rates lack it or
                         // are null.
                         obj2.InitialiseExchangeRateData(obj2.ActiveExchangeRate);
