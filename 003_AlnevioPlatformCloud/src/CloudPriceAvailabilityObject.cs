@@ -159,11 +159,11 @@ namespace Alnevio.Platform.Cloud
 
     public static List<CloudPriceAvailabilityObject> CreateCloudPriceAvailabilityObjects(List<CloudSupplierComponentObject> cloudSupplierComponentObjects, string normalisedCurrency) {
       List<CloudPriceAvailabilityObject> cloudPriceAvailabilityObjects = new List<CloudPriceAvailabilityObject>();
-      // Suppliers without StockData add no rows here.
+      // Suppliers without StockData add one row carrying all their prices.
       foreach (CloudSupplierComponentObject ccso in cloudSupplierComponentObjects) {
         // if stockData exists, this indicates the supplier does vary their stock level by location, and give prices specific to each location
         // if stockData does not exist, the supplier has the same stock level for every location, with the same prices
-        if (ccso.StockData != null) {
+        if (ccso.StockData != null && ccso.StockData.Count > 0) {
           foreach (StockItem si in ccso.StockData) {
             CloudPriceAvailabilityObject ccoo = new CloudPriceAvailabilityObject(ccso);
             ccoo.attributeData[(int)index.stock_location].current = si.LocationName;
@@ -197,6 +197,19 @@ namespace Alnevio.Platform.Cloud
               }
             }
           }
+        } else if (ccso.PriceData != null && ccso.PriceData.Count > 0) {
+          CloudPriceAvailabilityObject ccoo = new CloudPriceAvailabilityObject(ccso);
+          foreach (CurrentPriceBreak cpb in ccso.PriceData) {
+            decimal? price = SupplyChainLibrary.ApplyExchangeRate(cpb.UnitPrice, cpb.CurrencyName, normalisedCurrency);
+            if (cpb.MinQuantity < 10) ccoo.PriceBreak1 = price;
+            else if (cpb.MinQuantity < 50) ccoo.PriceBreak10 = price;
+            else if (cpb.MinQuantity < 100) ccoo.PriceBreak50 = price;
+            else if (cpb.MinQuantity < 1000) ccoo.PriceBreak100 = price;
+            else if (cpb.MinQuantity < 10000) ccoo.PriceBreak1000 = price;
+            else ccoo.PriceBreak10000 = price;
+          }
+          ccoo.PropagateToEmptyBreaks();
+          cloudPriceAvailabilityObjects.Add(ccoo);
         }
       }
       // Ordering by supplier then part number gives a stable row order for the grid. It does not
