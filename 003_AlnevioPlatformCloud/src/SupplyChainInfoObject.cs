@@ -401,9 +401,12 @@ namespace Alnevio.Platform.Cloud
             var T = associatedAtomicObject as SupplyChainInfoObject;
             decimal? orderQuantity = T.associatedPurchaseOptionsObject.TotalQuantity;
 
-            // Throws when the unit price or the total quantity is null, since both are unwrapped
-            // with .Value and no error flag is raised. The unit price comes from its own transfer
+            // Throws when the unit price is null, since it is unwrapped with .Value and no error
+            // flag is raised. A null total quantity gives 0. The unit price comes from its own transfer
             // function, so it has to be worked out before this one runs.
+            if (orderQuantity == null)
+                return 0.0m;
+
             return T.UnitPrice.Value * orderQuantity.Value;
         }
 
