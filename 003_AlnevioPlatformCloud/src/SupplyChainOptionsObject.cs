@@ -459,7 +459,7 @@ namespace Alnevio.Platform.Cloud
         /// <summary>
         /// For each supplier column, marks one offer as that supplier's choice. Priority runs from
         /// stock covering the total quantity, to some stock, to price alone. The price comparisons
-        /// use the unit price of the first offer that had a price at the total quantity.
+        /// use the unit price of the priced offer chosen so far at the total quantity.
         /// </summary>
         private void ConfigureOptimalSupplierSupplyChainOptions()
         {
@@ -567,6 +567,10 @@ namespace Alnevio.Platform.Cloud
                                     {
                                         lowestPriceSupplyChainInfoObject = lowPriceAndStockGreaterThanStockSupplyChainInfoObject;
                                     }
+                                }
+                                if ((priceObject != null) && (lowestPriceSupplyChainInfoObject == supplyChainInfoObject))
+                                {
+                                    referencePriceUnitPrice = priceObject.unitPrice;
                                 }
                             }
                         }
