@@ -159,8 +159,8 @@ namespace Alnevio.Platform.Core
 
             // The incoming lists are copied, so fields added later through AddFieldDataEntry do
             // not change the caller's lists.
-            this.aoDataSourceValidator = new List<DataSourceValidator>(initDataSourceValidator);
-            this.aoDataSourceRendition = new List<DataSourceRendition>(initDataSourceRendition);
+            this.aoDataSourceValidator = new List<DataSourceValidator>(initDataSourceValidator ?? new List<DataSourceValidator>());
+            this.aoDataSourceRendition = new List<DataSourceRendition>(initDataSourceRendition ?? new List<DataSourceRendition>());
 
             if (initDataSourceValidator != null)
             {
@@ -383,7 +383,7 @@ namespace Alnevio.Platform.Core
                 {
                     if (dataSourceValidator[r].isReadOnly == false)
                     {
-                        if (attributeData[r].current.ToString() != ((AtomicObject)(Object)compareItem).attributeData[r].current.ToString())
+                        if (attributeData[r].current.ToStringEx() != ((AtomicObject)(Object)compareItem).attributeData[r].current.ToStringEx())
                         {
                             matchObject = false;
                         }
