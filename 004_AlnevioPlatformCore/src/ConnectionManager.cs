@@ -126,12 +126,11 @@ namespace Alnevio.Platform.Core
         {
             ServiceConnectionObject.E_ConnectionState returnState = ServiceConnectionObject.E_ConnectionState.uninitialised;
 
-            // The Any check looks for a main service with a known state, but Find takes the first
-            // main service. If that one has no state, Value throws; the result reflects only that
-            // one service.
+            // The Any check looks for a main service with a known state, and Find takes the first
+            // such service; the result reflects only that one service.
             if (ConnectionManager.allServiceConnectionObjects.Any(x => x.ServiceType == ServiceConnectionObject.E_ServiceType.alnevio_service && x.ConnectionState.HasValue))
             {
-                returnState = ConnectionManager.allServiceConnectionObjects.Find(x => x.ServiceType == ServiceConnectionObject.E_ServiceType.alnevio_service).ConnectionState.Value;
+                returnState = ConnectionManager.allServiceConnectionObjects.Find(x => x.ServiceType == ServiceConnectionObject.E_ServiceType.alnevio_service && x.ConnectionState.HasValue).ConnectionState.Value;
             }
 
             return returnState;
