@@ -125,7 +125,10 @@ namespace Alnevio.Platform.Core
                 {
                     newList.Add(newValue);
                 }
-                dictionary.TryAdd(newKey, newList);
+                if (!dictionary.TryAdd(newKey, newList))
+                {
+                    dictionary.AddUnique(newKey, newValue, uniqueValue);
+                }
             }
             else
             {
@@ -602,13 +605,14 @@ namespace Alnevio.Platform.Core
             Guid watchdogGuid = Guid.NewGuid();
             watchdogState.AddOrUpdate(watchdogGuid, false, (key, oldValue) => false);
             //Initiate a watchdog timer if required
+            Timer watchdogTimer = null;
             if (timeoutSeconds != null)
             {
                 watchdogState.AddOrUpdate(watchdogGuid, false, (key, oldValue) => false);
                 // The timer fires once, because its period is Timeout.Infinite. Seconds become
                 // milliseconds, e.g. 5 gives 5000, so timeoutSeconds must stay at or below 2147483
                 // for the count to fit in an int.
-                Timer watchdogTimer = new Timer(new TimerCallback(WaitAndUpdateWatchdogHandler), watchdogGuid, (int)timeoutSeconds * 1000, Timeout.Infinite);
+                watchdogTimer = new Timer(new TimerCallback(WaitAndUpdateWatchdogHandler), watchdogGuid, (int)timeoutSeconds * 1000, Timeout.Infinite);
             }
             //Wait until complete
             while (!waitHandle.WaitOne(30, true) && (watchdogState[watchdogGuid] == false))
@@ -621,6 +625,10 @@ namespace Alnevio.Platform.Core
                 {
                     //Do nothing, the backgrounds taken care of for us
                 }
+            }
+            if (watchdogTimer != null)
+            {
+                watchdogTimer.Dispose();
             }
             //Handle watchdog exception if triggered
             if (watchdogState[watchdogGuid])
@@ -810,7 +818,7 @@ namespace Alnevio.Platform.Core
                 foreach (Object item in row.ItemArray)
                 {
                     // Every value is quoted, and each \n inside it becomes a space.
-                    builder.Append("\"" + item.ToStringEx().Replace("\n", " ") + "\",");
+                    builder.Append("\"" + item.ToStringEx().Replace("\n", " ").Replace("\"", "\"\"") + "\",");
                 }
                 builder.Replace(",", Environment.NewLine, builder.Length - 1, 1);
             }
