@@ -57,15 +57,16 @@ namespace Alnevio.Platform.Core
         /// 
         public DataSourceRendition CopyFrom()
         {
-         // Only the first ten arguments are passed, so the copy gets a null
-         // compositeTransferFunction and isPasswordField false, whatever this instance holds.
-         // isNormallyHidden is copied to all three hidden flags, so a differing isColumnHidden or
-         // isPropertyHidden is not kept, and columnPosition comes back as
-         // defaultAttributePosition. extendedControlData and helpFeatureDescriptor are passed as
+         // All arguments are passed, then the per-view hidden flags and column position are
+         // copied over. extendedControlData and helpFeatureDescriptor are passed as
          // the same references, not copied.
-         return new DataSourceRendition(this.attributeName, this.friendlyAttributeName, this.shortFriendlyAttributeName, this.isNormallyHidden,
+         DataSourceRendition copy = new DataSourceRendition(this.attributeName, this.friendlyAttributeName, this.shortFriendlyAttributeName, this.isNormallyHidden,
             this.defaultMinColumnWidth, this.defaultAttributePosition, this.controlType, this.extendedControlData, this.newSubPanelString,
-            this.helpFeatureDescriptor);
+            this.helpFeatureDescriptor, this.compositeTransferFunction, this.isPasswordField);
+         copy.isColumnHidden = this.isColumnHidden;
+         copy.isPropertyHidden = this.isPropertyHidden;
+         copy.columnPosition = this.columnPosition;
+         return copy;
         }
 
         /*******************************************************/
