@@ -17,7 +17,7 @@ namespace Alnevio.Platform.Core
         /// The default FileMode.Append opens the writer in append mode, so a second call adds
         /// another XML document after the first; pass CreateNew for a fresh file.
         /// </summary>
-        public void Serialise(FileMode fileMode = FileMode.Append)
+        public Boolean Serialise(FileMode fileMode = FileMode.Append)
         {
             try
             {
@@ -27,16 +27,17 @@ namespace Alnevio.Platform.Core
                     xmlSerializer.Serialize(streamWriter, this);
                     streamWriter.Close();
                 }
+                return true;
             }
             catch (Exception exception)
             {
-                // Failures are reported as soft exceptions and swallowed, so callers get no signal
-                // that the file was not written.
+                // Failures are reported as soft exceptions, and the caller gets false.
                 ExceptionHandler.ReportSoftException(new ExceptionData()
                 {
                     exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_ATOMIC_OBJECT,
                     associatedException = exception
                 });
+                return false;
             }
         }
 

@@ -42,16 +42,27 @@ namespace Alnevio.Platform.Core
 			{
 				#region Delete Existing File
 
-                // The file is deleted first because CreateNew fails when the file already exists.
-                if (File.Exists(FilterConfigurations.FilterConfigurationSettingsFileName)) File.Delete(FilterConfigurations.FilterConfigurationSettingsFileName);
+                // The file is moved aside first because CreateNew fails when the file already exists.
+                String settingsFileName = FilterConfigurations.FilterConfigurationSettingsFileName;
+                String backupFileName = settingsFileName + ".bak";
+                if (File.Exists(backupFileName)) File.Delete(backupFileName);
+                if (File.Exists(settingsFileName)) File.Move(settingsFileName, backupFileName);
 
 				#endregion
 
 				#region Serialise
 
-                filterConfigurations.Serialise(FileMode.CreateNew);
-                // This returns true even when Serialise failed, since that failure is only
-                // reported softly.
+                // The previous file is restored when the new one could not be written.
+                if (filterConfigurations.Serialise(FileMode.CreateNew) is false)
+                {
+                    if (File.Exists(backupFileName))
+                    {
+                        if (File.Exists(settingsFileName)) File.Delete(settingsFileName);
+                        File.Move(backupFileName, settingsFileName);
+                    }
+                    return false;
+                }
+                if (File.Exists(backupFileName)) File.Delete(backupFileName);
                 return true;
 
 				#endregion
