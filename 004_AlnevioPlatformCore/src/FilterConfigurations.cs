@@ -14,15 +14,14 @@ namespace Alnevio.Platform.Core
         }
 
         /// <summary>
-        /// The default FileMode.Append opens the writer in append mode, so a second call adds
-        /// another XML document after the first; pass CreateNew for a fresh file.
+        /// The file is always written anew, whatever fileMode says.
         /// </summary>
         public Boolean Serialise(FileMode fileMode = FileMode.Append)
         {
             try
             {
                 XmlSerializer xmlSerializer = new XmlSerializer(GetType(), new[] { typeof(QuarkObject) });
-                using (StreamWriter streamWriter = new StreamWriter(FilterConfigurationSettingsFileName, fileMode == FileMode.Append, Encoding.UTF8))
+                using (StreamWriter streamWriter = new StreamWriter(FilterConfigurationSettingsFileName, false, Encoding.UTF8))
                 {
                     xmlSerializer.Serialize(streamWriter, this);
                     streamWriter.Close();

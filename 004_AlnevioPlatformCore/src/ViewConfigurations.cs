@@ -37,7 +37,7 @@ namespace Alnevio.Platform.Core
         #region instance methodss
         //-----------------------------------------------------------------------------
         //-----------------------------------------------------------------------------
-        public void Serialise(FileMode fileMode = FileMode.Append)
+        public Boolean Serialise(FileMode fileMode = FileMode.Append)
             {
             try
                 {
@@ -45,12 +45,13 @@ namespace Alnevio.Platform.Core
                 var x = new System.Xml.Serialization.XmlSerializer(this.GetType(), new Type[] { typeof(QuarkObject) });
 
                 //open file stream
-                using (var file = new System.IO.StreamWriter(ViewConfigurations.ViewConfigurationSettingsFileName, (fileMode == FileMode.Append), System.Text.Encoding.UTF8))
+                using (var file = new System.IO.StreamWriter(ViewConfigurations.ViewConfigurationSettingsFileName, false, System.Text.Encoding.UTF8))
                     {
                     //serialize object to file
                     x.Serialize(file, this);
                     file.Close();
                     }
+                return true;
                 }
 
             catch (Exception e)
@@ -61,7 +62,7 @@ namespace Alnevio.Platform.Core
                                                     exceptionCode = ExceptionCode.EXCEPTION_SERIALISING_ATOMIC_OBJECT,
                                                     associatedException = e
                                                     });
-
+                return false;
                 }
             }
         #endregion
