@@ -174,10 +174,10 @@ namespace Alnevio.Platform.WinUI {
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
 
 			// Enter acts as Update anywhere in the form, but only while the Update button is
-			// visible; otherwise the key passes on normally.
+			// visible and enabled; otherwise the key passes on normally.
 			if (keyData == Keys.Return) {
-				// only trigger if Visible, Control may have been disabled (along with the practical logic of the button)
-				if (updateButton.Visible) {
+				// only trigger if Visible and Enabled, Control may have been disabled (along with the practical logic of the button)
+				if (updateButton.Visible && updateButton.Enabled) {
 					// The handler gets null event arguments, so overrides must not use them.
 					updateButton_Click(this, null);
 					return true;
