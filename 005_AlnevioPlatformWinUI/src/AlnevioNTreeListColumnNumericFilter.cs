@@ -130,11 +130,13 @@ namespace Alnevio.Platform.WinUI
                                     passesFilter = transform.Value > PrimaryValue;
                                     break;
                                 case CommonNumericOptions.GreaterThanEqual:
+                                    passesFilter = transform.Value >= PrimaryValue;
                                     break;
                                 case CommonNumericOptions.LessThan:  // 2
                                     passesFilter = transform.Value < PrimaryValue;
                                     break;
                                 case CommonNumericOptions.LessThanEqual:
+                                    passesFilter = transform.Value <= PrimaryValue;
                                     break;
                                 case CommonNumericOptions.NotEqual: // 1
                                     passesFilter = transform.Value != PrimaryValue;
