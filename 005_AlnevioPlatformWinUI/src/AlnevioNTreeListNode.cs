@@ -176,7 +176,7 @@ namespace Alnevio.Platform.WinUI
                 if (this.SubItems.Count > 0)
                     foreach (NTreeListNodeSubItem subItem in this.SubItems)
                         if (subItem.GetType() == typeof(AlnevioNTreeListNodeStringSubItem))
-                            return ((AlnevioNTreeListNodeStringSubItem)(this.SubItems[0])).Text;
+                            return ((AlnevioNTreeListNodeStringSubItem)subItem).Text;
 
                 return Text;
             }
