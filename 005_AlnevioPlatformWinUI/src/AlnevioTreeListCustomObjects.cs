@@ -53,9 +53,11 @@ namespace Alnevio.Platform.WinUI {
             }
          }
 
-         // When either first cell is null the result is always -1, so two null rows each report
-         // being less than the other.
-         return -1;
+         // A null first cell sorts after every non-null one, and two null rows compare equal.
+         if (dgvrx.Cells[0].Value == null && dgvry.Cells[0].Value == null) {
+            return 0;
+         }
+         return dgvrx.Cells[0].Value == null ? 1 : -1;
       }
    }
 }
