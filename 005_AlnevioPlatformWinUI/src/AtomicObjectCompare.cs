@@ -88,7 +88,7 @@ namespace Alnevio.Platform.WinUI
          }
          else
          {
-             ds = AttributeComparisonObject.textBoxDataSourceRendition;
+             ds = CoreExtensions.CreateNewDataSourceRendition(AttributeComparisonObject.textBoxDataSourceRendition);
          }
 
          if (columnHeaders != null)
