@@ -84,6 +84,7 @@ namespace Alnevio.Platform.WinUI
 
             dataSourceRendition = initDataSourceRendition;
             dataSourceValidator = initDataSourceValidator;
+            multiObjectControlDisable = initMultiObjectControlDisable;
 
 
             controlRenderPanel.AutoScroll = true;
