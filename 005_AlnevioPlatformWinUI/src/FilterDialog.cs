@@ -58,6 +58,8 @@ namespace Alnevio.Platform.WinUI
                 DialogResult = DialogResult.OK;
             }
 
+            base.OnFormClosing(e);
+
             WinUIGlobalLibrary.AlnevioIdle();
         }
 
