@@ -515,6 +515,7 @@ namespace Alnevio.Platform.WinUI
 							Any(x => x.FilterName == ((FilterConfigurationObject)selectedAtomicObject).FilterName && x.FilterControl == ((FilterConfigurationObject)selectedAtomicObject).FilterControl))
 						{
 							AlnevioMessageBox.Show("Please specify a unique name for the filter", "Unique Name Required", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+							selectedAtomicObject.ResetFromOriginal();
 							return;
 						}
 						this.filterUpdated |= FilterConfigurator.SaveAllFilters();
