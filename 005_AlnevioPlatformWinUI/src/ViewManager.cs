@@ -84,10 +84,9 @@ namespace Alnevio.Platform.WinUI
 
 			viewConfigurationObjects = ViewConfigurator.GetViewConfigurations(viewControl);
 
-			// With 10 or more views the tree is left empty and only the warning is shown.
-			if (viewConfigurationObjects.Count < 10)
-				PopulateViewConfigurations(true);
-			else
+			// With 10 or more views the tree is still filled and the warning is shown as well.
+			PopulateViewConfigurations(true);
+			if (viewConfigurationObjects.Count >= 10)
 				AlnevioMessageBox.Show("The maximum number of permitted views is 10.", "View Not Created", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
 			WinUIGlobalLibrary.AlnevioIdle();
@@ -352,7 +351,10 @@ namespace Alnevio.Platform.WinUI
 						// object rolls back to the snapshot taken just above.
 						if (viewConfigurationPropertiesUI.UpdateObjectsFromControls())
 							if (viewConfigurationObjects.Except(new List<ViewConfigurationObject> { (ViewConfigurationObject)selectedAtomicObject }).Any(x => x.ViewName == ((ViewConfigurationObject)selectedAtomicObject).ViewName && x.ViewControl == ((ViewConfigurationObject)selectedAtomicObject).ViewControl))
+							{
 								AlnevioMessageBox.Show("Please specify a unique name for the view", "Unique Name Required", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+								selectedAtomicObject.ResetFromOriginal();
+							}
 							else
 							{
 								viewUpdated |= ViewConfigurator.SaveAllViews();
