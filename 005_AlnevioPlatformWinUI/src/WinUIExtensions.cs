@@ -805,7 +805,10 @@ namespace Alnevio.Platform.WinUI
         {
             for (int controlIndex = 0; controlIndex < controlArray.Count; controlIndex++)
             {
-                controlArray[controlIndex].Enabled = enabled;
+                if (controlsToChange == null || controlsToChange.Contains(controlIndex) == true)
+                {
+                    controlArray[controlIndex].Enabled = enabled;
+                }
             }
         }
 
