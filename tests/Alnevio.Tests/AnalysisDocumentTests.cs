@@ -79,11 +79,14 @@ namespace Alnevio.Tests
                     lists.SelectMany(x => x.GetAllObjects<CloudManufacturerComponentAnalysisObject>()).Single(x => x.AssociatedICommonPartData.Designators == "C1, C2").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
                     lists.SelectMany(x => x.GetAllObjects<GenericObject>()).Single(x => x.Description == "Add Alnevio Category").associatedTreeListNode().CheckState = ItemCheckState.Unchecked;
                 });
+                // C3 holds a supplier entry from an earlier update with more suppliers.
+                List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
+                Part(parts, "C3").Add(new XElement("Parameter", new XAttribute("Name", "Supplier 9"), new XAttribute("Text", "Old")));
                 Run("UpdateSchematics");
                 Assert.False(importEnabledWhileUpdating);
 
-                List<XElement> parts = client.Workspace.Design.Descendants("Component").Where(x => x.Element("Designator") != null).ToList();
                 Func<string, string, string> parameter = (designator, name) => (string)Part(parts, designator).Elements("Parameter").SingleOrDefault(x => (string)x.Attribute("Name") == name)?.Attribute("Text");
+                Assert.Null(parameter("C3", "Supplier 9"));
                 Assert.Equal(new[] { "1009", "1009" }, new[] { parameter("C3", "AlnevioID"), parameter("C4", "AlnevioID") });
                 Assert.Equal(new string[] { null, null }, new[] { parameter("C1", "AlnevioID"), parameter("C2", "AlnevioID") });
                 Assert.Empty(parts.Where(x => parameter(x.Element("Designator").Attribute("Text").Value, "AlnevioCategory") != null));

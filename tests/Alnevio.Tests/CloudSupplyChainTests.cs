@@ -89,6 +89,36 @@ namespace Alnevio.Tests
             Assert.Equal(1, active.MinimumOrderQuantity);
         }
 
+        /// <summary>
+        /// Of one supplier's offers without stock, the cheapest is its choice, whatever the order they come in.
+        /// </summary>
+        [Fact]
+        public void TheCheapestOfASuppliersOffersIsItsChoice()
+        {
+            SupplyChainOptionsObject options = CreateOptions(
+                Offer("SupplierA", "A-10", "USD", 0m, (1, 10m)),
+                Offer("SupplierA", "A-5", "USD", 0m, (1, 5m)),
+                Offer("SupplierA", "A-8", "USD", 0m, (1, 8m)));
+
+            Assert.Equal("A-5", options.GetActiveSupplyChainInfoObject().PartNumber);
+        }
+
+        /// <summary>
+        /// The price grid: a supplier that gives prices but no stock per location has one row with all its prices.
+        /// </summary>
+        [Fact]
+        public void ASupplierWithoutStockLocationsHasOneRowWithItsPrices()
+        {
+            UseExchangeRates();
+            SupplierComponent offer = Offer("SupplierA", "A-1", "USD", 0m, (1, 2.00m), (100, 1.50m));
+            offer.StockItems.Clear();
+            var response = new GetSupplierComponentsByManufacturerComponentIdsForAltiumResponse { offer };
+
+            CloudPriceAvailabilityObject row = Assert.Single(CloudPriceAvailabilityObject.CreateCloudPriceAvailabilityObjects(CloudSupplierComponentObject.CreateCloudSupplierComponentObjects(response), "USD"));
+            Assert.Equal(2.00m, row.PriceBreak10);
+            Assert.Equal(1.50m, row.PriceBreak100);
+        }
+
         [Fact]
         public void TheLowestNormalisedPriceInStockIsChosenAmongTheEnabledSuppliers()
         {

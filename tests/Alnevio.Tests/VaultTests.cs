@@ -180,6 +180,45 @@ namespace Alnevio.Tests
         }
 
         /// <summary>
+        /// Two lines of one part (same Alnevio ID, another symbol) are released as one vault component with both lines'
+        /// symbols; an unrelated new component gets none of them.
+        /// </summary>
+        [Fact]
+        public void LinesOfOnePartAreReleasedTogetherUnderTheirOwnComponent()
+        {
+            DesignProjectModelObject model = Model();
+            Component(model, "U1", "New", "1004");
+            Component(model, "U2", "Op amp", "1005");
+            Component(model, "U3", "Op amp, other symbol", "1005").symbolObjects.Add(new SymbolObject("", "", "", "OPAMP") { LibraryFileHash = "h2" });
+
+            new DesignProjectLibrary().MarkupWithVaultModel(model, new VaultModelObject(), true, true);
+            model.CreateGroupedComponentObjectsUpdatePrivateVault();
+
+            Assert.Equal(2, model.VaultUpdateComponentObjects.Count);
+            Assert.Empty(model.VaultUpdateComponentObjects.Single(x => x.AlnevioID == "1004").VaultSymbols);
+            Assert.Contains(model.VaultUpdateComponentObjects.Single(x => x.AlnevioID == "1005").VaultSymbols, x => x.LibraryFileHash == "h2");
+        }
+
+        /// <summary>
+        /// A category folder is reused only under its own parent; a top-level folder is found wherever the vault holds it.
+        /// </summary>
+        [Fact]
+        public void CategoryFoldersAreReusedOnlyUnderTheirOwnParent()
+        {
+            VaultModelObject vault = new VaultModelObject();
+            VaultFolder components = new VaultFolder("Components", "CAEF4CC2-E317-11DF-B822-12313F0024A2", true) { ParentFolderGUID = "" };
+            VaultFolder elsewhere = new VaultFolder("Res", "", true) { ParentFolderGUID = "OTHER" };
+            vault.AddVaultFolder(components);
+            vault.AddVaultFolder(elsewhere);
+            ScriptCommandAddFolder command = null;
+
+            VaultFolder category = new VaultModel().CreateCategoryFolders("Res", components, vault, ref command, new VaultScript().AddCommandGroup("Create Folders"));
+            Assert.NotSame(elsewhere, category);
+            Assert.Equal(components.GUID, category.ParentFolderGUID);
+            Assert.Same(components, new VaultModel().GetFolder("Components", new VaultFolder("Components", "CAEF4CC2-E317-11DF-B822-12313F0024A2", true), vault, ref command, new VaultScript().AddCommandGroup("Create Folders")));
+        }
+
+        /// <summary>
         /// New part numbers skip the numbers the vault holds and those given to other components; components in the
         /// vault keep the vault's; a new symbol gets its own number series.
         /// </summary>

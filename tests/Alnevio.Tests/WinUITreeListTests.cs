@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Alnevio.Platform.Core;
 using Alnevio.Platform.WinUI;
 using Nevron.UI.WinForm.Controls;
@@ -201,6 +203,33 @@ namespace Alnevio.Tests
 
             navigator.filterComboBox.SelectedItem = "Analog parts";
             Assert.Equal(new[] { "U1 amplifier" }, ShownParts(navigator.baseTreeList));
+        }
+
+        /// <summary>
+        /// The view manager of a control with ten views warns of the limit and still lists them, so one can be deleted.
+        /// </summary>
+        [Fact]
+        public void ViewManagerWithTenViewsListsThemAndWarns()
+        {
+            List<ViewConfigurationObject> views = Enumerable.Range(0, 10).Select(x => ViewConfigurator.CreateNewView()).ToList();
+            views.ForEach(x => x.ViewControl = typeof(PartNavigator).ToString());
+            List<string> messages = new List<string>();
+            AlnevioMessageBox.alnevioMessageBoxHandler = (text, caption, buttons, icon) => { messages.Add(text); return DialogResult.OK; };
+            AlnevioMessageBox.EnableDialogs();
+            try
+            {
+                ViewManager viewManager = new ViewManager(typeof(PartNavigator));
+                AlnevioTreeList tree = (AlnevioTreeList)typeof(ViewManager).GetField("viewConfigurationTreeList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewManager);
+
+                Assert.Equal(10, tree.Nodes.Count);
+                Assert.Equal(new[] { "The maximum number of permitted views is 10." }, messages);
+            }
+            finally
+            {
+                AlnevioMessageBox.alnevioMessageBoxHandler = null;
+                AlnevioMessageBox.DisableDialogs();
+                views.ForEach(ViewConfigurator.DeleteView);
+            }
         }
     }
 }
