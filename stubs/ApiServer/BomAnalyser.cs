@@ -1,5 +1,5 @@
 // Stand-in for the maker's BOM analyser service (see Program.cs): the BOM upload, BOM read and row analysis
-// routes that part 002's AnalyserAPILibrary calls. An uploaded BOM is XML: each child element of the root
+// routes that Alnevio.Platform.Analyser's AnalyserAPILibrary calls. An uploaded BOM is XML: each child element of the root
 // (XML schema elements aside) is a row, its attributes and its child elements without children are the
 // columns (names decoded from XmlConvert encoding), e.g. DataTable.WriteXml output or
 // <Bom><Row UniqueIdentifier="..." Designator="R1,R2" Manufacturer="Yageo" ManufacturerPartNumber="..." Value="10k" Package="0603"/></Bom>.

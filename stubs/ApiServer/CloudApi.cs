@@ -1,5 +1,5 @@
 // Stand-in for the maker's web API server (see Program.cs): the catalogue, supply-chain, favourites, vault
-// mapping and subscription routes that part 003's CloudAPILibrary calls, answered from the catalogue data.
+// mapping and subscription routes that Alnevio.Platform.Cloud's CloudAPILibrary calls, answered from the catalogue data.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 // Stand-in for the maker's web API server and its BOM analyser service (neither can be had here): a console
 // program that answers the routes the plug-in's client calls, found through the [Route] attributes of the
-// project's own request types (parts 009, 008, 006), and computes each answer from a catalogue data file.
+// project's own request types (Alnevio.ApiServer.SYMENIA.ClientDto, Alnevio.ApiServer.SYMENIA.LanteTix, Alnevio.WebServer.SYMENIA), and computes each answer from a catalogue data file.
 // Usage: mono ApiServer.exe <port> [catalogue.json] [store.json]
 // It listens on http://127.0.0.1:<port>/. Sign-in (Auth at /auth/{provider}, AuthenticationRequest at
 // /auth/apikey) accepts the user names (or API keys) listed in the data file and sets the session cookie

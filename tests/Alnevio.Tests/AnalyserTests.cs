@@ -18,7 +18,7 @@ using Xunit;
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 002 rules of the parts-list analysis: a design's components grouped into lines, the lines sent to the BOM
+    /// Analyser rules of the parts-list analysis: a design's components grouped into lines, the lines sent to the BOM
     /// analyser and marked up with its candidates, ranked by confidence, filtered, and summed up.
     /// </summary>
     [Collection("Cloud")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 003 supply chain rules: prices converted with the exchange rates, the price break and stock that fit the
+    /// Cloud supply chain rules: prices converted with the exchange rates, the price break and stock that fit the
     /// ordered quantity, and the supply option chosen as the lowest price.
     /// </summary>
     [Collection("Cloud")]

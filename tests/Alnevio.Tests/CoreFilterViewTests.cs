@@ -8,7 +8,7 @@ using Xunit;
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 004 filters applied to AtomicObjects, and the filter and view settings files written and read back.
+    /// Core filters applied to AtomicObjects, and the filter and view settings files written and read back.
     /// </summary>
     [Collection("Cloud")]
     public class CoreFilterViewTests

@@ -40,7 +40,7 @@ namespace Alnevio.Tests
         }
 
         /// <summary>
-        /// The local user data folder of the 004 configurators, where no plug-in set one: a new temporary folder.
+        /// The local user data folder of the Core configurators, where no plug-in set one: a new temporary folder.
         /// </summary>
         internal static void UseTemporaryUserDataFolder()
         {

@@ -15,7 +15,7 @@ using VaultAction = Alnevio.Platform.Analyser.AlnevioVaultObject.E_VaultItemActi
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 001 rules of the vault update: part numbers (HRIDs) from the formula and the formula's errors, the HRID
+    /// Altium application rules of the vault update: part numbers (HRIDs) from the formula and the formula's errors, the HRID
     /// configuration dialog of the options page, and the decision per grouped component (add, update, relink).
     /// </summary>
     [Collection("Cloud")]

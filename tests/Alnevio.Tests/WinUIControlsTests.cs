@@ -7,7 +7,7 @@ using Xunit;
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 005 property panels: an AtomicObject shown in the controls built from its renditions, and
+    /// WinUI property panels: an AtomicObject shown in the controls built from its renditions, and
     /// the user's edits written back to it.
     /// </summary>
     public class WinUIControlsTests

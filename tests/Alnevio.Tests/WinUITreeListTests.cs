@@ -16,7 +16,7 @@ using E_UIType = Alnevio.Platform.Core.AlnevioUIElements.E_UIType;
 namespace Alnevio.Tests
 {
     /// <summary>
-    /// 005 tree list of AtomicObjects: header search operators, column filters, the natural-order
+    /// WinUI tree list of AtomicObjects: header search operators, column filters, the natural-order
     /// comparer, and a saved filter chosen in an AlnevioNavigator.
     /// </summary>
     [Collection("Cloud")]
