@@ -501,9 +501,9 @@ namespace Alnevio.Application.Altium
 		/// </summary>
 		internal bool SynchroniseModelToDesign(DesignProjectModelObject designProjectModelObject, string fileName, E_SyncAction syncAction)
 		{
-			bool noSchAccess = SynchroniseModelToSchematicDesign(designProjectModelObject, fileName, syncAction);
-			bool noPCBAccess = SynchroniseModelToPCBDesign(designProjectModelObject, fileName);
-			return noSchAccess & noPCBAccess;
+			bool schAccessed = SynchroniseModelToSchematicDesign(designProjectModelObject, fileName, syncAction);
+			bool pcbAccessed = SynchroniseModelToPCBDesign(designProjectModelObject, fileName);
+			return schAccessed & pcbAccessed;
 		}
 		#endregion
 
