@@ -277,12 +277,12 @@ namespace Alnevio.Application.Altium
                 if (token[0].ToString().ToLower() == tokenKeyword)
                 {
                     tokenFound = true;
-                    int temp;
-                    if (int.TryParse(token.Substring(1), out temp))
+                    int tokenNumber;
+                    if (int.TryParse(token.Substring(1), out tokenNumber))
                     {
-                        if (temp > 0 && temp < maxNumericalValue)
+                        if (tokenNumber > 0 && tokenNumber < maxNumericalValue)
                         {
-                            return temp;
+                            return tokenNumber;
                         }
                     }
                 }
@@ -527,18 +527,18 @@ namespace Alnevio.Application.Altium
         private string GetConstantElement()
         {
             int? startTagPos = GetStartTagPosition();
-            string temp = string.Empty;
+            string constantElement = string.Empty;
             if (startTagPos != null)
             {
-                temp = inputFormula.Substring(lastCharPos, startTagPos.Value - lastCharPos);
+                constantElement = inputFormula.Substring(lastCharPos, startTagPos.Value - lastCharPos);
                 lastCharPos = startTagPos.Value;
             }
             else
             {
-                temp = inputFormula.Substring(lastCharPos);
+                constantElement = inputFormula.Substring(lastCharPos);
                 lastCharPos = inputFormula.Length;
             }
-            return temp;
+            return constantElement;
         }
         private int? GetStartTagPosition()
         {
@@ -577,7 +577,7 @@ namespace Alnevio.Application.Altium
 
             foreach (AutoPartNumberTokenObject apno in autoPartNumberTokenObjects)
             {
-                object temp = null;
+                object tokenValue = null;
                 bool stringAttribute = false;
                 switch (apno.tokenType)
                 {
@@ -587,30 +587,30 @@ namespace Alnevio.Application.Altium
                     case AutoPartNumberTokenObject.E_TokenType.NUMERICAL:
                         if (vaultObject != null)
                         {
-                            temp = vaultObject.QuarkElementNormalised(apno.attributeName);
+                            tokenValue = vaultObject.QuarkElementNormalised(apno.attributeName);
                         }
                         break;
                     case AutoPartNumberTokenObject.E_TokenType.TEXT:
                         if (vaultObject != null)
                         {
-                            temp = vaultObject.QuarkElementNormalised(apno.attributeName);
+                            tokenValue = vaultObject.QuarkElementNormalised(apno.attributeName);
                             stringAttribute = true;
                         }
                         break;
                     case AutoPartNumberTokenObject.E_TokenType.ENUM:
                         if (vaultObject != null)
                         {
-                            temp = vaultObject.QuarkElementNormalised(apno.attributeName);
+                            tokenValue = vaultObject.QuarkElementNormalised(apno.attributeName);
                             stringAttribute = true;
                         }
                         break;
                     case AutoPartNumberTokenObject.E_TokenType.AUTO_INCREMENT:
                         // Counters print their current startX. GenerateNewHRID moves startX when a
                         // number is already taken.
-                        temp = apno.startX.Value;
+                        tokenValue = apno.startX.Value;
                         break;
                     case AutoPartNumberTokenObject.E_TokenType.AUTO_DECREMENT:
-                        temp = apno.startX.Value;
+                        tokenValue = apno.startX.Value;
                         break;
                 }
                 if (apno.tokenType != AutoPartNumberTokenObject.E_TokenType.CONSTANT)
@@ -620,7 +620,7 @@ namespace Alnevio.Application.Altium
                         // Case is applied before cutting, and lastX is applied to the result of
                         // firstX. "Resistor" with uc, f4 and l2 gives "RESI" and then "SI". A
                         // value shorter than the cut is kept whole.
-                        string outStr = temp.ToStringEx();
+                        string outStr = tokenValue.ToStringEx();
                         if (apno.upperCase)
                             outStr = outStr.ToUpper();
                         else if (apno.lowerCase)
@@ -646,7 +646,7 @@ namespace Alnevio.Application.Altium
                         long parsedNumber;
                         // A value that does not parse as a whole number is printed as 0, so
                         // decimals and empty values all become 0.
-                        if (!long.TryParse(temp.ToStringEx(), out parsedNumber))
+                        if (!long.TryParse(tokenValue.ToStringEx(), out parsedNumber))
                         {
                             parsedNumber = 0;
                         }
