@@ -394,7 +394,7 @@ namespace Alnevio.Application.Altium
         /// </summary>
         private bool ValidateAllTags()
         {
-            bool done = false;
+            bool tagError = false;
             bool startTagHasStarted = false;
             for (int index = 0; index < inputFormula.Length; index++)
             {
@@ -405,7 +405,7 @@ namespace Alnevio.Application.Altium
                     else
                     {
                         allProcessingErrors.AddUnique(E_ProcessingErrors.ERROR_START_TAG_UNEXPECTED);
-                        done = true;
+                        tagError = true;
                         break;
                     }
                 }
@@ -416,12 +416,12 @@ namespace Alnevio.Application.Altium
                     else
                     {
                         allProcessingErrors.AddUnique(E_ProcessingErrors.ERROR_END_TAG_UNEXPECTED);
-                        done = true;
+                        tagError = true;
                         break;
                     }
                 }
             }
-            return !done;
+            return !tagError;
         }
         /// <summary>
         /// Tries each state that may legally follow the current tag state, in the order listed in
