@@ -294,15 +294,15 @@ namespace Alnevio.Application.Altium
 			for (int j = component.DM_SubPartCount(), k = 0; k < j; k++)
 			{
 				EDP.IPart subPart = EDP.IComponentHelper.DM_SubParts(component, k);
-				object obj = new object();
+				object schObject = new object();
 				try 
 				{
 					// BeginRead and EndRead are paired per sub-part. The finally block releases
 					// the read lock even when resolving one sub-part throws.
 					unidm.BeginRead();
-					if (unidm.SupportsInterface(subPart.DM_SchHandle(), out obj) && obj != null)
+					if (unidm.SupportsInterface(subPart.DM_SchHandle(), out schObject) && schObject != null)
 					{
-						SCH.ISch_BasicContainer basicContainer = (SCH.ISch_BasicContainer)obj;
+						SCH.ISch_BasicContainer basicContainer = (SCH.ISch_BasicContainer)schObject;
 						if (SCH.ISch_BasicContainerHelper.GetState_ObjectId(basicContainer) == SCH.TObjectId.eSchComponent)
 						{
 							schematicComponents.Add((SCH.ISch_Component)basicContainer);
