@@ -26,8 +26,7 @@ namespace Alnevio.Application.Altium
         {
             get
             {
-                string filePath = Path.Combine(CoreGlobalLibrary.LocalUserDataFolder, "SchematicBOMDump.xml");
-                return filePath;
+                return Path.Combine(CoreGlobalLibrary.LocalUserDataFolder, "SchematicBOMDump.xml");
             }
         }
         #endregion Static Attributes
