@@ -18,9 +18,9 @@ namespace CSharpPlugin
     [ClassInterface(ClassInterfaceType.None)]
     public class PluginFactory : IPluginFactory
     {
-        public object InvokePluginFactory(DXP.IClient a)
+        public object InvokePluginFactory(DXP.IClient client)
         {
-            return new PluginServerModule(a, "Alnevio");
+            return new PluginServerModule(client, "Alnevio");
         }
     }
 
