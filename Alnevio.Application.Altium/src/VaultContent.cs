@@ -181,8 +181,7 @@ namespace Alnevio.Application.Altium
                                 icon = ImageLibrary.resistorSymbol;
                             }
 
-                            GenericVaultComponentObject vaultComponentObject = new GenericVaultComponentObject(itemRevision.Description, itemRevision, icon, true);
-                            genericVaultComponentObjects.Add(vaultComponentObject);
+                            genericVaultComponentObjects.Add(new GenericVaultComponentObject(itemRevision.Description, itemRevision, icon, true));
                         }
                     }
                 }
