@@ -392,8 +392,7 @@ namespace Alnevio.Application.Altium
                                                 // revision links only symbols and footprints.
                                                 if (childRevision.ContentTypeGUID == SYMBOL_CONTENT_TYPE_GUID || childRevision.ContentTypeGUID == FOOTPRINT_CONTENT_TYPE_GUID)
                                                 {
-                                                    VaultItemRevisionLink revisionLink = vaultModel.CreateItemRevisionLink(childRevision.ItemHRID, PrivateVaultClient.Guid, childRevision.GUID, PrivateVaultClient.Guid, newRevision.GUID);
-                                                    revisionLinks.Add(revisionLink);
+                                                    revisionLinks.Add(vaultModel.CreateItemRevisionLink(childRevision.ItemHRID, PrivateVaultClient.Guid, childRevision.GUID, PrivateVaultClient.Guid, newRevision.GUID));
                                                 }
                                             }
 
