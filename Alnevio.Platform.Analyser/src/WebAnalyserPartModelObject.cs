@@ -108,7 +108,7 @@ namespace Alnevio.Platform.Analyser
         /// </summary>
         public static WebAnalyserPartModelObject LoadFromXML(string fileName)
         {
-            WebAnalyserPartModelObject obj2 = null;
+            WebAnalyserPartModelObject loadedModel = null;
             try
             {
                 if (File.Exists(fileName))
@@ -116,45 +116,45 @@ namespace Alnevio.Platform.Analyser
                     XmlSerializer serializer = new XmlSerializer(typeof(WebAnalyserPartModelObject));
                     using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
-                        obj2 = (WebAnalyserPartModelObject) serializer.Deserialize(stream);
+                        loadedModel = (WebAnalyserPartModelObject) serializer.Deserialize(stream);
                         stream.Close();
                     }
-                    if (obj2 != null)
+                    if (loadedModel != null)
                     {
                         // Data source pairs are not serialised, so they are rebuilt from the
                         // loaded parameter and supplier names before any object is linked to them.
-                        CloudManufacturerComponentAnalysisObject.ConfigureDesignDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.AllDesignParameterNamesAndKeys("cmcao_DesignParam"), null);
-                        CloudManufacturerComponentAnalysisObject.ConfigureParamtericDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.NormalisedParametricParameterNamesAndKeys("cmcao_ParamtericParam"), null);
-                        CloudManufacturerComponentAnalysisObject.ConfigureSupplierDataSources(obj2.dataSourceRenditionValidatorPairCMCAO, obj2.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
-                        SupplyChainOptionsObject.ConfigureSupplierDataSources(obj2.dataSourceRenditionValidatorPairSCOO, obj2.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
-                        PartItemObject.ConfigureDataSources(obj2.dataSourceRenditionValidatorPairCO, obj2.AllDesignParameterNamesAndKeys("cmcao_DesignParam"));
+                        CloudManufacturerComponentAnalysisObject.ConfigureDesignDataSources(loadedModel.dataSourceRenditionValidatorPairCMCAO, loadedModel.AllDesignParameterNamesAndKeys("cmcao_DesignParam"), null);
+                        CloudManufacturerComponentAnalysisObject.ConfigureParamtericDataSources(loadedModel.dataSourceRenditionValidatorPairCMCAO, loadedModel.NormalisedParametricParameterNamesAndKeys("cmcao_ParamtericParam"), null);
+                        CloudManufacturerComponentAnalysisObject.ConfigureSupplierDataSources(loadedModel.dataSourceRenditionValidatorPairCMCAO, loadedModel.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
+                        SupplyChainOptionsObject.ConfigureSupplierDataSources(loadedModel.dataSourceRenditionValidatorPairSCOO, loadedModel.SupportedSuppliersNamesAndKeys("cmcao_SupplyChainParam"), null);
+                        PartItemObject.ConfigureDataSources(loadedModel.dataSourceRenditionValidatorPairCO, loadedModel.AllDesignParameterNamesAndKeys("cmcao_DesignParam"));
                         // Must run before the loop below, which looks up parts in the unique list
                         // that this call fills.
-                        obj2.CreateGroupedComponentObjectsUpdateAnalysisObjects(false);
-                        foreach (CloudManufacturerComponentAnalysisObject obj3 in obj2.CloudManufacturerComponentAnalysisObjects)
+                        loadedModel.CreateGroupedComponentObjectsUpdateAnalysisObjects(false);
+                        foreach (CloudManufacturerComponentAnalysisObject obj3 in loadedModel.CloudManufacturerComponentAnalysisObjects)
                         {
-                            PartItemObject existingPartItemObject = obj2.uniquePartItemObjects.Find(delegate (PartItemObject y) {
+                            PartItemObject existingPartItemObject = loadedModel.uniquePartItemObjects.Find(delegate (PartItemObject y) {
                                 // If no part matches, the analysis object is linked to null and is
                                 // then removed by the following step.
                                 return y.UniqueReference == obj3.SchUniqueID;
                             });
-                            obj3.associatedICommonPartModel = obj2;
+                            obj3.associatedICommonPartModel = loadedModel;
                             obj3.AssociatedICommonPartData = existingPartItemObject;
-                            obj3.ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionCMCAO, obj2.DynamicDataSourceValidatorCMCAO);
+                            obj3.ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionCMCAO, loadedModel.DynamicDataSourceValidatorCMCAO);
                             obj3.ConfigureAdditionalComparisonAttributes();
                         }
                         // Drops analysis objects left without a grouped part after relinking.
-                        CoreExtensions.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(obj2.CloudManufacturerComponentAnalysisObjects, (from x in obj2.CloudManufacturerComponentAnalysisObjects
+                        CoreExtensions.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(loadedModel.CloudManufacturerComponentAnalysisObjects, (from x in loadedModel.CloudManufacturerComponentAnalysisObjects
                             where x.associatedGroupedDesComponentObject == null
                             select x).ToList<CloudManufacturerComponentAnalysisObject>());
-                        obj2.partItemObjects.ForEach(delegate (PartItemObject x) {
-                            x.ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionCO, obj2.DynamicDataSourceValidatorCO);
+                        loadedModel.partItemObjects.ForEach(delegate (PartItemObject x) {
+                            x.ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionCO, loadedModel.DynamicDataSourceValidatorCO);
                         });
-                        obj2.CloudManufacturerComponentAnalysisObjects.ForEach(delegate (CloudManufacturerComponentAnalysisObject x) {
+                        loadedModel.CloudManufacturerComponentAnalysisObjects.ForEach(delegate (CloudManufacturerComponentAnalysisObject x) {
                             (from y in x.cloudManufacturerComponentObjects
                                 where y.supplyChainOptionsObject != null
                                 select y).ToList<CloudManufacturerComponentObject>().ForEach(delegate (CloudManufacturerComponentObject z) {
-                                ((AtomicObject) z.supplyChainOptionsObject).ConfigureAlternateDataSources(obj2.DynamicDataSourceRenditionSCOO, obj2.DynamicDataSourceValidatorSCOO);
+                                ((AtomicObject) z.supplyChainOptionsObject).ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionSCOO, loadedModel.DynamicDataSourceValidatorSCOO);
                                 // Supply chain info objects are restored before the events and
                                 // back references below are attached to them.
                                 z.supplyChainOptionsObject.RestoreSupplyChainInfoObjects();
@@ -164,14 +164,14 @@ namespace Alnevio.Platform.Analyser
                                     a.associatedPurchaseOptionsObject = z.supplyChainOptionsObject;
                                 });
                                 z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
-                                    ((AtomicObject) a).LinkExternalUpdateEvent(obj2.AssociatedAnalysisSummaryObject);
+                                    ((AtomicObject) a).LinkExternalUpdateEvent(loadedModel.AssociatedAnalysisSummaryObject);
                                 });
                                 z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
-                                    obj2.AssociatedAnalysisSummaryObject.LinkSuspendUpdateEvents((AtomicObject) a);
+                                    loadedModel.AssociatedAnalysisSummaryObject.LinkSuspendUpdateEvents((AtomicObject) a);
                                 });
                             });
                         });
-                        (from x in obj2.CloudManufacturerComponentAnalysisObjects
+                        (from x in loadedModel.CloudManufacturerComponentAnalysisObjects
                             where x.selectedCloudManufacturerComponentObject != null
                             select x).ToList<CloudManufacturerComponentAnalysisObject>().ForEach(delegate (CloudManufacturerComponentAnalysisObject y) {
                             // The selected object is replaced with the matching instance from the
@@ -183,19 +183,19 @@ namespace Alnevio.Platform.Analyser
                                 return (componentID.GetValueOrDefault() == nullable2.GetValueOrDefault()) && ((componentID != null) == (nullable2 != null));
                             }));
                         });
-                        obj2.ConfigureSupplyChainInfoObjectsEnabledStatus();
+                        loadedModel.ConfigureSupplyChainInfoObjectsEnabledStatus();
                         // Currency falls back to USD when no active rate was saved; suppliers are
                         // left as loaded.
-                        AlnevioExchangeRate savedExchangeRate = obj2.ActiveExchangeRate;
-                        obj2.Initialise(1, (savedExchangeRate != null) ? savedExchangeRate.Acronym : "USD", "", false);
-                        if ((obj2.ActiveExchangeRate == null) && (savedExchangeRate != null))
+                        AlnevioExchangeRate savedExchangeRate = loadedModel.ActiveExchangeRate;
+                        loadedModel.Initialise(1, (savedExchangeRate != null) ? savedExchangeRate.Acronym : "USD", "", false);
+                        if ((loadedModel.ActiveExchangeRate == null) && (savedExchangeRate != null))
                         {
-                            obj2.ActiveExchangeRate = savedExchangeRate;
+                            loadedModel.ActiveExchangeRate = savedExchangeRate;
                         }
                         // Re-adds the saved active rate if the freshly fetched rates lack it or
                         // are null.
-                        obj2.InitialiseExchangeRateData(obj2.ActiveExchangeRate);
-                        obj2.GetAllActiveSupplyChainOptionsObjects().ForEach(delegate (SupplyChainOptionsObject x) {
+                        loadedModel.InitialiseExchangeRateData(loadedModel.ActiveExchangeRate);
+                        loadedModel.GetAllActiveSupplyChainOptionsObjects().ForEach(delegate (SupplyChainOptionsObject x) {
                             // Optimum options are chosen last, once exchange rates and enabled
                             // supplier status are set.
                             x.ConfigureOptimumSupplyChainOption();
@@ -211,7 +211,7 @@ namespace Alnevio.Platform.Analyser
                 };
                 ExceptionHandler.ReportSoftException(data);
             }
-            return obj2;
+            return loadedModel;
         }
 
         /// <summary>
