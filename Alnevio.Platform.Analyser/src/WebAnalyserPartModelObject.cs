@@ -131,17 +131,17 @@ namespace Alnevio.Platform.Analyser
                         // Must run before the loop below, which looks up parts in the unique list
                         // that this call fills.
                         loadedModel.CreateGroupedComponentObjectsUpdateAnalysisObjects(false);
-                        foreach (CloudManufacturerComponentAnalysisObject obj3 in loadedModel.CloudManufacturerComponentAnalysisObjects)
+                        foreach (CloudManufacturerComponentAnalysisObject analysisObject in loadedModel.CloudManufacturerComponentAnalysisObjects)
                         {
                             PartItemObject existingPartItemObject = loadedModel.uniquePartItemObjects.Find(delegate (PartItemObject y) {
                                 // If no part matches, the analysis object is linked to null and is
                                 // then removed by the following step.
-                                return y.UniqueReference == obj3.SchUniqueID;
+                                return y.UniqueReference == analysisObject.SchUniqueID;
                             });
-                            obj3.associatedICommonPartModel = loadedModel;
-                            obj3.AssociatedICommonPartData = existingPartItemObject;
-                            obj3.ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionCMCAO, loadedModel.DynamicDataSourceValidatorCMCAO);
-                            obj3.ConfigureAdditionalComparisonAttributes();
+                            analysisObject.associatedICommonPartModel = loadedModel;
+                            analysisObject.AssociatedICommonPartData = existingPartItemObject;
+                            analysisObject.ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionCMCAO, loadedModel.DynamicDataSourceValidatorCMCAO);
+                            analysisObject.ConfigureAdditionalComparisonAttributes();
                         }
                         // Drops analysis objects left without a grouped part after relinking.
                         CoreExtensions.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(loadedModel.CloudManufacturerComponentAnalysisObjects, (from x in loadedModel.CloudManufacturerComponentAnalysisObjects
