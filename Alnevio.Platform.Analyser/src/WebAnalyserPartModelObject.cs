@@ -178,9 +178,9 @@ namespace Alnevio.Platform.Analyser
                             // object's own list, matched by ComponentID.
                             y.UpdateAssociatedCloudManufacturerComponentObject(y.cloudManufacturerComponentObjects.Find(delegate (CloudManufacturerComponentObject z) {
                                 long? componentID = z.ComponentID;
-                                long? nullable2 = y.selectedCloudManufacturerComponentObject.ComponentID;
+                                long? selectedComponentID = y.selectedCloudManufacturerComponentObject.ComponentID;
                                 // Two null IDs count as equal; a null and a non-null ID do not.
-                                return (componentID.GetValueOrDefault() == nullable2.GetValueOrDefault()) && ((componentID != null) == (nullable2 != null));
+                                return (componentID.GetValueOrDefault() == selectedComponentID.GetValueOrDefault()) && ((componentID != null) == (selectedComponentID != null));
                             }));
                         });
                         loadedModel.ConfigureSupplyChainInfoObjectsEnabledStatus();
