@@ -268,10 +268,10 @@ namespace Alnevio.Platform.Analyser
             List<CloudManufacturerComponentAnalysisObject> list = new List<CloudManufacturerComponentAnalysisObject>();
             if (this.uniquePartItemObjects != null)
             {
-                foreach (PartItemObject obj2 in this.partItemObjects)
+                foreach (PartItemObject partItemObject in this.partItemObjects)
                 {
                     PartItemObject existingPartItemObject = this.uniquePartItemObjects.Find(delegate (PartItemObject x) {
-                        return x.UniqueReference == obj2.UniqueReference;
+                        return x.UniqueReference == partItemObject.UniqueReference;
                     });
                     if (existingPartItemObject != null)
                     {
@@ -279,13 +279,13 @@ namespace Alnevio.Platform.Analyser
                         if (item != null)
                         {
                             // Quantity.Value throws if either quantity is null.
-                            if ((removeNonMatchingAnalysisObjects && (item.AssociatedICommonPartData != null)) && ((item.AssociatedICommonPartData.ComponentHash != obj2.ComponentHash) || (item.AssociatedICommonPartData.Quantity.Value != obj2.Quantity.Value)))
+                            if ((removeNonMatchingAnalysisObjects && (item.AssociatedICommonPartData != null)) && ((item.AssociatedICommonPartData.ComponentHash != partItemObject.ComponentHash) || (item.AssociatedICommonPartData.Quantity.Value != partItemObject.Quantity.Value)))
                             {
                                 list.Add(item);
                             }
                             // Relinked even when queued for removal; removal happens after the
                             // loop.
-                            item.AssociatedICommonPartData = obj2;
+                            item.AssociatedICommonPartData = partItemObject;
                         }
                     }
                 }
