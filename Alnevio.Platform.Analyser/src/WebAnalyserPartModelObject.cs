@@ -265,7 +265,7 @@ namespace Alnevio.Platform.Analyser
         /// </summary>
         public void CreateGroupedComponentObjectsUpdateAnalysisObjects(bool removeNonMatchingAnalysisObjects = false)
         {
-            List<CloudManufacturerComponentAnalysisObject> list = new List<CloudManufacturerComponentAnalysisObject>();
+            List<CloudManufacturerComponentAnalysisObject> nonMatchingAnalysisObjects = new List<CloudManufacturerComponentAnalysisObject>();
             if (this.uniquePartItemObjects != null)
             {
                 foreach (PartItemObject partItemObject in this.partItemObjects)
@@ -281,7 +281,7 @@ namespace Alnevio.Platform.Analyser
                             // Quantity.Value throws if either quantity is null.
                             if ((removeNonMatchingAnalysisObjects && (item.AssociatedICommonPartData != null)) && ((item.AssociatedICommonPartData.ComponentHash != partItemObject.ComponentHash) || (item.AssociatedICommonPartData.Quantity.Value != partItemObject.Quantity.Value)))
                             {
-                                list.Add(item);
+                                nonMatchingAnalysisObjects.Add(item);
                             }
                             // Relinked even when queued for removal; removal happens after the
                             // loop.
@@ -292,9 +292,9 @@ namespace Alnevio.Platform.Analyser
             }
             if (removeNonMatchingAnalysisObjects)
             {
-                if (list.Count > 0)
+                if (nonMatchingAnalysisObjects.Count > 0)
                 {
-                    this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(list);
+                    this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(nonMatchingAnalysisObjects);
                 }
                 List<CloudManufacturerComponentAnalysisObject> items = (from x in this.CloudManufacturerComponentAnalysisObjects
                     where (x.associatedGroupedDesComponentObject != null) && !this.partItemObjects.Contains<ICommonPartData>(x.associatedGroupedDesComponentObject)
