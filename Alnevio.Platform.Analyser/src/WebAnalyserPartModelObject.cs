@@ -154,20 +154,20 @@ namespace Alnevio.Platform.Analyser
                             (from y in x.cloudManufacturerComponentObjects
                                 where y.supplyChainOptionsObject != null
                                 select y).ToList<CloudManufacturerComponentObject>().ForEach(delegate (CloudManufacturerComponentObject z) {
-                                ((AtomicObject) z.supplyChainOptionsObject).ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionSCOO, loadedModel.DynamicDataSourceValidatorSCOO);
+                                z.supplyChainOptionsObject.ConfigureAlternateDataSources(loadedModel.DynamicDataSourceRenditionSCOO, loadedModel.DynamicDataSourceValidatorSCOO);
                                 // Supply chain info objects are restored before the events and
                                 // back references below are attached to them.
                                 z.supplyChainOptionsObject.RestoreSupplyChainInfoObjects();
-                                ((AtomicObject) z.supplyChainOptionsObject).LinkExternalUpdateEvent((AtomicObject) x);
-                                ((AtomicObject) z.supplyChainOptionsObject).LinkSuspendUpdateEvents((AtomicObject) x);
+                                z.supplyChainOptionsObject.LinkExternalUpdateEvent(x);
+                                z.supplyChainOptionsObject.LinkSuspendUpdateEvents(x);
                                 z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
                                     a.associatedPurchaseOptionsObject = z.supplyChainOptionsObject;
                                 });
                                 z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
-                                    ((AtomicObject) a).LinkExternalUpdateEvent(loadedModel.AssociatedAnalysisSummaryObject);
+                                    a.LinkExternalUpdateEvent(loadedModel.AssociatedAnalysisSummaryObject);
                                 });
                                 z.supplyChainOptionsObject.GetSupplyChainInfoObjects(null, false).ForEach(delegate (SupplyChainInfoObject a) {
-                                    loadedModel.AssociatedAnalysisSummaryObject.LinkSuspendUpdateEvents((AtomicObject) a);
+                                    loadedModel.AssociatedAnalysisSummaryObject.LinkSuspendUpdateEvents(a);
                                 });
                             });
                         });
