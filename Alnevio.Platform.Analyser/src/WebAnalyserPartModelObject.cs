@@ -296,10 +296,9 @@ namespace Alnevio.Platform.Analyser
                 {
                     this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(nonMatchingAnalysisObjects);
                 }
-                List<CloudManufacturerComponentAnalysisObject> items = (from x in this.CloudManufacturerComponentAnalysisObjects
+                this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>((from x in this.CloudManufacturerComponentAnalysisObjects
                     where (x.associatedGroupedDesComponentObject != null) && !this.partItemObjects.Contains<ICommonPartData>(x.associatedGroupedDesComponentObject)
-                    select x).ToList<CloudManufacturerComponentAnalysisObject>();
-                this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>(items);
+                    select x).ToList<CloudManufacturerComponentAnalysisObject>());
                 this.CloudManufacturerComponentAnalysisObjects.RemoveIfExists<CloudManufacturerComponentAnalysisObject>((from x in this.CloudManufacturerComponentAnalysisObjects
                     where x.associatedGroupedDesComponentObject == null
                     select x).ToList<CloudManufacturerComponentAnalysisObject>());
