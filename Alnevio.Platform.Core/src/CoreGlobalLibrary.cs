@@ -142,8 +142,7 @@ namespace Alnevio.Platform.Core
                 // Null becomes empty text, and ASCII encoding turns non-ASCII characters into '?'
                 // before hashing. The result is 32 uppercase hex characters, or null on failure.
                 byte[] data = Encoding.ASCII.GetBytes(inputString.ToStringEx());
-                string hashedData =  BitConverter.ToString(MD5.Create().ComputeHash(data)).Replace("-", "") ;
-                return hashedData;
+                return BitConverter.ToString(MD5.Create().ComputeHash(data)).Replace("-", "");
             }
             catch (Exception ex)
             {
