@@ -224,7 +224,7 @@ namespace Alnevio.Platform.Core
                     // Compare objects and data inside.
                     for (int j = 0; j < attributeData.Count; j++) 
                     {
-                        objectsMatch = CompareAtomicObjects(previousObject, (AtomicObject)currentObject, comparisonConfig);
+                        objectsMatch = CompareAtomicObjects(previousObject, currentObject, comparisonConfig);
                         
                         if (!objectsMatch)
                             break;
