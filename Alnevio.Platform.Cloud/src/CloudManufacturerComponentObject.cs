@@ -101,11 +101,11 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
             if (associatedAtomicObject.GetType().IsTypeDerivedFromType(typeof(CloudManufacturerComponentObject)))
             {
-                CloudManufacturerComponentObject castObj = (CloudManufacturerComponentObject)associatedAtomicObject;
+                CloudManufacturerComponentObject componentObject = (CloudManufacturerComponentObject)associatedAtomicObject;
                 List<int> excludes = new List<int>();
 
                 //exclude some of the entries by default
-                if (castObj.MatchType.Contains((int)EnumerationLibrary.CloudQueryMatchTypeIndex.Exact_Match))
+                if (componentObject.MatchType.Contains((int)EnumerationLibrary.CloudQueryMatchTypeIndex.Exact_Match))
                 {
                     excludes.Add((int)EnumerationLibrary.CloudQueryMatchTypeIndex.Probably_Match);
                     excludes.Add((int)EnumerationLibrary.CloudQueryMatchTypeIndex.Parameter_Match);
@@ -113,7 +113,7 @@ namespace Alnevio.Platform.Cloud
 
                 // Each match type int is used as a key into matchTypeDescriptors, one descriptor
                 // per line. Example: {Exact, Probably} gives just the exact-match descriptor.
-                return string.Join("\n",castObj.MatchType.Except(excludes).Select(x => EnumerationLibrary.matchTypeDescriptors[x]).ToList());
+                return string.Join("\n",componentObject.MatchType.Except(excludes).Select(x => EnumerationLibrary.matchTypeDescriptors[x]).ToList());
             }
             // Objects of other types get an empty cell rather than an error.
             return string.Empty;
