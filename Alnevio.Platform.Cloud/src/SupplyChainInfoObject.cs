@@ -398,8 +398,8 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
             
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
-            decimal? orderQuantity = T.associatedPurchaseOptionsObject.TotalQuantity;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
+            decimal? orderQuantity = supplyChainInfoObject.associatedPurchaseOptionsObject.TotalQuantity;
 
             // Throws when the unit price is null, since it is unwrapped with .Value and no error
             // flag is raised. A null total quantity gives 0. The unit price comes from its own transfer
@@ -407,7 +407,7 @@ namespace Alnevio.Platform.Cloud
             if (orderQuantity == null)
                 return 0.0m;
 
-            return T.UnitPrice.Value * orderQuantity.Value;
+            return supplyChainInfoObject.UnitPrice.Value * orderQuantity.Value;
         }
 
         static object CalculateNormalisedTotalPrice(AtomicObject associatedAtomicObject, bool originalNotCurrent, out bool errorOccurred)
@@ -415,12 +415,12 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
 
             // Takes the total in the offer's own currency and converts it to the currency of the
             // exchange rate picked in the options. If the offer has no pricing, Currency is empty,
             // so the conversion gets an empty source acronym.
-            return SupplyChainLibrary.ApplyExchangeRate(T.TotalPrice.Value, T.Currency.ToStringEx(), T.associatedPurchaseOptionsObject.exchangeRate.Acronym);
+            return SupplyChainLibrary.ApplyExchangeRate(supplyChainInfoObject.TotalPrice.Value, supplyChainInfoObject.Currency.ToStringEx(), supplyChainInfoObject.associatedPurchaseOptionsObject.exchangeRate.Acronym);
         }
 
         static object CalculateUnitPrice(AtomicObject associatedAtomicObject, bool originalNotCurrent, out bool errorOccurred)
@@ -428,13 +428,13 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
 
-            decimal? orderQuantity = T.associatedPurchaseOptionsObject.TotalQuantity;
+            decimal? orderQuantity = supplyChainInfoObject.associatedPurchaseOptionsObject.TotalQuantity;
             // Works the unit price out from the optimal break. When there is no pricing, it
             // returns 0 instead of null, which keeps the normalised price and total calculations
             // from throwing.
-            PriceObject po = GetOptimalPriceObject(T);
+            PriceObject po = GetOptimalPriceObject(supplyChainInfoObject);
 
             if (po != null)
                 return po.unitPrice;
@@ -447,11 +447,11 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
 
             // Same conversion as the total, applied to the unit price. The result feeds the
             // normalised unit price shown in SummaryInformation.
-            return SupplyChainLibrary.ApplyExchangeRate(T.UnitPrice.Value, T.Currency.ToStringEx(), T.associatedPurchaseOptionsObject.exchangeRate.Acronym);
+            return SupplyChainLibrary.ApplyExchangeRate(supplyChainInfoObject.UnitPrice.Value, supplyChainInfoObject.Currency.ToStringEx(), supplyChainInfoObject.associatedPurchaseOptionsObject.exchangeRate.Acronym);
         }
 
         static object CalculateOrderQuantity(AtomicObject associatedAtomicObject, bool originalNotCurrent, out bool errorOccurred)
@@ -459,9 +459,9 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
             // A null total quantity is reported as 0.
-            decimal? orderQuantity = T.associatedPurchaseOptionsObject.TotalQuantity;
+            decimal? orderQuantity = supplyChainInfoObject.associatedPurchaseOptionsObject.TotalQuantity;
 
             if (orderQuantity != null)
                 return orderQuantity.Value;
@@ -474,9 +474,9 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
 
-            return T.GetAvailableStock();
+            return supplyChainInfoObject.GetAvailableStock();
         }
 
         static object CalculateCurrency(AtomicObject associatedAtomicObject, bool originalNotCurrent, out bool errorOccurred)
@@ -484,10 +484,10 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Get price info
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
             // The currency comes from the break chosen as optimal, and it is empty when there is
             // none.
-            var po = GetOptimalPriceObject(T);
+            var po = GetOptimalPriceObject(supplyChainInfoObject);
 
             if (po != null)
                 return po.currency.ToStringEx();
@@ -500,11 +500,11 @@ namespace Alnevio.Platform.Cloud
             errorOccurred = false;
 
             // Don't multiply by anything which provides straight exchange rate acronym
-            var T = associatedAtomicObject as SupplyChainInfoObject;
+            var supplyChainInfoObject = associatedAtomicObject as SupplyChainInfoObject;
 
             // The normalised currency is the acronym of the exchange rate picked in the options,
             // whatever currency the offer itself is in.
-            return T.associatedPurchaseOptionsObject.exchangeRate.Acronym;
+            return supplyChainInfoObject.associatedPurchaseOptionsObject.exchangeRate.Acronym;
         }
     }
 }
