@@ -271,12 +271,12 @@ namespace Alnevio.Platform.Cloud
 
             if (PricingObjects != null && PricingObjects.Count > 0)
             {
-                var T = PricingObjects.GetPriceObjectFromOrderQuantity(orderQuantity, getClosestMOQ);
+                var priceObject = PricingObjects.GetPriceObjectFromOrderQuantity(orderQuantity, getClosestMOQ);
 
-                if (T != null)
+                if (priceObject != null)
                 {
-                    if (T.unitPrice > 0.0m)
-                        returnPriceObject = T;
+                    if (priceObject.unitPrice > 0.0m)
+                        returnPriceObject = priceObject;
                 }
             }
 
