@@ -344,15 +344,15 @@ namespace Alnevio.Platform.Cloud
 
             // Assumes the options object is set. Objects made with the parameterless constructor
             // have none, so this throws for them.
-            decimal? T = supplyChainInfoObject.associatedPurchaseOptionsObject.TotalQuantity;
+            decimal? totalQuantity = supplyChainInfoObject.associatedPurchaseOptionsObject.TotalQuantity;
 
-            if (T != null)
+            if (totalQuantity != null)
             {
                 //See if the corresponding MOQ within the supplier prices exist for current part
                 if (supplyChainInfoObject.PricingObjects != null && supplyChainInfoObject.PricingObjects.Count > 0)
                 {
                     //Get the price object that correlates with the desired quantity
-                    returnPriceObject = supplyChainInfoObject.PricingObjects.GetPriceObjectFromOrderQuantity(T.Value);
+                    returnPriceObject = supplyChainInfoObject.PricingObjects.GetPriceObjectFromOrderQuantity(totalQuantity.Value);
 
                     //If the parts total quantity is not met by any of the pricing objects, find the price object with the lowest MOQ and show info for that lookup
                     if (returnPriceObject == null)
