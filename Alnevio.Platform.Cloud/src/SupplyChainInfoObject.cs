@@ -319,9 +319,9 @@ namespace Alnevio.Platform.Cloud
 
             if (StockObjects != null && StockObjects.Count > 0)
             {
-                foreach (var I in StockObjects)
+                foreach (var stockObject in StockObjects)
                 {
-                    returnAvailable += I.quantity;
+                    returnAvailable += stockObject.quantity;
                 }
             }
 
