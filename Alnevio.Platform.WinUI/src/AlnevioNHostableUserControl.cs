@@ -4,11 +4,10 @@ using System.Windows.Forms;
 namespace Alnevio.Platform.WinUI
 {
     /// <summary>
-    /// The buttons AlnevioNUserControlHostForm puts under a hosted control; combine with |. The
-    /// type keeps the name its callers use.
+    /// The buttons AlnevioNUserControlHostForm puts under a hosted control; combine with |.
     /// </summary>
     [Flags]
-    public enum lIIII1l1
+    public enum E_FormButtons
     {
         None = 0,
         CloseButton = 1,
@@ -34,9 +33,9 @@ namespace Alnevio.Platform.WinUI
         #endregion
         #region Form configuration
 
-        public virtual lIIII1l1 GetFormButtons()
+        public virtual E_FormButtons GetFormButtons()
         {
-            return lIIII1l1.OKButton | lIIII1l1.CancelButton;
+            return E_FormButtons.OKButton | E_FormButtons.CancelButton;
         }
 
         public virtual FormBorderStyle GetFormBorderStyle()

@@ -46,7 +46,7 @@ namespace Alnevio.Platform.WinUI
 		/// </summary>
 		private void CreateButtons(int heightOffset, int widthOffset, int heightOffset2)
 		{
-			lIIII1l1 flags = hostableUserControl.GetFormButtons();
+			E_FormButtons flags = hostableUserControl.GetFormButtons();
 
 			Size buttonSize = new System.Drawing.Size(75, 23);
 			// Example with a 400x300 panel and offsets 43, 10 and 10: the first button goes to
@@ -55,7 +55,7 @@ namespace Alnevio.Platform.WinUI
 
 			ArrayList buttons = new ArrayList();
 
-			if ( (flags & lIIII1l1.CloseButton) != 0)
+			if ( (flags & E_FormButtons.CloseButton) != 0)
 			{
 				closeButton = new System.Windows.Forms.Button();
 				closeButton.Text = "Close";
@@ -71,7 +71,7 @@ namespace Alnevio.Platform.WinUI
 				this.CancelButton = closeButton;
 			}
 
-			if ( (flags & lIIII1l1.CancelButton) != 0)
+			if ( (flags & E_FormButtons.CancelButton) != 0)
 			{
 				cancelButton = new System.Windows.Forms.Button();
 				cancelButton.Text = "Cancel";
@@ -86,7 +86,7 @@ namespace Alnevio.Platform.WinUI
 				this.CancelButton = cancelButton;
 			}
 
-			if ( (flags & lIIII1l1.OKButton) != 0)
+			if ( (flags & E_FormButtons.OKButton) != 0)
 			{
 				okButton = new System.Windows.Forms.Button();
 				okButton.Text = "OK";
@@ -101,7 +101,7 @@ namespace Alnevio.Platform.WinUI
 				this.AcceptButton = okButton;
 			}
 
-			if ( (flags & lIIII1l1.ApplyButton) != 0)
+			if ( (flags & E_FormButtons.ApplyButton) != 0)
 			{
 				applyButton = new System.Windows.Forms.Button();
 				applyButton.Text = "Apply";
