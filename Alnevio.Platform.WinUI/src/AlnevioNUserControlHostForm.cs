@@ -44,14 +44,14 @@ namespace Alnevio.Platform.WinUI
 		/// Lays buttons out right to left from the bottom-right corner in the order Close, Cancel,
 		/// OK, Apply, each 75 pixels wide and spaced by the width offset.
 		/// </summary>
-		private void CreateButtons(int heightOffset, int widthOffset, int heightOffset2)
+		private void CreateButtons(int heightOffset, int widthOffset, int buttonTopMargin)
 		{
 			E_FormButtons flags = hostableUserControl.GetFormButtons();
 
 			Size buttonSize = new System.Drawing.Size(75, 23);
 			// Example with a 400x300 panel and offsets 43, 10 and 10: the first button goes to
 			// (315, 267).
-			Point point = new Point(panel.Width - buttonSize.Width - widthOffset, panel.Height - heightOffset + heightOffset2);
+			Point point = new Point(panel.Width - buttonSize.Width - widthOffset, panel.Height - heightOffset + buttonTopMargin);
 
 			ArrayList buttons = new ArrayList();
 
