@@ -65,10 +65,10 @@ namespace Alnevio.Platform.WinUI {
       /// </summary>
       internal string DisplayAttributeValueEx {
          get {
-            string tmp = AltDisplayAttributeValue.ToStringEx();
+            string altDisplayText = AltDisplayAttributeValue.ToStringEx();
 
-            if (tmp != string.Empty) {
-               return tmp;
+            if (altDisplayText != string.Empty) {
+               return altDisplayText;
             } else {
                return AttributeValue.ToStringEx();
             }
