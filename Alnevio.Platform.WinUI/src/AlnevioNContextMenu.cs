@@ -72,11 +72,11 @@ namespace Alnevio.Platform.WinUI
 			{
 				if(parentCommand != null)
 				{
-					parentCommand.Commands.Add((NCommand)locCommand);
+					parentCommand.Commands.Add(locCommand);
 				}
 				else
 				{
-					Commands.Add((NCommand)locCommand);
+					Commands.Add(locCommand);
 				}
 			}
 

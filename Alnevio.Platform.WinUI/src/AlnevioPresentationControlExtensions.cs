@@ -43,7 +43,7 @@ namespace Alnevio.Platform.WinUI
 				// The control's update is followed by a repaint of just this cell so the change
 				// shows at once.
 				textBoxEntity.UpdateDynamicControl(e, ViewBounds.ToRectangle(), buttonDownNotUp);
-				((AlnevioTreeList)parent).Invalidate(ViewBounds.ToRectangle());
+				parent.Invalidate(ViewBounds.ToRectangle());
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Alnevio.Platform.WinUI
 
 			if (ValidViewBounds())
 			{
-				((AlnevioTreeList) parent).Invalidate(ViewBounds.ToRectangle());
+				parent.Invalidate(ViewBounds.ToRectangle());
 			}
 		}
 
@@ -62,7 +62,7 @@ namespace Alnevio.Platform.WinUI
 		/// </summary>
 		public void DynamicUserControlPeriodicCallback()
 		{
-			((AlnevioTreeList)parent).Invalidate(ViewBounds.ToRectangle());
+			parent.Invalidate(ViewBounds.ToRectangle());
 		}
 	}
 
@@ -95,7 +95,7 @@ namespace Alnevio.Platform.WinUI
 				// allows invalidation and the cell has a usable view area.
 				if (parent.InvalidateEnabled && ValidViewBounds())
 				{
-					((AlnevioTreeList) parent).Invalidate(ViewBounds.ToRectangle());
+					parent.Invalidate(ViewBounds.ToRectangle());
 				}
 			}
 		}

@@ -171,7 +171,7 @@ namespace Alnevio.Platform.WinUI
        if (radioCheckedStateChangedEvent != null)
        {
           // EventArgs is always null here, so handlers must not read it.
-          radioCheckedStateChangedEvent((object)callingControl, null);
+          radioCheckedStateChangedEvent(callingControl, null);
        }
      }
 

@@ -186,7 +186,7 @@ namespace Alnevio.Platform.WinUI
                         // object and has nothing to combine with yet.
                         if (previousSourceObjectCommonProperty != null)
                             sourceObjectCommonProperties = ((AtomicObject)sourceObjectCommonProperties).CompareAndCombine(((AtomicObject)(object)showItem), (AtomicObject)sourceObjectCommonProperties);
-                        previousSourceObjectCommonProperty = (object)showItem;
+                        previousSourceObjectCommonProperty = showItem;
                     }
                     this.Enabled = true;
                     UpdateControls((AtomicObject)sourceObjectCommonProperties, dataSourceRendition, dataSourceValidator);

@@ -285,17 +285,17 @@ namespace Alnevio.Platform.WinUI {
                      // Date fields go through FormatDateTime, so the diff and the merge see
                      // formatted text and not the stored value.
                      if (quark.controlType == AlnevioUIElements.E_UIType.AlnevioUIDateTimePicker) {
-                        cao.AttributeValueA = (((QuarkObject) objectToCompareA.attributeData[i]).current).FormatDateTime();
+                        cao.AttributeValueA = objectToCompareA.attributeData[i].current.FormatDateTime();
                      } else {
-                        cao.AttributeValueA = ((QuarkObject) objectToCompareA.attributeData[i]).current.ToStringEx();
+                        cao.AttributeValueA = objectToCompareA.attributeData[i].current.ToStringEx();
                      }
                   }
 
                   if (objectToCompareB != null) {
                      if (quark.controlType == AlnevioUIElements.E_UIType.AlnevioUIDateTimePicker) {
-                        cao.AttributeValueB = (((QuarkObject) objectToCompareB.attributeData[i]).current).FormatDateTime();
+                        cao.AttributeValueB = objectToCompareB.attributeData[i].current.FormatDateTime();
                      } else {
-                        cao.AttributeValueB = ((QuarkObject) objectToCompareB.attributeData[i]).current.ToStringEx();
+                        cao.AttributeValueB = objectToCompareB.attributeData[i].current.ToStringEx();
                      }
                   }
 

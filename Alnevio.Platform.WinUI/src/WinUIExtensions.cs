@@ -1148,7 +1148,7 @@ namespace Alnevio.Platform.WinUI
         {
             if (atomicObject.associatedUIObject != null && atomicObject.associatedUIObject.GetType().IsTypeDerivedFromType(typeof(AlnevioNTreeListNode)) == true)
             {
-                return (AlnevioNTreeListNode)(object)atomicObject.associatedUIObject;
+                return (AlnevioNTreeListNode)atomicObject.associatedUIObject;
             }
 
             return null;
@@ -1162,12 +1162,12 @@ namespace Alnevio.Platform.WinUI
         {
             if (atomicObject.associatedNumericFilterHitState != null)
             {
-                return (Dictionary<AlnevioNTreeListColumnNumericFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedNumericFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnNumericFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedNumericFilterHitState;
             }
             else
             {
                 atomicObject.associatedNumericFilterHitState = new Dictionary<AlnevioNTreeListColumnNumericFilter, AtomicObject.E_FilterHitState>();
-                return (Dictionary<AlnevioNTreeListColumnNumericFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedNumericFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnNumericFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedNumericFilterHitState;
             }
         }
 
@@ -1175,12 +1175,12 @@ namespace Alnevio.Platform.WinUI
         {
             if (atomicObject.associatedGenericFilterHitState != null)
             {
-                return (Dictionary<AlnevioNTreeListColumnGenericFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedGenericFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnGenericFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedGenericFilterHitState;
             }
             else
             {
                 atomicObject.associatedGenericFilterHitState = new Dictionary<AlnevioNTreeListColumnGenericFilter, AtomicObject.E_FilterHitState>();
-                return (Dictionary<AlnevioNTreeListColumnGenericFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedGenericFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnGenericFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedGenericFilterHitState;
             }
         }
 
@@ -1188,12 +1188,12 @@ namespace Alnevio.Platform.WinUI
         {
             if (atomicObject.associatedStringFilterHitState != null)
             {
-                return (Dictionary<AlnevioNTreeListColumnStringFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedStringFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnStringFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedStringFilterHitState;
             }
             else
             {
                 atomicObject.associatedStringFilterHitState = new Dictionary<AlnevioNTreeListColumnStringFilter, AtomicObject.E_FilterHitState>();
-                return (Dictionary<AlnevioNTreeListColumnStringFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedStringFilterHitState;
+                return (Dictionary<AlnevioNTreeListColumnStringFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedStringFilterHitState;
             }
         }
 
@@ -1201,12 +1201,12 @@ namespace Alnevio.Platform.WinUI
         {
             if (atomicObject.associatedNodeFilterHitState != null)
             {
-                return (Dictionary<AlnevioNTreeNodeNameFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedNodeFilterHitState;
+                return (Dictionary<AlnevioNTreeNodeNameFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedNodeFilterHitState;
             }
             else
             {
                 atomicObject.associatedNodeFilterHitState = new Dictionary<AlnevioNTreeNodeNameFilter, AtomicObject.E_FilterHitState>();
-                return (Dictionary<AlnevioNTreeNodeNameFilter, AtomicObject.E_FilterHitState>)(object)atomicObject.associatedNodeFilterHitState;
+                return (Dictionary<AlnevioNTreeNodeNameFilter, AtomicObject.E_FilterHitState>)atomicObject.associatedNodeFilterHitState;
             }
         }
 
