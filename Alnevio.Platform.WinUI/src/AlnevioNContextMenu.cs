@@ -39,9 +39,7 @@ namespace Alnevio.Platform.WinUI
 			MenuWindow.Font                     = new Font("Tahoma", 8.25F);
 			MenuWindow.Palette.Scheme           = ColorScheme.Custom;
 
-			AlnevioNMenuRenderer locAlnevioMenuRenderer = new AlnevioNMenuRenderer(MenuWindow);
-
-			MenuWindow.Renderer = locAlnevioMenuRenderer;
+			MenuWindow.Renderer = new AlnevioNMenuRenderer(MenuWindow);
 			contextMenuImages.ColorDepth		= ColorDepth.Depth32Bit;
 		}
 

@@ -42,8 +42,7 @@ namespace Alnevio.Platform.WinUI
 
             // Text is the newly selected entry. The comparison uses Equals, so partial matches are
             // not shown.
-            NTreeListColumnStringFilter stringFilter = new NTreeListColumnStringFilter(Text, false, Nevron.UI.CommonStringOptions.Equals);
-            treeListColumn.VisibleFilter = stringFilter;
+            treeListColumn.VisibleFilter = new NTreeListColumnStringFilter(Text, false, Nevron.UI.CommonStringOptions.Equals);
         }
 
         public void ClearFilter()
@@ -868,8 +867,7 @@ namespace Alnevio.Platform.WinUI
             // Bold tags are stripped from the lines so that only the title is bold.
             subInfo = subInfo.Replace("<b>", String.Empty).Replace("</b>", String.Empty);
 
-            AlnevioNTooltipInfo nodeTooltipInfo = new AlnevioNTooltipInfo(0, true, titleInfo, subInfo,null);
-            TooltipInfo = nodeTooltipInfo;
+            TooltipInfo = new AlnevioNTooltipInfo(0, true, titleInfo, subInfo,null);
         }
 
      
