@@ -203,9 +203,9 @@ namespace Alnevio.Platform.WinUI
                                     displayValue = displayValue.WordWrap((int)cellRect.Width, new WinUIExtensions.MeasureStringSizeHandler(context.Graphics.MeasureString),
                                     font, out ex);
 
-                                    AlnevioNTreeListNode iterNode = (AlnevioNTreeListNode)this.Owner;
+                                    AlnevioNTreeListNode ownerNode = (AlnevioNTreeListNode)this.Owner;
 
-                                    if (iterNode.forceHeightOverride != null)
+                                    if (ownerNode.forceHeightOverride != null)
                                         if (nodeHeightConstant * ex + 7 > ((AlnevioNTreeListNode)(this.Owner)).forceHeightOverride)
                                         {
                                             textFormatFlags |= TextFormatFlags.EndEllipsis;
