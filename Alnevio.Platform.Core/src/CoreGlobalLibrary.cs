@@ -130,6 +130,29 @@ namespace Alnevio.Platform.Core
             }
         }
 
+        /// <summary>
+        /// Writes a file anew through write, which returns whether it wrote. The previous file is moved aside
+        /// first (a CreateNew write fails when the file exists) and put back when the write fails.
+        /// </summary>
+        /// <returns>outcome: true once the file is written, false when writing failed (the previous file is kept)</returns>
+        public static Boolean ReplaceFile(string fileName, Func<Boolean> write)
+        {
+            string backupFileName = fileName + ".bak";
+            if (File.Exists(backupFileName)) File.Delete(backupFileName);
+            if (File.Exists(fileName)) File.Move(fileName, backupFileName);
+            if (write() is false)
+            {
+                if (File.Exists(backupFileName))
+                {
+                    if (File.Exists(fileName)) File.Delete(fileName);
+                    File.Move(backupFileName, fileName);
+                }
+                return false;
+            }
+            if (File.Exists(backupFileName)) File.Delete(backupFileName);
+            return true;
+        }
+
         #endregion
 
         #region Security

@@ -40,30 +40,9 @@ namespace Alnevio.Platform.Core
 		{
 			if (disableSaveProfiles is false)
 			{
-				#region Delete Existing File
-
-                // The file is moved aside first because CreateNew fails when the file already exists.
-                String settingsFileName = FilterConfigurations.FilterConfigurationSettingsFileName;
-                String backupFileName = settingsFileName + ".bak";
-                if (File.Exists(backupFileName)) File.Delete(backupFileName);
-                if (File.Exists(settingsFileName)) File.Move(settingsFileName, backupFileName);
-
-				#endregion
-
 				#region Serialise
 
-                // The previous file is restored when the new one could not be written.
-                if (filterConfigurations.Serialise(FileMode.CreateNew) is false)
-                {
-                    if (File.Exists(backupFileName))
-                    {
-                        if (File.Exists(settingsFileName)) File.Delete(settingsFileName);
-                        File.Move(backupFileName, settingsFileName);
-                    }
-                    return false;
-                }
-                if (File.Exists(backupFileName)) File.Delete(backupFileName);
-                return true;
+                return CoreGlobalLibrary.ReplaceFile(FilterConfigurations.FilterConfigurationSettingsFileName, () => filterConfigurations.Serialise(FileMode.CreateNew));
 
 				#endregion
 			}

@@ -35,22 +35,7 @@ namespace Alnevio.Platform.Core
         /// <returns>outcome: true once the views are written, false when writing failed (the previous file is kept)</returns>
         public static Boolean SaveAllViews()
         {
-            // The file is moved aside first because CreateNew fails when the file already exists.
-            String backupFileName = ViewConfigurations.ViewConfigurationSettingsFileName + ".bak";
-            if (File.Exists(backupFileName)) File.Delete(backupFileName);
-            if (File.Exists(ViewConfigurations.ViewConfigurationSettingsFileName)) File.Move(ViewConfigurations.ViewConfigurationSettingsFileName, backupFileName);
-            // The previous file is restored when the new one could not be written.
-            if (viewConfigurations.Serialise(FileMode.CreateNew) is false)
-            {
-                if (File.Exists(backupFileName))
-                {
-                    if (File.Exists(ViewConfigurations.ViewConfigurationSettingsFileName)) File.Delete(ViewConfigurations.ViewConfigurationSettingsFileName);
-                    File.Move(backupFileName, ViewConfigurations.ViewConfigurationSettingsFileName);
-                }
-                return false;
-            }
-            if (File.Exists(backupFileName)) File.Delete(backupFileName);
-            return true;
+            return CoreGlobalLibrary.ReplaceFile(ViewConfigurations.ViewConfigurationSettingsFileName, () => viewConfigurations.Serialise(FileMode.CreateNew));
         }
 
         /// <summary>
