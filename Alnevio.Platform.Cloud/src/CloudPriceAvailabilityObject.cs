@@ -175,17 +175,7 @@ namespace Alnevio.Platform.Cloud
               foreach (CurrentPriceBreak cpb in ccso.PriceData) {
                 if (cpb.LocationName == si.LocationName) {
                   isPriceMatch = true;
-                  decimal? price = SupplyChainLibrary.ApplyExchangeRate(cpb.UnitPrice, cpb.CurrencyName, normalisedCurrency);
-                  // Each price goes into the highest break not above its MinQuantity. For example,
-                  // 25 goes to PriceBreak10, 250 to PriceBreak100 and 20000 to PriceBreak10000. If
-                  // two prices fall in the same break, the later one in PriceData overwrites the
-                  // earlier.
-                  if (cpb.MinQuantity < 10) ccoo.PriceBreak1 = price;
-                  else if (cpb.MinQuantity < 50) ccoo.PriceBreak10 = price;
-                  else if (cpb.MinQuantity < 100) ccoo.PriceBreak50 = price;
-                  else if (cpb.MinQuantity < 1000) ccoo.PriceBreak100 = price;
-                  else if (cpb.MinQuantity < 10000) ccoo.PriceBreak1000 = price;
-                  else ccoo.PriceBreak10000 = price;
+                  ccoo.SetPriceBreak(cpb, normalisedCurrency);
                 }
               }
               // A location is added only when at least one price matched its name, so stock with
@@ -200,13 +190,7 @@ namespace Alnevio.Platform.Cloud
         } else if (ccso.PriceData != null && ccso.PriceData.Count > 0) {
           CloudPriceAvailabilityObject ccoo = new CloudPriceAvailabilityObject(ccso);
           foreach (CurrentPriceBreak cpb in ccso.PriceData) {
-            decimal? price = SupplyChainLibrary.ApplyExchangeRate(cpb.UnitPrice, cpb.CurrencyName, normalisedCurrency);
-            if (cpb.MinQuantity < 10) ccoo.PriceBreak1 = price;
-            else if (cpb.MinQuantity < 50) ccoo.PriceBreak10 = price;
-            else if (cpb.MinQuantity < 100) ccoo.PriceBreak50 = price;
-            else if (cpb.MinQuantity < 1000) ccoo.PriceBreak100 = price;
-            else if (cpb.MinQuantity < 10000) ccoo.PriceBreak1000 = price;
-            else ccoo.PriceBreak10000 = price;
+            ccoo.SetPriceBreak(cpb, normalisedCurrency);
           }
           ccoo.PropagateToEmptyBreaks();
           cloudPriceAvailabilityObjects.Add(ccoo);
@@ -259,6 +243,21 @@ namespace Alnevio.Platform.Cloud
           cloudPriceAvailabilityObject.isLowestPrice[adjustedIndex] = true;
         }
       }
+    }
+
+    /// <summary>
+    /// The price, converted to the normalised currency, goes into the highest break not above its MinQuantity. For
+    /// example, 25 goes to PriceBreak10, 250 to PriceBreak100 and 20000 to PriceBreak10000. If two prices fall in the
+    /// same break, the later one overwrites the earlier.
+    /// </summary>
+    private void SetPriceBreak(CurrentPriceBreak cpb, string normalisedCurrency) {
+      decimal? price = SupplyChainLibrary.ApplyExchangeRate(cpb.UnitPrice, cpb.CurrencyName, normalisedCurrency);
+      if (cpb.MinQuantity < 10) PriceBreak1 = price;
+      else if (cpb.MinQuantity < 50) PriceBreak10 = price;
+      else if (cpb.MinQuantity < 100) PriceBreak50 = price;
+      else if (cpb.MinQuantity < 1000) PriceBreak100 = price;
+      else if (cpb.MinQuantity < 10000) PriceBreak1000 = price;
+      else PriceBreak10000 = price;
     }
 
     /// <summary>
