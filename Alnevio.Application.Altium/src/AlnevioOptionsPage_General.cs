@@ -450,11 +450,14 @@ namespace Alnevio.Application.Altium
                 WinUIGlobalLibrary.AlnevioBusy();
                 var vaultSynchronisation = new VaultSynchronisation();
                 vaultSynchronisation.SynchronisePrivateVaultToAlnevioIDMappings();
-                WinUIGlobalLibrary.AlnevioIdle();
             }
             catch (Exception specific)
             {
                 ExceptionHandler.ReportSoftException(new ExceptionData { exceptionCode = ExceptionCode.EXCEPTION_FORCING_VAULT_REINDEX, associatedException = specific });
+            }
+            finally
+            {
+                WinUIGlobalLibrary.AlnevioIdle();
             }
         }
 

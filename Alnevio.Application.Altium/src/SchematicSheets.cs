@@ -36,10 +36,10 @@ namespace Alnevio.Application.Altium
 
         #region Serialisation - Deserialisation
         /// <summary>
-        /// Append is the default, so repeated calls add more root documents to the same file, and
-        /// LoadFromXML can then fail. Pass any other mode to overwrite.
+        /// By default the file is overwritten, so LoadFromXML reads one document back. Append adds
+        /// another root document after the existing one, which LoadFromXML can't read.
         /// </summary>
-        public void Serialise(FileMode fileMode = FileMode.Append)
+        public void Serialise(FileMode fileMode = FileMode.Create)
         {
             try
             {

@@ -162,7 +162,7 @@ namespace Alnevio.Platform.Analyser
         /// <summary>
         /// Serialises myself to an XML text file.
         /// </summary>
-        public void Serialise(string fileName, FileMode fileMode = FileMode.Append)
+        public void Serialise(string fileName, FileMode fileMode = FileMode.Create)
         {
             try
             {
@@ -174,9 +174,8 @@ namespace Alnevio.Platform.Analyser
                 XmlSerializer serial = new XmlSerializer(fileType, extraTypes);
                 // serialise to file
                 bool append = (fileMode == FileMode.Append);
-                // With FileMode.Append, the XML is appended to an existing file; any other mode
-                // overwrites it. Appending to a file that already holds a document leaves two root
-                // elements.
+                // Any mode other than FileMode.Append, the default included, overwrites the file.
+                // Appending to a file that already holds a document leaves two root elements.
                 using (StreamWriter sw = new StreamWriter(fileName, append, System.Text.Encoding.UTF8))
                 {
                     serial.Serialize(sw, this);

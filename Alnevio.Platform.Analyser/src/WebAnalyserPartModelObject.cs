@@ -72,10 +72,10 @@ namespace Alnevio.Platform.Analyser
         }
 
         /// <summary>
-        /// Defaults to Append, which adds a second XML document after any existing content; pass
-        /// another mode to overwrite the file.
+        /// Overwrites the file by default; Append adds a second XML document after any existing
+        /// content.
         /// </summary>
-        public void Serialise(string fileName, FileMode fileMode = FileMode.Append)
+        public void Serialise(string fileName, FileMode fileMode = FileMode.Create)
         {
             try
             {

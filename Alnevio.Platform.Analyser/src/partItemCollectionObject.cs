@@ -15,11 +15,12 @@ namespace Alnevio.Platform.Analyser
 
 
         /// <summary>
-        /// Append is the only mode that keeps existing content; any other mode overwrites the file.
-        /// In append mode a second document is written after the first, which LoadFromXML will not
-        /// read back as one document. Failures are reported as soft exceptions, not thrown.
+        /// Append is the only mode that keeps existing content; any other mode, the default
+        /// included, overwrites the file. In append mode a second document is written after the
+        /// first, which LoadFromXML will not read back as one document. Failures are reported as
+        /// soft exceptions, not thrown.
         /// </summary>
-        public void Serialise(string fileName, FileMode fileMode = FileMode.Append)
+        public void Serialise(string fileName, FileMode fileMode = FileMode.Create)
         {
             try
             {

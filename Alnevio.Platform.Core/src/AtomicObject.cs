@@ -1012,7 +1012,7 @@ namespace Alnevio.Platform.Core
             }
         }
 
-        public void Serialise(String fileName, FileMode fileMode = FileMode.Append)            
+        public void Serialise(String fileName, FileMode fileMode = FileMode.Create)            
         {
             try
             {
@@ -1020,8 +1020,8 @@ namespace Alnevio.Platform.Core
                 // attributes on the class let the serializer handle the derived types it lists.
                 XmlSerializer xmlSerializer = new XmlSerializer(this.GetType(), new Type[] { typeof(QuarkObject)});
 
-                // By default the file is appended to, so repeated calls leave several XML
-                // documents in one file. Errors are reported, not thrown.
+                // By default the file is overwritten; Append leaves several XML documents in one
+                // file. Errors are reported, not thrown.
                 using (StreamWriter outputStreamWriter = new StreamWriter(fileName, (fileMode == FileMode.Append), System.Text.Encoding.UTF8))
                 {
                     xmlSerializer.Serialize(outputStreamWriter, this);

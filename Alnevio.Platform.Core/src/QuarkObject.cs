@@ -415,9 +415,9 @@ namespace Alnevio.Platform.Core
 
         public Boolean HasChanges()
             {
-            // A reference comparison on the transformed values: two separately boxed equal values
-            // still count as a change.
-            if (this.original != this.current)
+            // A value comparison on the transformed values: two separately boxed equal values
+            // count as unchanged.
+            if (!Equals(this.original, this.current))
                 {
                 return true;
                 }
